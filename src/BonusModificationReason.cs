@@ -1,0 +1,7 @@
+/// <summary>
+/// Why a bonus was modified.
+/// </summary>
+public enum BonusModificationReason {
+	NORMAL,
+	SHELLING,
+}

@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using LorleNex;
+
+
+/// <summary>
+/// The metric is the number of entries in the campaign progress map.
+/// </summary>
+class CampaignHero : Achievement
+{
+    WarProfileModel profile;
+
+    public CampaignHero(WarProfileModel profile) : base("campaign_hero")
+    {
+        this.profile = profile;
+        levels = new List<AchievementLevelDef>();
+        levels.Add(new AchievementLevelDef(1, new AchievementRewards(50, 0, 0, -1) ));
+        levels.Add(new AchievementLevelDef(5, new AchievementRewards(100, 0, 0, -1) ));
+        levels.Add(new AchievementLevelDef(10, new AchievementRewards(200, 5, 0, -1)));
+        levels.Add(new AchievementLevelDef(15, new AchievementRewards(300, 10, 0, -1)));
+        levels.Add(new AchievementLevelDef(20, new AchievementRewards(0, 0, 25, -1)));
+        levels.Add(new AchievementLevelDef(50, new AchievementRewards(0, 0, 0, 425)));
+    }
+
+    public override int GetMetric()
+    {
+        return profile.GetCampaignProgress().Count;
+    }
+
+    public override float GetProgress()
+    {
+        var prev_requirement = GetCurrentLevelIdx() > 0 ? GetPreviousLevel().requirement : 0;
+        var requirement = GetCurrentLevel().requirement;
+        var delta_requirement = requirement - prev_requirement;
+
+        // Fraction within the current tier. Example: metric 7 between 5 and 10 gives (7-5)/5 =
+        // 0.4.
+        return (float) (GetMetric() - prev_requirement) / (float) delta_requirement;
+    }
+
+    public override bool Condition()
+    {
+        return GetMetric() >= GetCurrentLevel().requirement;
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// NONE is -1 and means no color.
+/// </summary>
+public enum CardColor {
+	RED,
+	BLUE,
+	NONE = -1,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// NONE is -1.
+/// </summary>
+public enum CardStyleID {
+	DEFAULT,
+	NONE = -1,
+}

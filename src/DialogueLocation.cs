@@ -1,0 +1,7 @@
+/// <summary>
+/// Where dialogue is shown.
+/// </summary>
+public enum DialogueLocation {
+	BOTTOM,
+	LEFT,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Four screen directions.
+/// </summary>
+public enum Direction {
+	UP,
+	DOWN,
+	LEFT,
+	RIGHT,
+}

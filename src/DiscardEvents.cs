@@ -1,0 +1,6 @@
+/// <summary>
+/// Discard stack with only the base card events.
+/// </summary>
+public class DiscardEvents : CardStackModelEvents {
+	public DiscardEvents() { }
+}

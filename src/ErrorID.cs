@@ -1,0 +1,16 @@
+/// <summary>
+/// NONE is -1 and means no error.
+/// </summary>
+public enum ErrorID {
+	SOCIAL_LOGIN_GC,
+	SOCIAL_LOGIN_GP,
+	PURCHASE_FAILURE,
+	UNKNOWN,
+	CONNECTION_FAILURE,
+	VERSION_MISMATCH,
+	NOT_LOGGED_IN,
+	GAME_SERVER_AUTH,
+	MAINTENANCE_MODE,
+	CANT_LOAD_AD,
+	NONE = -1,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Which side of the card is up.
+/// </summary>
+public enum Facing {
+	UP,
+	DOWN,
+}

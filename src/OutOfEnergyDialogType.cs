@@ -1,0 +1,7 @@
+/// <summary>
+/// Chooses the PVE or PVP dialog variant.
+/// </summary>
+public enum OutOfEnergyDialogType {
+	PVE,
+	PVP,
+}

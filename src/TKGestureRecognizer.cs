@@ -1,0 +1,32 @@
+#if UNITY_EDITOR || UNITY_IOS || UNITY_ANDROID || UNITY_WEBPLAYER || UNITY_WP8 || UNITY_STANDALONE || UNITY_WSA
+
+
+using UnityEngine;
+
+/// <summary>
+/// recognizer states are the same as UIGestureRecognizerState.
+/// </summary>
+public enum TKGestureRecognizerState
+{
+	Possible = 0,
+	Began = 1,
+	FailedOrEnded = 2,
+	RecognizedAndStillRecognizing = 3,
+	Recognized = 4,
+}
+
+
+[System.Flags]
+public enum TKSwipeDirection
+{
+	Left = 1 << 0,
+	Right = 1 << 1,
+	Up = 1 << 2,
+	Down = 1 << 4,
+	Horizontal = Left | Right,
+	Vertical = Up | Down,
+	All = Horizontal | Vertical
+}
+
+
+#endif

@@ -1,0 +1,27 @@
+namespace WarServer
+{
+    public enum ErrorCode
+    {
+        SUCCESS = 0,
+        UNKNOWN_ERROR,
+        METHOD_NOT_FOUND,
+        INVALID_PARAMETERS,
+        MISSING_TOKEN,
+        INVALID_TOKEN,
+        WRONG_PASSWORD,
+        USER_NOT_FOUND,
+        BATTLE_IN_PROGRESS,
+        INVALID_PLAYER,
+        BATTLE_NOT_FOUND,
+        NO_ELIGIBLE_OPPONENTS,
+        SIMULATION_TIMEOUT,
+        COMMANDS_DEPLETED,
+        COMMAND_FAILED,
+        UNEXPECTED_CARD_IN_SLOT,
+        UNEXPECTED_OUTCOME,
+        UNSUPPORTED_COMMAND,
+        VERSION_MISMATCH,
+        CANT_COMMUNICATE_WITH_THIRD_PARTY,
+        MAINTENANCE_MODE
+    }
+}
