@@ -4,5 +4,6 @@
 public enum CardColor {
 	RED,
 	BLUE,
+	WHITE,
 	NONE = -1,
 }

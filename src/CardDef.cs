@@ -56,10 +56,10 @@ public class CardDef {
   }
 
   /// <summary>
-  /// This builds the string that CardDefStore.Get(string) splits. Rank is printed through
-  /// IndexToString, so the store's Enum.Parse must accept that form.
+  /// This builds the string that CardDefStore.Get(string) splits. Rank is printed as its number
+  /// (11 for a jack), a form the store's Enum.Parse accepts.
   /// </summary>
   public string GetPrettyID() {
-    return string.Format("{0}{1}_{2}_{3}", this.rank.IndexToString(), this.color == CardColor.RED ? "R" : "B", this.personality, this.level);
+    return string.Format("{0}{1}_{2}_{3}", (int)this.rank, this.color == CardColor.RED ? "R" : "B", this.personality, this.level);
   }
 }
