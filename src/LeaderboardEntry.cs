@@ -4,7 +4,6 @@ using DG.Tweening;
 using Common;
 using Lang;
 using Newtonsoft.Json;
-using System.Runtime.Remoting.Messaging;
 using System.Security.Cryptography;
 using UnityEngine.Networking;
 

@@ -34,6 +34,7 @@ namespace UnityEngine {
       platform_value = RuntimePlatform.Android;
       persistent_path = Path.Combine(Path.GetTempPath(), "unity_stand_in_data");
       last_opened_url = null;
+      Handheld.vibrations = 0;
       targetFrameRate = -1;
     }
 

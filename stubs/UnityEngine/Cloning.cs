@@ -4,9 +4,9 @@
 // - stand-in components (declared in this assembly) copy all their fields, private ones too;
 // - game scripts copy public and [SerializeField] fields that are not [NonSerialized] or
 //   readonly and whose type Unity would save; their other fields keep what the constructor gave;
-// - a reference to an Object inside the copied hierarchy is re-pointed at its counterpart, arrays
-//   and List<T> are copied element-wise with the same re-pointing, [Serializable] classes are
-//   copied field by field, other references are shared.
+// - a reference to an Object inside the copied hierarchy is re-pointed at its counterpart, arrays,
+//   List<T> and (in stand-ins) Dictionary<K, V> are copied element-wise with the same re-pointing,
+//   [Serializable] classes are copied field by field, other references are shared.
 // Awake/OnEnable then run on the copy's active objects. Other assets (ScriptableObject, Sprite,
 // ...) are copied as a new object with the same field values.
 using System;
@@ -25,6 +25,7 @@ namespace UnityEngine {
       GameObject source = original as GameObject;
       if (source == null && original is Component) source = ((Component)original).game_object;
       if (source == null) return copy_asset(original);
+      if ((object)parent != null && parent.is_destroyed) parent = null;
 
       Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
       List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
@@ -177,6 +178,11 @@ namespace UnityEngine {
         IList list = (IList)Activator.CreateInstance(t);
         foreach (object item in (IList)value) list.Add(copy_value(item, map, depth + 1));
         return list;
+      }
+      if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>)) {
+        IDictionary dict = (IDictionary)Activator.CreateInstance(t);
+        foreach (DictionaryEntry e in (IDictionary)value) dict[e.Key] = copy_value(e.Value, map, depth + 1);
+        return dict;
       }
       if (is_serializable_class(t)) {
         object copy = create_instance(t);

@@ -6,6 +6,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
@@ -28,6 +29,7 @@ namespace UnityEngine {
     internal static readonly List<GameObject> roots = new List<GameObject>();
     internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
     internal static readonly List<AsyncOperation> operations = new List<AsyncOperation>();
+    static readonly List<MonoBehaviour> to_start = new List<MonoBehaviour>();
     static readonly List<KeyValuePair<Object, double>> pending_destroys = new List<KeyValuePair<Object, double>>();
     static double fixed_accumulator;
 
@@ -84,7 +86,8 @@ namespace UnityEngine {
     }
 
     // Destroys every object, clears the loop's state and after_update subscribers, and resets
-    // Time, Input, Screen, Application, Resources and scene registrations; then raises on_reset.
+    // Time, Input, Screen, Application, AudioListener, Resources and scene registrations; then
+    // raises on_reset.
     public static void Reset() {
       foreach (GameObject go in roots.ToArray()) {
         if (!go.is_destroyed) guarded(() => destroy_now(go));
@@ -95,6 +98,7 @@ namespace UnityEngine {
       roots.Clear();
       behaviours.Clear();
       operations.Clear();
+      to_start.Clear();
       pending_destroys.Clear();
       fixed_accumulator = 0;
       after_update = null;
@@ -102,26 +106,32 @@ namespace UnityEngine {
       Input.reset();
       Screen.reset();
       Application.reset();
+      AudioListener.volume = 1f;
+      AudioListener.pause = false;
       Resources.reset();
       SceneManagement.SceneManager.reset();
       if (on_reset != null) on_reset();
     }
 
+    // Start for every behaviour enabled since the last pass, including those enabled by a Start.
     static void run_starts() {
-      for (int pass = 0; pass < 100; pass++) {
-        bool any = false;
-        foreach (MonoBehaviour b in behaviours.ToArray()) {
+      while (to_start.Count > 0) {
+        MonoBehaviour[] batch = to_start.ToArray();
+        to_start.Clear();
+        foreach (MonoBehaviour b in batch) {
           if (b.started || b.is_destroyed || !b.live_enabled) continue;
           b.started = true;
-          any = true;
           Messages.call(b, "Start", null);
         }
-        if (!any) return;
       }
     }
 
+    // Behaviours added during the pass wait for the next frame; none are removed from the list
+    // before the end of the frame.
     static void send_to_all(string message) {
-      foreach (MonoBehaviour b in behaviours.ToArray()) {
+      int count = behaviours.Count;
+      for (int i = 0; i < count && i < behaviours.Count; i++) {
+        MonoBehaviour b = behaviours[i];
         if (!b.started || b.is_destroyed || !b.live_enabled) continue;
         Messages.call(b, message, null);
       }
@@ -203,6 +213,7 @@ namespace UnityEngine {
         bool should = b.enabled_flag && live && b.awoken;
         if (should && !b.live_enabled) {
           b.live_enabled = true;
+          if (mb != null && !mb.started) to_start.Add(mb);
           if (mb != null) Messages.call(mb, "OnEnable", null);
         } else if (!should && b.live_enabled) {
           b.live_enabled = false;
@@ -344,12 +355,76 @@ namespace UnityEngine {
     }
 
     // Sends a lifecycle message; an IEnumerator Start runs as a coroutine. Returns whether the
-    // behaviour has such a method.
+    // behaviour has such a method. Messages without an argument go through compiled calls cached
+    // per type.
     internal static bool call(MonoBehaviour b, string name, object arg) {
+      if (arg == null) {
+        Func<MonoBehaviour, object> hook = b.hooks.get(name);
+        if (hook == null) return false;
+        object result;
+        try {
+          result = hook(b);
+        } catch (Exception e) {
+          EngineLoop.report(e);
+          return true;
+        }
+        run_returned(b, result);
+        return true;
+      }
       MethodInfo m = find_method(b.GetType(), name, arg, false);
       if (m == null) return false;
       invoke(b, m, arg);
       return true;
+    }
+
+    static void run_returned(MonoBehaviour b, object result) {
+      IEnumerator routine = result as IEnumerator;
+      if (routine != null && !b.is_destroyed && b.game_object.is_live) b.start_coroutine(routine, null);
+    }
+
+    static readonly Dictionary<Type, Hooks> hooks_by_type = new Dictionary<Type, Hooks>();
+
+    internal static Hooks hooks_for(Type type) {
+      lock (hooks_by_type) {
+        Hooks h;
+        if (!hooks_by_type.TryGetValue(type, out h)) {
+          h = new Hooks(type);
+          hooks_by_type[type] = h;
+        }
+        return h;
+      }
+    }
+
+    // The parameterless messages of one script type, compiled on first use.
+    internal sealed class Hooks {
+      readonly Type type;
+      readonly Dictionary<string, Func<MonoBehaviour, object>> by_name = new Dictionary<string, Func<MonoBehaviour, object>>();
+
+      internal Hooks(Type type) {
+        this.type = type;
+      }
+
+      internal Func<MonoBehaviour, object> get(string name) {
+        lock (by_name) {
+          Func<MonoBehaviour, object> hook;
+          if (!by_name.TryGetValue(name, out hook)) {
+            hook = compile(name);
+            by_name[name] = hook;
+          }
+          return hook;
+        }
+      }
+
+      Func<MonoBehaviour, object> compile(string name) {
+        MethodInfo m = find_method(type, name, null, false);
+        if (m == null) return null;
+        ParameterExpression target = Expression.Parameter(typeof(MonoBehaviour), "target");
+        Expression call = Expression.Call(Expression.Convert(target, m.DeclaringType), m);
+        Expression body = m.ReturnType == typeof(void)
+            ? (Expression)Expression.Block(call, Expression.Constant(null, typeof(object)))
+            : Expression.Convert(call, typeof(object));
+        return Expression.Lambda<Func<MonoBehaviour, object>>(body, target).Compile();
+      }
     }
 
     // SendMessage: a method taking the value, or taking nothing.
@@ -371,8 +446,7 @@ namespace UnityEngine {
         EngineLoop.report(e.InnerException ?? e);
         return;
       }
-      IEnumerator routine = result as IEnumerator;
-      if (routine != null && !b.is_destroyed && b.game_object.is_live) b.start_coroutine(routine, null);
+      run_returned(b, result);
     }
   }
 }

@@ -5,7 +5,6 @@
 // that lives outside the scene (no lifecycle, not found by scene searches) for Instantiate.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
   public sealed class GameObject : Object {

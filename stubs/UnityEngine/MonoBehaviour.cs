@@ -9,6 +9,14 @@ namespace UnityEngine {
   public class MonoBehaviour : Behaviour {
     internal bool started;
     internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+    Messages.Hooks hooks_value;
+
+    internal Messages.Hooks hooks {
+      get {
+        if (hooks_value == null) hooks_value = Messages.hooks_for(GetType());
+        return hooks_value;
+      }
+    }
 
     public Coroutine StartCoroutine(IEnumerator routine) {
       return start_coroutine(routine, null);

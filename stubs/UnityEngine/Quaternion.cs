@@ -71,7 +71,7 @@ namespace UnityEngine {
       double deg = radians * 180.0 / Math.PI;
       deg %= 360.0;
       if (deg < 0) deg += 360.0;
-      if (deg >= 359.9999) deg = 0;
+      if (deg >= 359.9999 || deg == 0) deg = 0;
       return (float)deg;
     }
 

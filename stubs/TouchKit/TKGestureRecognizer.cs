@@ -1,6 +1,5 @@
-#if UNITY_EDITOR || UNITY_IOS || UNITY_ANDROID || UNITY_WEBPLAYER || UNITY_WP8 || UNITY_STANDALONE || UNITY_WSA
-
-
+// TouchKit's recognizer enums, as they came with the game's sources (moved here from src/ so the
+// TouchKit stand-in can use them).
 using UnityEngine;
 
 /// <summary>
@@ -27,6 +26,3 @@ public enum TKSwipeDirection
 	Vertical = Up | Down,
 	All = Horizontal | Vertical
 }
-
-
-#endif

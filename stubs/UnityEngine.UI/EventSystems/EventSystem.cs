@@ -1,0 +1,237 @@
+// Stand-in for UnityEngine.EventSystems' EventSystem: holds the current event system and
+// "raycasts" a screen point against the UI graphics (nothing renders, so a hit is a plain rectangle
+// test). Own hooks let the host tap a screen point or click an object directly.
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+namespace UnityEngine.EventSystems {
+  public class EventSystem : MonoBehaviour {
+    static EventSystem current_system;
+
+    // The first enabled event system. When the scene has none, one is made on first use, since
+    // the game reaches for it without building one itself.
+    public static EventSystem current {
+      get {
+        if (current_system == null) {
+          EventSystem found = FindObjectOfType<EventSystem>();
+          if (found == null) {
+            found = new GameObject("EventSystem").AddComponent<EventSystem>();
+          }
+          current_system = found;
+        }
+        return current_system;
+      }
+      set { current_system = value; }
+    }
+
+    protected virtual void OnEnable() {
+      if (current_system == null) {
+        current_system = this;
+      }
+    }
+
+    protected virtual void OnDisable() {
+      if (current_system == this) {
+        current_system = null;
+      }
+    }
+
+    // Fills raycastResults (cleared first) with every hit at eventData.position, topmost first.
+    // A graphic is hit when it is active and enabled, a raycast target, not under a CanvasGroup
+    // that blocks no raycasts, its nearest GraphicRaycaster up the hierarchy (if any) is enabled,
+    // and its screen rectangle (world position plus its rect, scaled) contains the point. Topmost
+    // is the later one in hierarchy order (a child over its parent, a later sibling over an
+    // earlier one); a higher root Canvas sortingOrder goes over everything of a lower one.
+    public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) {
+      raycastResults.Clear();
+      Vector2 point = eventData.position;
+      List<Graphic> hits = new List<Graphic>();
+      foreach (Graphic g in FindObjectsOfType<Graphic>()) {
+        if (is_hit(g, point)) {
+          hits.Add(g);
+        }
+      }
+      List<KeyValuePair<List<int>, Graphic>> keyed = new List<KeyValuePair<List<int>, Graphic>>();
+      foreach (Graphic g in hits) {
+        keyed.Add(new KeyValuePair<List<int>, Graphic>(draw_order(g.transform), g));
+      }
+      // Stable sort, topmost first.
+      List<KeyValuePair<List<int>, Graphic>> sorted = new List<KeyValuePair<List<int>, Graphic>>();
+      foreach (var kv in keyed) {
+        int at = 0;
+        while (at < sorted.Count && compare_order(sorted[at].Key, kv.Key) >= 0) {
+          at++;
+        }
+        sorted.Insert(at, kv);
+      }
+      foreach (var kv in sorted) {
+        RaycastResult r = new RaycastResult();
+        r.gameObject = kv.Value.gameObject;
+        r.screenPosition = point;
+        raycastResults.Add(r);
+      }
+    }
+
+    // Own hook: a whole tap at a screen point, as a finger would make it. The topmost hit gets
+    // enter (up its hierarchy), down (the nearest handler up the hierarchy), then up to that same
+    // object, click when the click handler under the point is still that object, and exit.
+    // Returns the object that took the click, or null.
+    public GameObject tap_at(Vector2 screen_position) {
+      PointerEventData data = new PointerEventData(this);
+      data.position = screen_position;
+      data.pressPosition = screen_position;
+
+      GameObject over = top_hit(data);
+      if (over == null) {
+        return null;
+      }
+      send_up_chain(over, data, ExecuteEvents.pointerEnterHandler);
+      GameObject pressed = ExecuteEvents.ExecuteHierarchy(over, data, ExecuteEvents.pointerDownHandler);
+      if (pressed == null) {
+        pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
+      }
+
+      GameObject over_on_release = top_hit(data);
+      if (pressed != null) {
+        ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
+      }
+      GameObject clicked = null;
+      GameObject click_handler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over_on_release);
+      if (pressed != null && click_handler == pressed) {
+        data.clickCount = 1;
+        ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerClickHandler);
+        clicked = pressed;
+      }
+      send_up_chain(over, data, ExecuteEvents.pointerExitHandler);
+      return clicked;
+    }
+
+    // Own hook: the same sequence sent straight to target (and its parents for enter/exit and for
+    // finding the handlers), skipping the raycast, so whatever lies over it does not matter.
+    // True when a click handler took it.
+    public bool send_click(GameObject target) {
+      if (target == null) {
+        return false;
+      }
+      PointerEventData data = new PointerEventData(this);
+      data.position = screen_center(target);
+      data.pressPosition = data.position;
+      data.pointerCurrentRaycast = new RaycastResult { gameObject = target, screenPosition = data.position };
+
+      send_up_chain(target, data, ExecuteEvents.pointerEnterHandler);
+      GameObject pressed = ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+      if (pressed == null) {
+        pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+      }
+      bool clicked = false;
+      if (pressed != null) {
+        ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
+        if (ExecuteEvents.GetEventHandler<IPointerClickHandler>(target) == pressed) {
+          data.clickCount = 1;
+          clicked = ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerClickHandler);
+        }
+      }
+      send_up_chain(target, data, ExecuteEvents.pointerExitHandler);
+      return clicked;
+    }
+
+    GameObject top_hit(PointerEventData data) {
+      List<RaycastResult> results = new List<RaycastResult>();
+      RaycastAll(data, results);
+      if (results.Count == 0) {
+        data.pointerCurrentRaycast = new RaycastResult();
+        return null;
+      }
+      data.pointerCurrentRaycast = results[0];
+      return results[0].gameObject;
+    }
+
+    static void send_up_chain<T>(GameObject go, BaseEventData data, ExecuteEvents.EventFunction<T> fn)
+    where T : IEventSystemHandler {
+      Transform t = go.transform;
+      while (t != null) {
+        ExecuteEvents.Execute(t.gameObject, data, fn);
+        t = t.parent;
+      }
+    }
+
+    static bool is_hit(Graphic g, Vector2 point) {
+      if (g == null || !g.isActiveAndEnabled || !g.raycastTarget) {
+        return false;
+      }
+      Transform t = g.transform;
+      bool raycaster_seen = false;
+      while (t != null) {
+        CanvasGroup group = t.GetComponent<CanvasGroup>();
+        if (group != null && group.enabled && !group.blocksRaycasts) {
+          return false;
+        }
+        if (!raycaster_seen) {
+          GraphicRaycaster raycaster = t.GetComponent<GraphicRaycaster>();
+          if (raycaster != null) {
+            if (!raycaster.enabled) {
+              return false;
+            }
+            raycaster_seen = true;
+          }
+        }
+        t = t.parent;
+      }
+      RectTransform rt = g.transform as RectTransform;
+      if (rt == null) {
+        return false;
+      }
+      Vector4 box = screen_box(rt);
+      return point.x >= box.x && point.x <= box.z && point.y >= box.y && point.y <= box.w;
+    }
+
+    // (xMin, yMin, xMax, yMax) of a RectTransform on screen.
+    static Vector4 screen_box(RectTransform rt) {
+      Rect r = rt.rect;
+      Vector3 p = rt.position;
+      Vector3 s = rt.lossyScale;
+      float x0 = p.x + r.xMin * s.x;
+      float x1 = p.x + r.xMax * s.x;
+      float y0 = p.y + r.yMin * s.y;
+      float y1 = p.y + r.yMax * s.y;
+      return new Vector4(Mathf.Min(x0, x1), Mathf.Min(y0, y1), Mathf.Max(x0, x1), Mathf.Max(y0, y1));
+    }
+
+    static Vector2 screen_center(GameObject go) {
+      RectTransform rt = go.transform as RectTransform;
+      if (rt == null) {
+        return new Vector2(go.transform.position.x, go.transform.position.y);
+      }
+      Vector4 box = screen_box(rt);
+      return new Vector2((box.x + box.z) / 2, (box.y + box.w) / 2);
+    }
+
+    // Root canvas sortingOrder, then the sibling indices from the root down to t.
+    static List<int> draw_order(Transform t) {
+      List<int> key = new List<int>();
+      Canvas root_canvas = null;
+      Transform at = t;
+      while (at != null) {
+        key.Insert(0, at.GetSiblingIndex());
+        Canvas c = at.GetComponent<Canvas>();
+        if (c != null) {
+          root_canvas = c;
+        }
+        at = at.parent;
+      }
+      key.Insert(0, root_canvas != null ? root_canvas.sortingOrder : 0);
+      return key;
+    }
+
+    // Lexicographic; a parent (a prefix) comes before its children.
+    static int compare_order(List<int> a, List<int> b) {
+      int n = Mathf.Min(a.Count, b.Count);
+      for (int i = 0; i < n; i++) {
+        if (a[i] != b[i]) {
+          return a[i].CompareTo(b[i]);
+        }
+      }
+      return a.Count.CompareTo(b.Count);
+    }
+  }
+}
