@@ -89,7 +89,7 @@ public class BattleDialog : MonoBehaviour {
 
 		SetMastery( battle_info.mastery_achieved + 1 ); // there is an automatic three star background on the element
 
-		army_stamp.sprite = CardDataHelpers.PersonalityToColor(battle_info.opponent_id) == Card.Color.RED
+		army_stamp.sprite = CardDataHelpers.PersonalityToColor(battle_info.opponent_id) == CardColor.RED
 			? new_albion_stamp_spr
 			: albion_stamp_spr;	// this only works for now while all enemies use the same AI
 

@@ -65,9 +65,9 @@ public class BattlefieldConditionTutorial : Tutorial
     {
         teleprinter = dialogue.Say(CardPersonality.NONE,
             ScriptLocalization.Get("BATTLEFIELD_CONDS_TUT_0"),
-            duration: -1.0f,
+            ttl: -1.0f,
             location: DialogueLocation.BOTTOM,
-            is_throttled: false);
+            skippable: false);
         teleprinter.GetComponent<RectTransform>().SetAsLastSibling();
 
         // Waits for the battle dialog to close, which here means the battle has started.
@@ -100,7 +100,7 @@ public class BattlefieldConditionTutorial : Tutorial
         teleprinter = dialogue.Say(new List<DialogueMessage>
         {
             new DialogueMessage(CardPersonality.NONE, ScriptLocalization.Get("BATTLEFIELD_CONDS_TUT_1"), -1.0f),
-            new DialogueMessage(CardPersonality.NONE, ScriptLocalization.Get("BATTLEFIELD_CONDS_TUT_2"), -1.0f, is_auto_dismiss: true)
+            new DialogueMessage(CardPersonality.NONE, ScriptLocalization.Get("BATTLEFIELD_CONDS_TUT_2"), -1.0f, skippable: true)
         },
         DialogueLocation.BOTTOM);
 

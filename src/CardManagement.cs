@@ -61,7 +61,7 @@ public class CardManagement : MonoBehaviour
 
         SetupShelves();
 
-        Profile profile = WarUtil.GetProfile();
+        WarProfileModel profile = WarUtil.GetProfile();
 
         foreach (long encoded_card in profile.data.deck)
         {

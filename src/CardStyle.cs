@@ -46,7 +46,7 @@ public class CardStyle : ScriptableObject
         {
             // Fallback art chosen by card colour when no personality sprite exists; returns null
             // if neither key exists.
-            key = ((card.color == PlayerIndex.P0 ? "new_albion_deserter" : "albion_deserter") + "_" + CardDataHelpers.IndexToString(card.rank)).ToLower();
+            key = ((card.color == CardColor.RED ? "new_albion_deserter" : "albion_deserter") + "_" + CardDataHelpers.IndexToString(card.rank)).ToLower();
 
             if(this.front_sprites_dict.ContainsKey(key))
             {

@@ -348,7 +348,7 @@ public class CardView : MonoBehaviour
 
     void OnModelFlipListener(Facing facing)
     {
-        if (facing == Facing.FRONT)
+        if (facing == Facing.UP)
         {
             transform.localRotation = Quaternion.Euler(0, 0, 0);
         }

@@ -25,7 +25,7 @@ public class EndGameAnnouncement : MonoBehaviour {
     AudioClip target_clip;
 
     // Any outcome other than VICTORY, including a draw, shows the defeat sprite and clip.
-    if (outcome == Outcome.VICTORY) {
+    if (outcome == Outcome.WIN) {
       target_spr = this.victory_spr;
       target_clip = this.victory_clip;
     } else {

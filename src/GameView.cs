@@ -187,7 +187,7 @@ public class GameView : MonoBehaviour {
     UnityUtil.GetRootCanvas().GetComponent<RootCanvasController>().blocker.SetBlocking(true);
     
     // Winner index 0 is this player, 1 the opponent, and any other value counts as a tie.
-    Outcome outcome = (winner_idx == 0 ? Outcome.WIN : (winner_idx == 1 ? Outcome.LOSE : Outcome.TIE));
+    Outcome outcome = (winner_idx == 0 ? Outcome.WIN : (winner_idx == 1 ? Outcome.LOSS : Outcome.DRAW));
     GameObject end_game_announcement = Instantiate(end_game_announcement_fab);
     end_game_announcement.transform.SetParent(UnityUtil.GetRootCanvas().transform, false);
     end_game_announcement.GetComponent<EndGameAnnouncement>().Init(

@@ -233,10 +233,10 @@ public class PVPScene : MonoBehaviour {
                 is_game_in_progress = false;
                 // Player 0 is the local player. Index 1 is the opponent, and any other index
                 // counts as a draw.
-                Outcome outcome = winner_idx == 0 ? Outcome.WIN : (winner_idx == 1 ? Outcome.LOSE : Outcome.DRAW);
+                Outcome outcome = winner_idx == 0 ? Outcome.WIN : (winner_idx == 1 ? Outcome.LOSS : Outcome.DRAW);
                 daddy.EndGame(winner_idx, game.move_list, (int new_sr) => {
                   int reward = CalculatePVPReward(current_player, current_opponent, outcome);
-                  WarUtil.GetProfile().AddGold(reward, outcome == Outcome.WIN ? SourcesAndSinks.PVP_WIN : SourcesAndSinks.PVP_NON_WIN);
+                  WarUtil.GetProfile().AddGold(reward, outcome == Outcome.WIN ? SourcesAndSinks.PVP_WIN : SourcesAndSinks.PVP_LOSS);
                   has_end_game_returned = true;
 
                   // If player already maximized the game and exited, need to return to main menu here.

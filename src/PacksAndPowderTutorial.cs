@@ -248,11 +248,11 @@ public class PacksAndPowderTutorial : Tutorial {
   }
 
   /// <summary>
-  /// Non-EQUIP additions are ignored. card_id is later compared against an encoded inventory card,
+  /// Only UNEQUIP additions count. card_id is later compared against an encoded inventory card,
   /// not a def id.
   /// </summary>
   private void OnAddCardToInventoryListener(long card_id, WarProfileModel.AddCardReason reason) {
-    if (reason == WarProfileModel.AddCardReason.EQUIP) {
+    if (reason == WarProfileModel.AddCardReason.UNEQUIP) {
       has_equipped = true;
       unequipped_card_id = card_id;
     }

@@ -196,7 +196,7 @@ public class PlayScene : MonoBehaviour
 
             var d = LeanPool.Spawn(battle_dialog_fab);
             d.transform.SetParent(UnityUtil.GetRootCanvas().transform, false);
-            d.GetComponent<BattleDialog>().Init(battle_info, is_from_settings: false);
+            d.GetComponent<BattleDialog>().Init(battle_info, show_bottom: false);
             // Pauses the game while the battle dialog is open; the dialog's OnClose unpauses it.
             UnityUtil.SetPause(true);
 

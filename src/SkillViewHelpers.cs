@@ -88,7 +88,7 @@ public static class SkillViewHelpers
     {
         string my_color = ScriptLocalization.Get("COLOR_" + card.color.ToString());
         // The other color is BLACK for a RED card and RED for every other color.
-        string other_color = ScriptLocalization.Get("COLOR_" + (card.color == CardColor.RED ? CardColor.BLACK : CardColor.RED).ToString());
+        string other_color = ScriptLocalization.Get("COLOR_" + (card.color == CardColor.RED ? CardColor.BLUE : CardColor.RED).ToString());
 
         string name_key = skill.name.ToUpper() + "_NAME";
         string description_key = skill.name.ToUpper();
@@ -169,7 +169,7 @@ public static class SkillViewHelpers
                 if(!extra_specified)
                 {
                     List<CardColor> colors = new List<CardColor>();
-                    colors.Add(card.color == CardColor.RED ? CardColor.BLACK : CardColor.RED);
+                    colors.Add(card.color == CardColor.RED ? CardColor.BLUE : CardColor.RED);
                     HandleStandardColorVariance(colors, tokens, ref description_key);
                 }
             }
@@ -239,7 +239,7 @@ public static class SkillViewHelpers
                 if(!extra_specified)
                 {
                     List<CardColor> colors = new List<CardColor>();
-                    colors.Add(card.color == CardColor.RED ? CardColor.BLACK : CardColor.RED);
+                    colors.Add(card.color == CardColor.RED ? CardColor.BLUE : CardColor.RED);
                     HandleStandardColorVariance(colors, tokens, ref description_key);
                 }
             }

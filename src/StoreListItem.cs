@@ -75,7 +75,7 @@ public class StoreListItem : MonoBehaviour
         CommonInit(idx, name, description, icon, special_note, bonus_note, on_click_purchase);
 
         price_text.text = price.value.ToString();
-        currency_icon_image.sprite = price.currency == Store.Currency.GOLD ? gold_icon : gems_icon;
+        currency_icon_image.sprite = price.currency == CurrencyID.GOLD ? gold_icon : gems_icon;
         currency_icon_image.SetNativeSize();
     }
 

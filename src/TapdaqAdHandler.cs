@@ -107,6 +107,14 @@ public class TapdaqAdHandler : AdHandler
         AdManager.ShowRewardVideo(placement_name);
     }
 
+    // Interstitials are never available here (see IsInterstitialAvailable), so the caller learns
+    // of failure at once.
+    public override void ShowInterstitialAd(string placement_name, OnCompleteFun on_complete)
+    {
+        if (on_complete != null)
+            on_complete(false);
+    }
+
     public override bool IsRewardedAvailable(string placement_name)
     {
         return AdManager.IsRewardedVideoReady(placement_name);

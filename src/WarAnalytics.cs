@@ -22,7 +22,7 @@ public class WarAnalytics : PPAnalytics {
         }
         Analytics.CustomEvent("end_pve_battle", dict);
         //facebook
-        if(FB.IsInitialized && outcome == Outcome.PLAYER && !WarUtil.is_debug){
+        if(FB.IsInitialized && outcome == Outcome.WIN && !WarUtil.is_debug){
             FB.LogAppEvent("fb_mobile_level_achieved",  parameters: new Dictionary<string, object>()
                 { {"fb_level", "(" + id.map_idx.ToString() + ", " + id.node_idx.ToString() +")" } } );             
         }
