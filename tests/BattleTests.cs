@@ -6,7 +6,7 @@ public class BattleTests {
   [Fact]
   public void TwoAIsPlayAWholeGameOverTheCardDatabase() {
     var store = new CardDefStore(Harness.DataPath("cards.db"));
-    List<CardDef> player_deck = WarProfileModelIds().Select(id => store.Get(id)).ToList();
+    List<CardDef> player_deck = WarProfileModel.starting_deck_card_ids.Select(id => store.Get(id)).ToList();
     List<CardDef> grunt_deck = new[] { "2B_MCNALLYS_GRUNT_1", "3B_MCNALLYS_GRUNT_1", "4B_MCNALLYS_GRUNT_1", "5B_MCNALLYS_GRUNT_1",
       "6B_MCNALLYS_GRUNT_1", "7B_MCNALLYS_GRUNT_1", "8B_MCNALLYS_GRUNT_1", "9B_MCNALLYS_GRUNT_1", "10B_MCNALLYS_GRUNT_1",
       "11B_ALBION_STAFF_SERGEANT_1", "12B_ALBION_SERGEANT_FIRST_CLASS_1", "13B_ALBION_MASTER_SERGEANT_1",
@@ -38,10 +38,5 @@ public class BattleTests {
     Assert.Equal(26, in_stacks);
     Assert.Contains(game.move_list, m => m.player_idx == 0 && m.name == "play");
     Assert.Contains(game.move_list, m => m.player_idx == 1 && m.name == "play");
-  }
-
-  static List<long> WarProfileModelIds() {
-    // The profile's starting deck, one card per rank.
-    return new List<long> { 28, 30, 33, 37, 125, 48, 465, 467, 469, 88, 115, 54, 471 };
   }
 }

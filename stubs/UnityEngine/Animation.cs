@@ -2,7 +2,10 @@
 // enters the named state, SetTrigger enters a state named after the trigger (and records the
 // trigger in the own fired_triggers list); a state lasts the own state_length seconds of game time
 // (scaled by speed), so normalizedTime goes from 0 to 1 over that time and on. Parameters set
-// with SetBool/SetInteger/SetFloat can be read back.
+// with SetBool/SetInteger/SetFloat can be read back. Own add_event stands in for a clip's
+// animation event: when the named state has run its length, the method is sent to the Animator's
+// GameObject (SendMessage), once per entry into the state.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -28,11 +31,50 @@ namespace UnityEngine {
     readonly Dictionary<string, int> ints = new Dictionary<string, int>();
     readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
+    readonly Dictionary<string, List<string>> state_events = new Dictionary<string, List<string>>();
+    bool has_sent_events;
+    static readonly List<Animator> with_events = new List<Animator>();
+    static bool is_hooked;
+
+    static Animator() {
+      EngineLoop.on_reset += () => { with_events.Clear(); is_hooked = false; };
+    }
+
     public float speed { get; set; } = 1f;
 
     void enter(string state) {
       state_name = state;
       state_start = Time.scaled_clock;
+      has_sent_events = false;
+    }
+
+    public void add_event(string state, string method_name) {
+      if (!state_events.ContainsKey(state)) {
+        state_events[state] = new List<string>();
+      }
+      state_events[state].Add(method_name);
+      if (!with_events.Contains(this)) {
+        with_events.Add(this);
+      }
+      if (!is_hooked) {
+        is_hooked = true;
+        EngineLoop.after_update += send_due_events;
+      }
+    }
+
+    static void send_due_events(float dt, float unscaled_dt) {
+      with_events.RemoveAll(a => a == null);
+      foreach (Animator a in with_events.ToArray()) {
+        List<string> methods;
+        if (a.has_sent_events || !a.isActiveAndEnabled || !a.state_events.TryGetValue(a.state_name, out methods)
+            || a.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f) {
+          continue;
+        }
+        a.has_sent_events = true;
+        foreach (string method in methods) {
+          a.gameObject.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+        }
+      }
     }
 
     public void Play(string stateName) {
