@@ -184,14 +184,11 @@ public class PPTouchKit : MonoBehaviour
 
     static Rect ScreenRect(RectTransform rt)
     {
-        Rect r = rt.rect;
-        Vector3 p = rt.position;
-        Vector3 s = rt.lossyScale;
-        float x0 = p.x + r.xMin * s.x;
-        float x1 = p.x + r.xMax * s.x;
-        float y0 = p.y + r.yMin * s.y;
-        float y1 = p.y + r.yMax * s.y;
-        return new Rect(Mathf.Min(x0, x1), Mathf.Min(y0, y1), Mathf.Abs(x1 - x0), Mathf.Abs(y1 - y0));
+        Vector3[] corners = new Vector3[4];
+        rt.GetWorldCorners(corners);
+        float x = Mathf.Min(corners[0].x, corners[2].x);
+        float y = Mathf.Min(corners[0].y, corners[2].y);
+        return new Rect(x, y, Mathf.Max(corners[0].x, corners[2].x) - x, Mathf.Max(corners[0].y, corners[2].y) - y);
     }
 
     static Vector2 ScreenCenter(GameObject go)

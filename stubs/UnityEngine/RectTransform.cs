@@ -114,6 +114,18 @@ namespace UnityEngine {
         mark_changed();
       }
     }
+
+    // The rect's corners in world space (bottom left, top left, top right, bottom right): the
+    // rect scaled by lossyScale around the position; rotation is not applied.
+    public void GetWorldCorners(Vector3[] fourCornersArray) {
+      Rect r = rect;
+      Vector3 p = position;
+      Vector3 s = lossyScale;
+      fourCornersArray[0] = new Vector3(p.x + r.xMin * s.x, p.y + r.yMin * s.y, p.z);
+      fourCornersArray[1] = new Vector3(p.x + r.xMin * s.x, p.y + r.yMax * s.y, p.z);
+      fourCornersArray[2] = new Vector3(p.x + r.xMax * s.x, p.y + r.yMax * s.y, p.z);
+      fourCornersArray[3] = new Vector3(p.x + r.xMax * s.x, p.y + r.yMin * s.y, p.z);
+    }
   }
 
   public static class RectTransformUtility {

@@ -187,14 +187,9 @@ namespace UnityEngine.EventSystems {
 
     // (xMin, yMin, xMax, yMax) of a RectTransform on screen.
     static Vector4 screen_box(RectTransform rt) {
-      Rect r = rt.rect;
-      Vector3 p = rt.position;
-      Vector3 s = rt.lossyScale;
-      float x0 = p.x + r.xMin * s.x;
-      float x1 = p.x + r.xMax * s.x;
-      float y0 = p.y + r.yMin * s.y;
-      float y1 = p.y + r.yMax * s.y;
-      return new Vector4(Mathf.Min(x0, x1), Mathf.Min(y0, y1), Mathf.Max(x0, x1), Mathf.Max(y0, y1));
+      Vector3[] c = new Vector3[4];
+      rt.GetWorldCorners(c);
+      return new Vector4(Mathf.Min(c[0].x, c[2].x), Mathf.Min(c[0].y, c[2].y), Mathf.Max(c[0].x, c[2].x), Mathf.Max(c[0].y, c[2].y));
     }
 
     static Vector2 screen_center(GameObject go) {
