@@ -279,10 +279,8 @@ public class CardManagement : MonoBehaviour
     int GetCompartmentIndexOfCard(InventoryItem item)
     {
         int iidx = inventory_items.IndexOf(item);
-        // This is iidx modulo items_per_page, taken from the fractional part of iidx /
-        // items_per_page. For example, with 9 per page and iidx 11: 11/9 is 1.222, minus 1 gives
-        // 0.222, times 9 gives 2, so the card sits in compartment 2 of page 1.
-        int shelf_idx = Mathf.CeilToInt(((float)iidx / (float)items_per_page - iidx / items_per_page) * (float)items_per_page);
+        // The place on its page: with 9 per page, iidx 11 sits in compartment 2 of page 1.
+        int shelf_idx = iidx % items_per_page;
 
         return shelf_idx;
     }
