@@ -58,6 +58,12 @@ namespace Host {
     public readonly Dictionary<Type, Action<Component>> setups = new Dictionary<Type, Action<Component>>();
 
     /// <summary>
+    /// Run on each component the filler fills, by its type, before its fields are filled: fields
+    /// that refer to a component on the same object rather than to a placeholder of their own.
+    /// </summary>
+    public readonly Dictionary<Type, Action<Component>> presets = new Dictionary<Type, Action<Component>>();
+
+    /// <summary>
     /// Components a field of their type refers to instead of a new placeholder, while an object
     /// that holds them is built (a list pointing at the screen it is part of).
     /// </summary>
@@ -74,6 +80,10 @@ namespace Host {
     public void Fill(Component c, Transform children_parent = null, int depth = 0) {
       if (c == null) {
         return;
+      }
+      Action<Component> preset;
+      if (presets.TryGetValue(c.GetType(), out preset)) {
+        preset(c);
       }
       if (depth <= max_depth && is_game_type(c.GetType())) {
         fill_fields(c, c.GetType(), children_parent ?? c.transform, depth);

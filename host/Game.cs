@@ -17,7 +17,7 @@ namespace Host {
   /// lets the loop run a little after it. Both return what they printed, the game's own log lines
   /// included.
   /// </summary>
-  public class Game : IDisposable {
+  public partial class Game : IDisposable {
     /// <summary>
     /// Game time run after each command, so its effects show.
     /// </summary>
@@ -38,7 +38,7 @@ namespace Host {
       "  tap NAME [N]     press the button or touchable object of that name (the N-th one, as `look` numbers them)\n" +
       "  tap              tap the screen\n" +
       "  hold NAME [N]    press it and keep the finger down 0.6 s\n" +
-      "  swipe NAME down  swipe from it downwards\n" +
+      "  swipe NAME [N] down  swipe from it downwards\n" +
       "  wait SECONDS     let the game run\n" +
       "  look             show the screen\n" +
       "  quit             stop";
@@ -151,11 +151,13 @@ namespace Host {
             Hold(target_name(words), target_index(words));
             break;
           case "swipe":
-            if (words.Length != 3 || words[2].ToLowerInvariant() != "down") {
-              print("swipe NAME down");
+            if (words.Length < 3 || words[words.Length - 1].ToLowerInvariant() != "down") {
+              print("swipe NAME [N] down");
               break;
             }
-            Swipe(words[1]);
+            string[] target = new string[words.Length - 1];
+            Array.Copy(words, target, target.Length);
+            Swipe(target_name(target), target_index(target));
             break;
           case "wait":
             float seconds;
@@ -354,6 +356,10 @@ namespace Host {
       if (go.GetComponent<Blocker>() != null) {
         return "blocking";
       }
+      string battle = battle_state_of(go);
+      if (battle != null) {
+        return battle;
+      }
       // A card in the card lists shows which card it is.
       CardListItem item = go.GetComponent<CardListItem>();
       if (item != null && item.inventory_item != null && item.inventory_item.def != null) {
@@ -411,7 +417,16 @@ namespace Host {
         line = describe(go, text, touch, state, counts);
       }
       bool any_below = false;
+      // A battle: its summary, then the scene's other parts.
+      GameView battle = battle_of(go);
+      if (battle != null) {
+        write_battle(battle, group ? depth + 1 : depth, below, counts);
+        any_below = true;
+      }
       foreach (Transform child in go.transform) {
+        if (battle != null && is_battle_part(battle, child)) {
+          continue;
+        }
         if (write_tree(child.gameObject, group ? depth + 1 : depth, below, counts, false)) {
           any_below = true;
         }
@@ -449,7 +464,7 @@ namespace Host {
         collect(root, name, found);
       }
       foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>()) {
-        if (clean_name(go) == name && visible(go) && touch_of(go) != null && !found.Contains(go)) {
+        if (clean_name(go) == name && visible(go) && touch_of(go) != null && !found.Contains(go) && !is_in_battle_view(go)) {
           found.Add(go);
         }
       }
@@ -460,11 +475,21 @@ namespace Host {
       if (!visible(go)) {
         return;
       }
+      GameView battle = battle_of(go);
+      if (battle != null) {
+        foreach (GameObject target in battle_targets(battle)) {
+          if (clean_name(target) == name) {
+            found.Add(target);
+          }
+        }
+      }
       if (clean_name(go) == name && touch_of(go) != null) {
         found.Add(go);
       }
       foreach (Transform child in go.transform) {
-        collect(child.gameObject, name, found);
+        if (battle == null || !is_battle_part(battle, child)) {
+          collect(child.gameObject, name, found);
+        }
       }
     }
 
@@ -554,11 +579,38 @@ namespace Host {
       } else if (button != null) {
         done = button.press();
       } else if (PPTouchKit.listeners.Contains(go) && go.GetComponent<IPointerClickHandler>() == null) {
-        done = PPTouchKit.tap(go.name);
+        done = touch_kit_tap(go);
       } else {
         done = EventSystem.current.send_click(go);
       }
       print(done ? "tapped " + name : name + " does not respond");
+    }
+
+    // Down, up and click sent to that registered object, as the touch kit sends them to the
+    // objects under a finger (the objects of one name, such as cards, are told apart here).
+    // They arrive in a frame's update, as the touch kit's do, after the frame's Start calls.
+    static bool touch_kit_tap(GameObject go) {
+      TKTouch touch = new TKTouch(0) { tapCount = 1 };
+      in_frame(() => {
+        go.SendMessage("PPOnPointerDown", touch, SendMessageOptions.DontRequireReceiver);
+        touch.phase = TouchPhase.Ended;
+        if (go != null) {
+          go.SendMessage("PPOnPointerUp", touch, SendMessageOptions.DontRequireReceiver);
+          go.SendMessage("PPOnPointerClick", touch, SendMessageOptions.DontRequireReceiver);
+        }
+      });
+      return true;
+    }
+
+    // Runs the next frame with action done after its Update.
+    static void in_frame(Action action) {
+      Action<float, float> handler = null;
+      handler = (dt, udt) => {
+        EngineLoop.after_update -= handler;
+        action();
+      };
+      EngineLoop.after_update += handler;
+      EngineLoop.Step();
     }
 
     /// <summary>
@@ -586,9 +638,16 @@ namespace Host {
         return;
       }
       if (PPTouchKit.listeners.Contains(go) && go.GetComponent<IPointerDownHandler>() == null) {
-        PPTouchKit.hold_down(go.name);
+        // Down now, up after the hold, no click: sent to this object, as the touch kit sends them.
+        TKTouch touch = new TKTouch(0) { tapCount = 1 };
+        in_frame(() => go.SendMessage("PPOnPointerDown", touch, SendMessageOptions.DontRequireReceiver));
         EngineLoop.RunFor(hold_seconds);
-        PPTouchKit.release(go.name);
+        touch.phase = TouchPhase.Ended;
+        in_frame(() => {
+          if (go != null) {
+            go.SendMessage("PPOnPointerUp", touch, SendMessageOptions.DontRequireReceiver);
+          }
+        });
       } else {
         PointerEventData data = new PointerEventData(EventSystem.current);
         GameObject pressed = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
@@ -605,16 +664,21 @@ namespace Host {
     /// <summary>
     /// A one-finger swipe from the named object's place on the screen downwards.
     /// </summary>
-    public void Swipe(string name) {
+    public void Swipe(string name, int index = 1) {
       GameObject go = null;
-      foreach (GameObject candidate in UnityEngine.Object.FindObjectsOfType<GameObject>()) {
-        if (clean_name(candidate) == name && candidate.activeInHierarchy) {
-          go = candidate;
-          break;
+      List<GameObject> found = candidates(name);
+      if (found.Count >= index) {
+        go = found[index - 1];
+      } else if (index == 1) {
+        foreach (GameObject candidate in UnityEngine.Object.FindObjectsOfType<GameObject>()) {
+          if (clean_name(candidate) == name && candidate.activeInHierarchy) {
+            go = candidate;
+            break;
+          }
         }
       }
       if (go == null) {
-        print("nothing named " + name + " here");
+        print("nothing named " + name + (index > 1 ? " #" + index : "") + " here");
         return;
       }
       Vector2 start;

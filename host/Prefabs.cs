@@ -55,8 +55,11 @@ namespace Host {
       { "entry_view", new[] { typeof(Image) } },
       { "error_dialog", new[] { typeof(ErrorDialog), typeof(Image), typeof(Button) } },
       { "tutorial_pointer", new[] { typeof(TutorialPointer), typeof(Text) } },
-      { "play_screen_hud_tutorial", new[] { typeof(PlayScreenHudTutorial) } },
+      { "play_screen_hud_tutorial", new[] { typeof(PlayScreenHudTutorial), typeof(CanvasGroup) } },
       { "card_glow", new[] { typeof(Image) } },
+      // The game view sits on the play scene's own object: it finds the scene as its own component.
+      { "play_scene", new[] { typeof(PlayScene), typeof(GameView) } },
+      { "war_announcement", new[] { typeof(WarAnnouncement), typeof(Image), typeof(AnimatedImage) } },
     };
 
     /// <summary>

@@ -122,6 +122,10 @@ namespace Host {
 
     void add_setups() {
       Dictionary<Type, Action<Component>> s = filler.setups;
+      // The round label and the turn indicator's image are the ones on their own object, which
+      // the play scene fades in.
+      filler.presets[typeof(RoundDisplay)] = c => ((RoundDisplay)c).text = c.GetComponent<TextMeshProUGUI>();
+      filler.presets[typeof(TurnIndicator)] = c => ((TurnIndicator)c).image = c.GetComponent<Image>();
       // A blocker is a full-screen image, down until something raises it.
       s[typeof(Blocker)] = c => {
         if (c.GetComponent<Image>() == null) {
@@ -222,12 +226,12 @@ namespace Host {
       }
     }
 
-    // A "text" label and a "price" (an icon with its amount under it) under parent.
+    // A "text" label and a "price" (the amount, with its icon under it) under parent.
     static void priced_label(Transform parent) {
       label(parent, "text");
       if (parent.Find("price") == null) {
-        GameObject price = Filler.Child("price", parent, new[] { typeof(Image) });
-        Filler.Child("amount", price.transform, new[] { typeof(TextMeshProUGUI) });
+        GameObject price = Filler.Child("price", parent, new[] { typeof(TextMeshProUGUI) });
+        Filler.Child("icon", price.transform, new[] { typeof(Image) });
       }
     }
 
