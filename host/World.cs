@@ -165,6 +165,15 @@ namespace Host {
         CardDetailDialog dialog = (CardDetailDialog)c;
         priced_label(dialog.upgrade_button.transform);
         priced_label(dialog.confirm_button.transform);
+        // Confirm and cancel show only in the upgrade preview.
+        dialog.confirm_button.gameObject.SetActive(false);
+        dialog.cancel_button.gameObject.SetActive(false);
+      };
+      // The energy cost and the fight button make the bottom, which the read-only dialog hides.
+      s[typeof(BattleDialog)] = c => {
+        BattleDialog dialog = (BattleDialog)c;
+        dialog.cost.transform.SetParent(dialog.bottom_container, false);
+        dialog.fight_button.transform.SetParent(dialog.bottom_container, false);
       };
       s[typeof(ConversionConfirmationDialog)] = c => {
         Transform button = ((ConversionConfirmationDialog)c).confirm_button.transform;
@@ -202,6 +211,14 @@ namespace Host {
           }
         };
       }
+      // The three drawn slots side by side (world units of 100 base pixels), each under its own
+      // swipe area.
+      s[typeof(DrawnView)] = c => {
+        DrawnView drawn = (DrawnView)c;
+        drawn.slot_0.localPosition = new Vector3(-0.95f, 0f, 0f);
+        drawn.slot_2.localPosition = new Vector3(0.95f, 0f, 0f);
+        s[typeof(DeckView)](c);
+      };
       s[typeof(AnimatedImage)] = c => {
         AnimatedImage a = (AnimatedImage)c;
         if (a.fps <= 0f) {
@@ -425,13 +442,14 @@ namespace Host {
 
     /// <summary>
     /// The template of a fab scene "NAME_scene": FabScene and the screen's class on its root,
-    /// under it "scene_root" (tagged so, hidden while a dialog covers the screen) holding the
-    /// screen's canvas (tagged "scene_canvas") where the screen's parts go.
+    /// which is tagged "scene_root" (the screen is hidden, its class with it, while a dialog
+    /// covers it); under it "scene_root" holding the screen's canvas (tagged "scene_canvas")
+    /// where the screen's parts go.
     /// </summary>
     GameObject BuildFabScene(string name) {
       GameObject scene = GameObject.create_prefab(name + "_scene", typeof(FabScene), typeof(CanvasGroup));
+      scene.tag = "scene_root";
       GameObject scene_root = Filler.Child("scene_root", scene.transform, Type.EmptyTypes);
-      scene_root.tag = "scene_root";
       GameObject canvas = Filler.Child("canvas", scene_root.transform, new[] {
         typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster), typeof(CanvasController),
       });

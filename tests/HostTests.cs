@@ -13,7 +13,7 @@ public class HostTests {
   /// <summary>
   /// A fresh save folder, removed afterwards.
   /// </summary>
-  sealed class DataDir : IDisposable {
+  internal sealed class DataDir : IDisposable {
     public readonly string path = Path.Combine(Path.GetTempPath(), "war_host_test_" + Guid.NewGuid().ToString("N"));
 
     public void Dispose() {
@@ -23,7 +23,7 @@ public class HostTests {
     }
   }
 
-  static Game Start(DataDir dir) {
+  internal static Game Start(DataDir dir) {
     EngineLoop.Reset();
     Game game = new Game();
     game.Boot(dir.path);
@@ -31,7 +31,7 @@ public class HostTests {
   }
 
   // Lets the game run until it shows that screen, for at most max_seconds.
-  static void WaitForScreen(Game game, string screen, float max_seconds = 10f) {
+  internal static void WaitForScreen(Game game, string screen, float max_seconds = 10f) {
     for (float t = 0f; t < max_seconds && game.CurrentScreen() != screen; t += 0.25f) {
       game.Run("wait 0.25");
     }
@@ -39,7 +39,7 @@ public class HostTests {
   }
 
   // A player who has seen the intro: one who skipped it once.
-  static Game StartReturningPlayer(DataDir dir) {
+  internal static Game StartReturningPlayer(DataDir dir) {
     using (Game first = Start(dir)) {
       WaitForScreen(first, "intro");
       first.Run("tap");

@@ -156,6 +156,10 @@ public class ProfileTests {
     second.NoteOutcome(Outcome.WIN);
     Assert.Equal((35 + 20 + 40, 3), (profile.data.gold, profile.data.gunpowder));
     Assert.Equal(67, new CardInstance(profile.data.card_inventory.Single()).def_id);
+    // Past the top mastery a win pays the flat default gold.
+    first.SetMasteryAchieved(2);
+    first.NoteOutcome(Outcome.WIN);
+    Assert.Equal(35 + 20 + 40 + 35, profile.data.gold);
 
     var reloaded = new CampaignModel(new List<Map> { new Map(0, CardPersonality.NONE), new Map(1, CardPersonality.NONE) });
     reloaded.maps.ForEach(m => { m.AddNode(deck); m.AddNode(deck); });

@@ -1,0 +1,194 @@
+using System.Collections.Generic;
+using System.Linq;
+using Host;
+using UnityEngine;
+using UnityEngine.Analytics;
+using Xunit;
+using static HostTests;
+
+/// <summary>
+/// Campaign battles through the host's scenes and typed commands: the map, the battle dialog, the
+/// battle against the AI and what it leaves in the profile.
+/// </summary>
+[Collection("engine")]
+public class CampaignBattleTests {
+  static PlayScene Battle() {
+    return Object.FindObjectOfType<PlayScene>();
+  }
+
+  // Opens the node's battle dialog from the campaign map and fights.
+  static void Fight(Game game, int node) {
+    Assert.Contains("tapped node", game.Run("tap node " + node));
+    game.Run("wait 1");
+    Assert.Contains("tapped fight_button", game.Run("tap fight_button"));
+    game.Run("wait 1");
+  }
+
+  // Plays the battle on screen to its end: the dialogue is dismissed as it comes, and on the
+  // player's turn the highest drawn card is tapped (cards are numbered by slot).
+  static void PlayOut(Game game) {
+    for (int i = 0; i < 600 && Battle() != null; i++) {
+      game.Run("tap paper");
+      GameView view = Battle().game_view;
+      if (view.model.current_player_idx == 0 && view.model.player_0_drawn.GetNumCards() > 0) {
+        List<CardView> drawn = new[] { view.drawn_view.slot_0, view.drawn_view.slot_1, view.drawn_view.slot_2 }
+          .Where(slot => slot.childCount > 0).Select(slot => slot.GetChild(0).GetComponent<CardView>()).ToList();
+        int best = drawn.IndexOf(drawn.OrderByDescending(c => c.model.def.rank).First());
+        game.Run("tap card " + (best + 1));
+      }
+      game.Run("wait 0.5");
+    }
+    Assert.Null(Battle());
+  }
+
+  [Fact]
+  public void AWonBattleSavesItsMasteryAndRewardsAndTheMapShowsThem() {
+    using DataDir dir = new DataDir();
+    using Game game = Start(dir);
+    WaitForScreen(game, "intro");
+    game.Run("tap");
+    game.Run("tap");
+    WaitForScreen(game, "campaign", 3f);
+    game.Run("wait 2");
+    WarProfileModel profile = WarUtil.GetProfile();
+
+    // The first battle: the starting deck against McNally's fixed deck; a loss pays half the
+    // gold and leaves the node open, so it is fought until won.
+    int gold = 0;
+    for (int tries = 0; tries < 8 && !profile.GetCampaignProgress().ContainsKey(0); tries++) {
+      Fight(game, 1);
+      LocalGameModel model = (LocalGameModel)Battle().game_view.model;
+      Assert.Equal(WarProfileModel.starting_deck_card_ids.OrderBy(id => id), model.player_0_deck.GetCards().Select(c => c.def.id).OrderBy(id => id));
+      Assert.All(model.player_1_deck.GetCards(), c => Assert.Equal(CardColor.BLUE, c.def.color));
+      PlayOut(game);
+      game.Run("wait 2");
+      if (!profile.GetCampaignProgress().ContainsKey(0)) {
+        gold += 35 / 2;
+        Assert.Equal(gold, profile.data.gold);
+      }
+    }
+
+    Assert.Equal(0, profile.GetCampaignProgress()[0]);
+    Assert.Contains(Analytics.sent_events, e => e.name == "earn_gold" && e.data["why"].ToString() == "PVE_WIN" && e.data["amount"].ToString() == "35");
+    // The first battle ran the gameplay tutorial.
+    Assert.Contains(Analytics.sent_events, e => e.name == "reach_gameplay_tutorial_step" && e.data["what"].ToString() == "PLAY_CARD");
+    Assert.Contains("map 1 of 10: 1 *, 2 open, 3 locked", game.Run("look"));
+  }
+
+  [Fact]
+  public void FightIsRefusedForWantOfEnergy() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    WarProfileModel profile = WarUtil.GetProfile();
+    profile.CompleteCampaignNode(new BattleID(0, 0).Encode(), 0);
+    profile.AddEnergy(-profile.data.energy);
+    game.Run("tap campaign_button");
+    WaitForScreen(game, "campaign", 5f);
+    game.Run("wait 1");
+
+    // A won battle costs energy the second time.
+    Fight(game, 1);
+    Assert.Null(Battle());
+    Assert.Contains("out_of_energy_dialog", game.Run("look"));
+    Assert.Equal(0, profile.data.energy);
+  }
+
+  [Fact]
+  public void ForfeitingFromThePauseDialogLeavesTheBattleUnwon() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    WarProfileModel profile = WarUtil.GetProfile();
+    profile.CompleteCampaignNode(new BattleID(0, 0).Encode(), 0);
+    game.Run("tap campaign_button");
+    WaitForScreen(game, "campaign", 5f);
+    game.Run("wait 1");
+
+    // A later battle: the profile's deck against the node's mastery deck.
+    CampaignNode node = Object.FindObjectOfType<CampaignView>().campaign_model.maps[0].nodes[1];
+    Fight(game, 2);
+    LocalGameModel model = (LocalGameModel)Battle().game_view.model;
+    Assert.Equal(profile.data.deck.Select(e => new CardInstance(e).def_id).OrderBy(id => id), model.player_0_deck.GetCards().Select(c => c.def.id).OrderBy(id => id));
+    Assert.Equal(node.GetMasteryDeck(0).Select(d => d.id).OrderBy(id => id), model.player_1_deck.GetCards().Select(c => c.def.id).OrderBy(id => id));
+
+    game.Run("wait 8");
+    game.Run("tap exit_button");
+    game.Run("wait 1");
+    Assert.Equal(0f, Time.timeScale);
+    game.Run("tap forfeit_button");
+    game.Run("wait 4");
+
+    Assert.Null(Battle());
+    Assert.Equal(1f, Time.timeScale);
+    Assert.False(profile.GetCampaignProgress().ContainsKey(new BattleID(0, 1).Encode()));
+    Assert.Contains(Analytics.sent_events, e => e.name == "end_pve_battle" && e.data["outcome"].ToString() == "FORFEIT");
+    Assert.Contains("map 1 of 10: 1 *, 2 open", game.Run("look"));
+  }
+
+  [Fact]
+  public void ABattleWithAConditionRunsItsTutorialOnce() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    WarProfileModel profile = WarUtil.GetProfile();
+    for (int i = 0; i < 3; i++) {
+      profile.CompleteCampaignNode(new BattleID(0, i).Encode(), 0);
+    }
+    game.Run("tap campaign_button");
+    WaitForScreen(game, "campaign", 5f);
+    game.Run("wait 1");
+
+    // The fourth battle is muddy: the tutorial explains it in the dialog, then in the battle it
+    // holds play until the player has looked at the battle info.
+    game.Run("tap node 4");
+    game.Run("wait 2");
+    Assert.Contains("BATTLEFIELD_CONDS_TUT_0", game.Run("look"));
+    game.Run("tap fight_button");
+    game.Run("wait 7");
+    Assert.Contains("BATTLEFIELD_CONDS_TUT_1", game.Run("look"));
+    game.Run("tap battle_info_zone_button");
+    game.Run("wait 1");
+    game.Run("tap overlay");
+    game.Run("wait 2");
+    Assert.Contains("BATTLEFIELD_CONDS_TUT_2", game.Run("look"));
+    game.Run("tap paper");
+    game.Run("wait 1");
+    Assert.True(profile.data.has_completed_bf_conditions_tut);
+    Assert.False(Battle().game_view.model.prevent_play);
+
+    game.Run("tap exit_button");
+    game.Run("wait 1");
+    game.Run("tap forfeit_button");
+    game.Run("wait 4");
+    game.Run("tap node 4");
+    game.Run("wait 2");
+    string again = game.Run("look");
+    Assert.Contains("battle_dialog", again);
+    Assert.DoesNotContain("BATTLEFIELD_CONDS_TUT", again);
+  }
+
+  [Fact]
+  public void TheCompassLeadsOnOnlyOnceTheMapsLastBattleIsWon() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    WarProfileModel profile = WarUtil.GetProfile();
+    for (int i = 0; i < 4; i++) {
+      profile.CompleteCampaignNode(new BattleID(0, i).Encode(), 0);
+    }
+    game.Run("tap campaign_button");
+    WaitForScreen(game, "campaign", 5f);
+    game.Run("wait 1");
+    Assert.Contains("n_button [button, off]", game.Run("look"));
+    game.Run("tap back_button");
+    WaitForScreen(game, "main_menu", 5f);
+
+    profile.CompleteCampaignNode(new BattleID(0, 4).Encode(), 0);
+    game.Run("tap campaign_button");
+    WaitForScreen(game, "campaign", 5f);
+    game.Run("wait 1");
+    Assert.Contains("tapped n_button", game.Run("tap n_button"));
+    game.Run("wait 3");
+    string map_2 = game.Run("look");
+    Assert.Contains("map 2 of 10: 1 open, 2 locked", map_2);
+    Assert.Contains("n_button [button, off]", map_2);
+    Assert.Contains("s_button [button]", map_2);
+  }
+}
