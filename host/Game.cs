@@ -51,6 +51,12 @@ namespace Host {
     public bool has_quit { get; private set; }
 
     /// <summary>
+    /// The game server stand-in on 127.0.0.1, started with the game, which the game's server host
+    /// is pointed at.
+    /// </summary>
+    public Stubs.GameServer.GameServer server { get; private set; }
+
+    /// <summary>
     /// The default save folder: war_save in the user's home folder, else in the working folder.
     /// </summary>
     public static string DefaultDataDir() {
@@ -85,15 +91,24 @@ namespace Host {
       Directory.CreateDirectory(this.data_dir);
       Application.override_persistent_data_path(this.data_dir);
 
+      if (server == null) {
+        server = Stubs.GameServer.GameServer.Start(Path.Combine(Application.streamingAssetsPath, "cards.db"));
+        server.game_version = WarCore.CurrentVersion.version.ToString();
+      }
+      // The host HTTPDaddy's address names.
+      UnityEngine.Networking.UnityWebRequest.host_overrides["game-server.example"] = server.address;
+
       new World().Start();
       EngineLoop.RunFor(settle_seconds);
       return take_output();
     }
 
     /// <summary>
-    /// Stops taking the game's log lines; they go to the console again.
+    /// Stops the game server and taking the game's log lines; they go to the console again.
     /// </summary>
     public void Dispose() {
+      server?.Dispose();
+      server = null;
       if (logging == this) {
         Debug.on_log -= on_log;
         logging = null;

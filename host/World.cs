@@ -70,6 +70,7 @@ namespace Host {
       e["inventory_sort_button"] = new[] { typeof(TextMeshProUGUI) };
       e["BattleDialog.overlay"] = new[] { typeof(Button) };
       e["LeaderboardDialog.overlay"] = new[] { typeof(Button) };
+      e["LeaderboardDialog.row_container"] = new[] { typeof(ScrollRect) };
       e["packs_tab_content"] = new[] { typeof(CanvasGroup) };
       e["currency_tab_content"] = new[] { typeof(CanvasGroup) };
       e["scrollbar"] = new[] { typeof(CanvasGroup) };
@@ -581,6 +582,9 @@ namespace Host {
     void BuildPVP(GameObject scene, Transform canvas) {
       PVPScene pvp = scene.AddComponent<PVPScene>();
       filler.Fill(pvp, canvas);
+      // The retreat button's price, shown while the player can pay it.
+      label(pvp.retreat_button.transform, "price");
+      pvp.retreat_button.transform.Find("price").SetAsFirstSibling();
       Part<PVPEnergyBar>("pvp_energy_bar", canvas, typeof(ProgressBar));
     }
   }

@@ -17,32 +17,43 @@ public class HUD : MonoBehaviour {
         WarProfileModel profile = WarUtil.GetProfile();
 
         // Sounds play only on gains; losses only update the display.
-        profile.on_change_energy += delegate(int delta,int energy) {
-            SetEnergy(energy);
-            if (delta > 0) {
-                UnityUtil.GetRoot().GetComponent<AudioPlayer>().Play(rations_get_clip);
-            }
-        };
-
-        profile.on_change_gold += delegate(int delta,int gold) {
-            SetGold(gold);
-            if (delta > 0) {
-                UnityUtil.GetRoot().GetComponent<AudioPlayer>().Play(gold_get_clip);
-            }
-        };
-
-        profile.on_change_gunpowder += delegate(int delta,int gunpowder) {
-            SetGunpowder(gunpowder);
-            if (delta > 0) {
-                UnityUtil.GetRoot().GetComponent<AudioPlayer>().Play(gunpowder_get_clip);
-            }
-        };
+        profile.on_change_energy += OnChangeEnergyListener;
+        profile.on_change_gold += OnChangeGoldListener;
+        profile.on_change_gunpowder += OnChangeGunpowderListener;
 
         SetEnergy(profile.data.energy);
         // The first display is set directly rather than through SetGold and SetGunpowder, so no
         // punch tween runs at start.
         gold_value.text = profile.data.gold.ToString();
         gunpowder_value.text = profile.data.gunpowder.ToString();
+    }
+
+    void OnDestroy() {
+        WarProfileModel profile = WarUtil.GetProfile();
+        profile.on_change_energy -= OnChangeEnergyListener;
+        profile.on_change_gold -= OnChangeGoldListener;
+        profile.on_change_gunpowder -= OnChangeGunpowderListener;
+    }
+
+    void OnChangeEnergyListener(int delta,int energy) {
+        SetEnergy(energy);
+        if (delta > 0) {
+            UnityUtil.GetRoot().GetComponent<AudioPlayer>().Play(rations_get_clip);
+        }
+    }
+
+    void OnChangeGoldListener(int delta,int gold) {
+        SetGold(gold);
+        if (delta > 0) {
+            UnityUtil.GetRoot().GetComponent<AudioPlayer>().Play(gold_get_clip);
+        }
+    }
+
+    void OnChangeGunpowderListener(int delta,int gunpowder) {
+        SetGunpowder(gunpowder);
+        if (delta > 0) {
+            UnityUtil.GetRoot().GetComponent<AudioPlayer>().Play(gunpowder_get_clip);
+        }
     }
 
     void SetEnergy(int energy) {

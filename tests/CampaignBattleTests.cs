@@ -12,7 +12,7 @@ using static HostTests;
 /// </summary>
 [Collection("engine")]
 public class CampaignBattleTests {
-  static PlayScene Battle() {
+  internal static PlayScene Battle() {
     return Object.FindObjectOfType<PlayScene>();
   }
 
@@ -26,7 +26,7 @@ public class CampaignBattleTests {
 
   // Plays the battle on screen to its end: the dialogue is dismissed as it comes, and on the
   // player's turn the highest drawn card is tapped (cards are numbered by slot).
-  static void PlayOut(Game game) {
+  internal static void PlayOut(Game game) {
     for (int i = 0; i < 600 && Battle() != null; i++) {
       game.Run("tap paper");
       GameView view = Battle().game_view;

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Runtime.ExceptionServices;
+using System.Threading;
 using UnityEngine;
 
 namespace Stubs.Services {
@@ -10,6 +11,8 @@ namespace Stubs.Services {
     static readonly ConcurrentQueue<Entry> queue = new ConcurrentQueue<Entry>();
     static readonly object hook_lock = new object();
     static bool is_hooked;
+    static readonly object flight_lock = new object();
+    static int in_flight;
     static int generation_value;
 
     struct Entry {
@@ -49,10 +52,39 @@ namespace Stubs.Services {
       }
     }
 
+    // Own: work under way on another thread (a request sent). Until it ends, each frame waits for
+    // it in real time (at most max_wait_seconds), so its answer comes in the next frame however
+    // long the other side took, as the loop's time is its own.
+    public static void BeginWork() {
+      lock (flight_lock) {
+        in_flight++;
+      }
+      EnsureHooked();
+    }
+
+    public static void EndWork() {
+      lock (flight_lock) {
+        in_flight--;
+        Monitor.PulseAll(flight_lock);
+      }
+    }
+
+    const double max_wait_seconds = 30.0;
+
+    static void WaitForWork() {
+      DateTime until = DateTime.UtcNow.AddSeconds(max_wait_seconds);
+      lock (flight_lock) {
+        while (in_flight > 0 && DateTime.UtcNow < until) {
+          Monitor.Wait(flight_lock, until - DateTime.UtcNow);
+        }
+      }
+    }
+
     // Runs what was queued before this frame; what those actions post waits for the next frame.
     // The first exception thrown goes on to the loop (which logs or rethrows it, as set there)
     // after the rest have run; later ones are logged.
     static void Drain(float delta_time, float unscaled_delta_time) {
+      WaitForWork();
       ExceptionDispatchInfo first_failure = null;
       int count = queue.Count;
       for (int i = 0; i < count; i++) {

@@ -141,6 +141,7 @@ namespace UnityEngine.Networking {
 
       int generation = ServiceQueue.generation;
       int timeout_seconds = timeout;
+      ServiceQueue.BeginWork();
       Task.Run(async () => {
         long code = 0;
         byte[] body = null;
@@ -167,6 +168,7 @@ namespace UnityEngine.Networking {
           }
         }
         ServiceQueue.Post(generation, () => Finish(code, body, failure));
+        ServiceQueue.EndWork();
       });
       return operation;
     }

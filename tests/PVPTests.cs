@@ -1,0 +1,145 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Host;
+using Stubs.GameServer;
+using UnityEngine;
+using Xunit;
+using static CampaignBattleTests;
+using static HostTests;
+
+/// <summary>
+/// Player versus player through the host's scenes and the game server stand-in it starts: the
+/// lobby, retreat, a fight, the leaderboards and a server error.
+/// </summary>
+[Collection("engine")]
+public class PVPTests {
+  // A returning player who has won battle (1, 4), on the main menu that opens PvP to them.
+  static Game StartPVPPlayer(DataDir dir) {
+    Game game = StartReturningPlayer(dir);
+    WarUtil.GetProfile().CompleteCampaignNode(new BattleID(1, 4).Encode(), 0);
+    game.Run("tap campaign_button");
+    WaitForScreen(game, "campaign", 5f);
+    game.Run("tap back_button");
+    WaitForScreen(game, "main_menu", 5f);
+    game.Run("wait 1");
+    return game;
+  }
+
+  static void EnterLobby(Game game) {
+    Assert.Contains("tapped pvp_button", game.Run("tap pvp_button"));
+    WaitForScreen(game, "pvp", 5f);
+    game.Run("wait 3");
+  }
+
+  // The opponent the lobby offers, as it shows them; one of the server's players.
+  static string Offered(Game game) {
+    string name = Regex.Match(game.Run("look"), "opponent_name \"(.*)\"").Groups[1].Value;
+    Assert.Contains(name, game.server.players().Where(p => p.user_id != Social.localUser.id).Select(p => p.name));
+    return name;
+  }
+
+  static PlayerRecord Me(Game game) {
+    return game.server.find_player(Social.localUser.id);
+  }
+
+  [Fact]
+  public void SigningInShowsTheLobbyWithTheServersFigures() {
+    using DataDir dir = new DataDir();
+    using Game game = StartPVPPlayer(dir);
+    EnterLobby(game);
+
+    string lobby = game.Run("look");
+    Assert.Contains("PVP_TUTORIAL", lobby);
+    Assert.Contains("sr_text \"" + Me(game).skill_rating + "\"", lobby);
+    Offered(game);
+    Assert.Contains("value_text \"5/5\"", lobby);
+    Assert.Equal(WarUtil.GetProfile().data.deck.Select(e => new CardInstance(e).def_id), Me(game).deck);
+  }
+
+  [Fact]
+  public void RetreatCostsTenGoldAndIsRefusedWithLess() {
+    using DataDir dir = new DataDir();
+    using Game game = StartPVPPlayer(dir);
+    WarProfileModel profile = WarUtil.GetProfile();
+    profile.AddGold(15 - profile.data.gold);
+    EnterLobby(game);
+    game.Run("tap paper");
+    string first = Offered(game);
+
+    game.Run("tap retreat_button");
+    game.Run("wait 2");
+    Assert.NotEqual(first, Offered(game));
+    Assert.Equal(5, profile.data.gold);
+
+    int calls = game.server.calls().Length;
+    game.Run("tap retreat_button");
+    game.Run("wait 2");
+    Assert.Equal(calls, game.server.calls().Length);
+    Assert.Equal(5, profile.data.gold);
+  }
+
+  [Fact]
+  public void AFightToTheEndBringsTheNewRatingAndTheGold() {
+    using DataDir dir = new DataDir();
+    using Game game = StartPVPPlayer(dir);
+    WarProfileModel profile = WarUtil.GetProfile();
+    EnterLobby(game);
+    game.Run("tap paper");
+    int gold = profile.data.gold;
+
+    game.Run("tap fight_button");
+    game.Run("wait 1");
+    Assert.Equal(4, profile.data.pvp_energy);
+    GameRecord record = game.server.games().Last();
+    LocalGameModel model = (LocalGameModel)Battle().game_view.model;
+    Assert.Equal(record.opponent_deck.OrderBy(id => id), model.player_1_deck.GetCards().Select(c => c.def.id).OrderBy(id => id));
+    PlayOut(game);
+    game.Run("wait 4");
+
+    record = game.server.games().Single(g => g.game_id == record.game_id);
+    Assert.True(record.moves_sent);
+    Assert.Contains(record.result, new[] { "W", "L", "D" });
+    Assert.Equal(record.player_rating_after, Me(game).skill_rating);
+    Assert.NotEqual(record.player_rating_before, record.player_rating_after);
+    Assert.Contains("sr_text \"" + record.player_rating_after + "\"", game.Run("look"));
+    Assert.True(profile.data.gold >= gold + 17);
+  }
+
+  [Fact]
+  public void TheLeaderboardsPageAndListThePlayersOwnRow() {
+    using DataDir dir = new DataDir();
+    using Game game = StartPVPPlayer(dir);
+    EnterLobby(game);
+    game.Run("tap paper");
+
+    game.Run("tap leaderboards_button");
+    // A page loads a second after it was picked, on the clock.
+    Thread.Sleep(1100);
+    game.Run("wait 1");
+    string board = game.Run("look");
+    Assert.Contains("title \"SR_ALL_TIME_TITLE\"", board);
+    Assert.Contains("username \"" + game.server.players().OrderByDescending(p => p.skill_rating).First().name + "\"", board);
+    Assert.Contains("username \"" + Me(game).name + "\"", board);
+
+    game.Run("tap next_button");
+    Thread.Sleep(1100);
+    game.Run("wait 1");
+    Assert.Contains("title \"SR_DELTA_WEEKLY_TITLE\"", game.Run("look"));
+    Assert.Equal(2, game.server.calls().Count(c => c == "get_leaderboard"));
+  }
+
+  [Fact]
+  public void AServerErrorShowsTheErrorDialogAndReturnsToTheMenu() {
+    using DataDir dir = new DataDir();
+    using Game game = StartPVPPlayer(dir);
+    game.server.maintenance_mode = true;
+
+    game.Run("tap pvp_button");
+    game.Run("wait 3");
+    string shown = game.Run("look");
+    Assert.Contains("error_dialog", shown);
+    Assert.Contains("ERROR_" + ErrorID.MAINTENANCE_MODE, shown);
+    Assert.Equal("main_menu", game.CurrentScreen());
+  }
+}
