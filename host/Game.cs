@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using I2.Loc;
@@ -97,6 +98,12 @@ namespace Host {
       }
       // The host HTTPDaddy's address names.
       UnityEngine.Networking.UnityWebRequest.host_overrides["game-server.example"] = server.address;
+
+      // A start is a new process to the game: the billing store it kept from an earlier start
+      // in this process is forgotten, so the new root's handler registers again.
+      foreach (string field in new[] { "store_controller", "store_extension_provider" }) {
+        typeof(IAPHandler).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+      }
 
       new World().Start();
       EngineLoop.RunFor(settle_seconds);

@@ -71,6 +71,7 @@ namespace Host {
       e["BattleDialog.overlay"] = new[] { typeof(Button) };
       e["LeaderboardDialog.overlay"] = new[] { typeof(Button) };
       e["LeaderboardDialog.row_container"] = new[] { typeof(ScrollRect) };
+      e["Dialog.content"] = new[] { typeof(Image) };
       e["packs_tab_content"] = new[] { typeof(CanvasGroup) };
       e["currency_tab_content"] = new[] { typeof(CanvasGroup) };
       e["scrollbar"] = new[] { typeof(CanvasGroup) };
@@ -282,7 +283,7 @@ namespace Host {
         }
       };
       p["proxy_list_item"] = go => {
-        Filler.Child("level_stars", go.transform, new[] { typeof(UILevelStars) });
+        filler.Fill(Filler.Child("level_stars", go.transform, new[] { typeof(UILevelStars) }).GetComponent<UILevelStars>());
       };
     }
 

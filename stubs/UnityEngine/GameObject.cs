@@ -217,13 +217,13 @@ namespace UnityEngine {
       }
     }
 
-    // The object it is called on is always searched, as Unity does; inactive children only
-    // with include_inactive.
+    // The object it is called on is always searched, as Unity does; children switched off
+    // (with their own) only with include_inactive.
     internal static Component find_in_children(GameObject go, Type type, bool include_inactive) {
       Component own = go.GetComponent(type);
       if (own != null) return own;
       foreach (Transform child in go.transform_field.children) {
-        if (!include_inactive && !child.game_object.activeInHierarchy) continue;
+        if (!include_inactive && !child.game_object.activeSelf) continue;
         Component c = find_in_children(child.game_object, type, include_inactive);
         if (c != null) return c;
       }
