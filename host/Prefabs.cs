@@ -40,6 +40,7 @@ namespace Host {
       { "skill_list_item", new[] { typeof(InterstitialSkillDetailListElement) } },
       { "achievement_banner", new[] { typeof(AchievementNotification) } },
       { "achievement_list_dialog", new[] { typeof(AchievementsListDialog) } },
+      { "achievement_list_item", new[] { typeof(AchievementListItem), typeof(Image) } },
       { "banner_item", new[] { typeof(BundleBannerItem), typeof(Image), typeof(PPButton), typeof(CanvasGroup) } },
       { "store_list_item", new[] { typeof(StoreListItem), typeof(Image) } },
       { "card_list_item", new[] { typeof(CardListItem), typeof(Image) } },

@@ -66,7 +66,7 @@ namespace Host {
       e["pvp_button"] = new[] { typeof(AnimatedImage) };
       e["store_button"] = new[] { typeof(AnimatedImage) };
       e["retreat_button"] = new[] { typeof(AnimatedImage) };
-      e["inventory_container"] = new[] { typeof(GridLayoutGroup) };
+      e["CardManagement.inventory_container"] = new[] { typeof(GridLayoutGroup) };
       e["inventory_sort_button"] = new[] { typeof(TextMeshProUGUI) };
       e["BattleDialog.overlay"] = new[] { typeof(Button) };
       e["LeaderboardDialog.overlay"] = new[] { typeof(Button) };
@@ -185,7 +185,21 @@ namespace Host {
           }
         }
       };
+      // The pack list's heading comes before the packs (the tutorials point at its second child,
+      // the gold pack).
+      s[typeof(PackList)] = c => Filler.Child("heading", c.transform, new[] { typeof(RectTransform) });
+      // The buy button of a store list item, as the pack tutorial finds it.
+      s[typeof(StoreListItem)] = c => ((StoreListItem)c).purchase_button.name = "buy_button";
       s[typeof(IAPInterstitial)] = c => label(((IAPInterstitial)c).sticker.transform, "price");
+      // The ad limit's note shows only once the limit is reached.
+      s[typeof(OutOfEnergyDialog)] = c => ((OutOfEnergyDialog)c).limit_text.gameObject.SetActive(false);
+      // Each reward shows its amount on a label inside its container.
+      s[typeof(RewardsList)] = c => {
+        RewardsList rewards = (RewardsList)c;
+        foreach (RectTransform container in new[] { rewards.gold_container, rewards.gunpowder_container, rewards.gems_container, rewards.card_container }) {
+          label(container, "amount");
+        }
+      };
       s[typeof(LeaderboardDialog)] = c => {
         foreach (string name in new[] { "rank", "username", "value" }) {
           label(((LeaderboardDialog)c).player_entry_row, name);
@@ -271,7 +285,7 @@ namespace Host {
       };
       // The pointer's arrow and the arrow animations it switches between by name.
       p["tutorial_pointer"] = go => {
-        Filler.Child("arrow", go.transform, new[] { typeof(Image), typeof(AnimatedImage) });
+        filler.Fill(Filler.Child("arrow", go.transform, new[] { typeof(Image), typeof(AnimatedImage) }).GetComponent<AnimatedImage>());
         TutorialPointer pointer = go.GetComponent<TutorialPointer>();
         pointer.animations = new List<FrameList>();
         foreach (string name in new[] { "tap", "tap_and_hold" }) {
@@ -552,18 +566,19 @@ namespace Host {
 
     void BuildCards(GameObject scene, Transform canvas) {
       CardManagement cards = scene.AddComponent<CardManagement>();
-      // The deck: one slot per rank (2 to 14) in a scroll view.
-      GameObject deck_view = Filler.Child("deck_view", canvas, new[] { typeof(ScrollRect) });
+      // The deck: one slot per rank (2 to 14) in the "content" of a scroll view named
+      // "deck_container", as the packs tutorial finds them.
+      GameObject deck_view = Filler.Child("deck_container", canvas, new[] { typeof(ScrollRect) });
       size(deck_view, 302f, 120f);
-      cards.deck_container = (RectTransform)Filler.Child("deck_container", deck_view.transform, Type.EmptyTypes).transform;
+      cards.deck_container = (RectTransform)Filler.Child("content", deck_view.transform, Type.EmptyTypes).transform;
       size(cards.deck_container.gameObject, 302f, 120f);
       for (int rank = 2; rank <= 14; rank++) {
         prefabs.BuildInto("empty_list_item", cards.deck_container);
       }
-      // The inventory: a grid of pages, as many rows as fit its view.
-      GameObject inventory_view = Filler.Child("inventory_view", canvas, new[] { typeof(ScrollRect) });
+      // The inventory: a grid of pages, as many rows as fit its view ("inventory_container").
+      GameObject inventory_view = Filler.Child("inventory_container", canvas, new[] { typeof(ScrollRect) });
       size(inventory_view, 302f, 300f);
-      cards.inventory_container = (RectTransform)Filler.Child("inventory_container", inventory_view.transform, new[] { typeof(GridLayoutGroup) }).transform;
+      cards.inventory_container = (RectTransform)Filler.Child("content", inventory_view.transform, new[] { typeof(GridLayoutGroup) }).transform;
       filler.Fill(cards, canvas);
       Part<HUD>("hud", canvas);
     }

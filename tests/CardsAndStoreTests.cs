@@ -96,13 +96,13 @@ public class CardsAndStoreTests {
     Profile().AddGold(100 - Profile().data.gold);
     Open(game, "store");
 
-    game.Run("tap purchase_button");
+    game.Run("tap buy_button");
     game.Run("wait 3");
     Assert.Equal(0, Profile().data.gold);
     Assert.NotEmpty(Profile().data.card_inventory);
     int cards = Profile().data.card_inventory.Count;
 
-    game.Run("tap purchase_button");
+    game.Run("tap buy_button");
     game.Run("wait 3");
     Assert.Equal(cards, Profile().data.card_inventory.Count);
     Assert.Contains("currency_list", game.Run("look"));
@@ -116,7 +116,7 @@ public class CardsAndStoreTests {
     game.Run("tap currency_tab");
     game.Run("wait 2");
 
-    game.Run("tap purchase_button");
+    game.Run("tap buy_button");
     game.Run("wait 2");
     Assert.Equal(0, Profile().data.gems);
     Assert.DoesNotContain("blocker (blocking)", game.Run("look"));
@@ -133,7 +133,8 @@ public class CardsAndStoreTests {
 
     UnityPurchasing.test_paid = true;
     try {
-      game.Run("tap buy_button");
+      // The dialog's, after the three packs' buttons.
+      game.Run("tap buy_button 4");
       game.Run("wait 4");
     } finally {
       UnityPurchasing.test_paid = false;
@@ -141,5 +142,33 @@ public class CardsAndStoreTests {
     Assert.Equal((110, 20, true), (Profile().data.gems, Profile().data.gunpowder, Profile().data.has_gold_doubler));
     Assert.Contains(Profile().data.card_inventory, c => Pretty(c) == "4B_SISTER_MERCY_1");
     Assert.True(Profile().data.card_inventory.Count > 1);
+  }
+
+  [Fact]
+  public void ThePacksAndPowderTutorialLeadsThroughBuyingEquippingBurningAndUpgrading() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    Profile().data.has_completed_gameplay_tut = true;
+    Profile().CompleteCampaignNode(new BattleID(0, 0).Encode(), 0);
+    Profile().AddGold(100);
+    Profile().AddGunpowder(3);
+    Open(game, "campaign");
+    Assert.Contains("PACKS_AND_POWDER_TUT_0", game.Run("look"));
+
+    // The pointer leads back to the menu, into the store to buy the gold pack, then to the cards.
+    foreach (string step in new[] { "tap paper", "tap back_button", "tap store_button", "tap buy_button", "tap back_button", "tap cards_button" }) {
+      game.Run(step);
+      game.Run("wait 4");
+    }
+    long bought = Profile().data.card_inventory.Single();
+    // Equip the bought card, burn the card it replaced, upgrade the deck's three.
+    foreach (string step in new[] { "tap card_list_item 14", "hold card_list_item 14", "tap burn_button", "tap burn_button", "hold card_list_item 2", "tap upgrade_button", "tap confirm_button" }) {
+      game.Run(step);
+      game.Run("wait 2");
+    }
+    Assert.Contains(bought, Profile().data.deck);
+    Assert.Empty(Profile().data.card_inventory);
+    Assert.Contains(Profile().data.deck, c => Pretty(c) == "3R_PRIVATE_LONGSHOT_2");
+    Assert.True(Profile().data.has_completed_packs_and_powder_tut);
   }
 }

@@ -141,5 +141,9 @@ public class PVPTests {
     Assert.Contains("error_dialog", shown);
     Assert.Contains("ERROR_" + ErrorID.MAINTENANCE_MODE, shown);
     Assert.Equal("main_menu", game.CurrentScreen());
+    Assert.Contains(UnityEngine.Analytics.Analytics.sent_events, e => e.name == "error_dialog" && e.data["error_id"].ToString() == "ERROR_MAINTENANCE_MODE");
+    game.Run("tap error_dialog");
+    game.Run("wait 1");
+    Assert.DoesNotContain("error_dialog", game.Run("look"));
   }
 }
