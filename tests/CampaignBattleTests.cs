@@ -16,6 +16,22 @@ public class CampaignBattleTests {
     return Object.FindObjectOfType<PlayScene>();
   }
 
+  // A returning player with these battles of the first map won, on the campaign map.
+  static Game StartWithWins(DataDir dir, int won) {
+    Game game = StartReturningPlayer(dir);
+    for (int i = 0; i < won; i++) {
+      WarUtil.GetProfile().CompleteCampaignNode(new BattleID(0, i).Encode(), 0);
+    }
+    OpenCampaign(game);
+    return game;
+  }
+
+  static void OpenCampaign(Game game) {
+    game.Run("tap campaign_button");
+    WaitForScreen(game, "campaign", 5f);
+    game.Run("wait 1");
+  }
+
   // Opens the node's battle dialog from the campaign map and fights.
   static void Fight(Game game, int node) {
     Assert.Contains("tapped node", game.Run("tap node " + node));
@@ -82,9 +98,7 @@ public class CampaignBattleTests {
     WarProfileModel profile = WarUtil.GetProfile();
     profile.CompleteCampaignNode(new BattleID(0, 0).Encode(), 0);
     profile.AddEnergy(-profile.data.energy);
-    game.Run("tap campaign_button");
-    WaitForScreen(game, "campaign", 5f);
-    game.Run("wait 1");
+    OpenCampaign(game);
 
     // A won battle costs energy the second time.
     Fight(game, 1);
@@ -96,12 +110,8 @@ public class CampaignBattleTests {
   [Fact]
   public void ForfeitingFromThePauseDialogLeavesTheBattleUnwon() {
     using DataDir dir = new DataDir();
-    using Game game = StartReturningPlayer(dir);
+    using Game game = StartWithWins(dir, 1);
     WarProfileModel profile = WarUtil.GetProfile();
-    profile.CompleteCampaignNode(new BattleID(0, 0).Encode(), 0);
-    game.Run("tap campaign_button");
-    WaitForScreen(game, "campaign", 5f);
-    game.Run("wait 1");
 
     // A later battle: the profile's deck against the node's mastery deck.
     CampaignNode node = Object.FindObjectOfType<CampaignView>().campaign_model.maps[0].nodes[1];
@@ -127,14 +137,8 @@ public class CampaignBattleTests {
   [Fact]
   public void ABattleWithAConditionRunsItsTutorialOnce() {
     using DataDir dir = new DataDir();
-    using Game game = StartReturningPlayer(dir);
+    using Game game = StartWithWins(dir, 3);
     WarProfileModel profile = WarUtil.GetProfile();
-    for (int i = 0; i < 3; i++) {
-      profile.CompleteCampaignNode(new BattleID(0, i).Encode(), 0);
-    }
-    game.Run("tap campaign_button");
-    WaitForScreen(game, "campaign", 5f);
-    game.Run("wait 1");
 
     // The fourth battle is muddy: the tutorial explains it in the dialog, then in the battle it
     // holds play until the player has looked at the battle info.
@@ -168,22 +172,14 @@ public class CampaignBattleTests {
   [Fact]
   public void TheCompassLeadsOnOnlyOnceTheMapsLastBattleIsWon() {
     using DataDir dir = new DataDir();
-    using Game game = StartReturningPlayer(dir);
+    using Game game = StartWithWins(dir, 4);
     WarProfileModel profile = WarUtil.GetProfile();
-    for (int i = 0; i < 4; i++) {
-      profile.CompleteCampaignNode(new BattleID(0, i).Encode(), 0);
-    }
-    game.Run("tap campaign_button");
-    WaitForScreen(game, "campaign", 5f);
-    game.Run("wait 1");
     Assert.Contains("n_button [button, off]", game.Run("look"));
     game.Run("tap back_button");
     WaitForScreen(game, "main_menu", 5f);
 
     profile.CompleteCampaignNode(new BattleID(0, 4).Encode(), 0);
-    game.Run("tap campaign_button");
-    WaitForScreen(game, "campaign", 5f);
-    game.Run("wait 1");
+    OpenCampaign(game);
     Assert.Contains("tapped n_button", game.Run("tap n_button"));
     game.Run("wait 3");
     string map_2 = game.Run("look");
