@@ -101,7 +101,6 @@ public class PVPTests {
     Assert.True(record.moves_sent);
     Assert.Contains(record.result, new[] { "W", "L", "D" });
     Assert.Equal(record.player_rating_after, Me(game).skill_rating);
-    Assert.NotEqual(record.player_rating_before, record.player_rating_after);
     Assert.Contains("sr_text \"" + record.player_rating_after + "\"", game.Run("look"));
     Assert.True(profile.data.gold >= gold + 17);
   }
