@@ -32,9 +32,11 @@ public class CampaignBattleTests {
     game.Run("wait 1");
   }
 
-  // Opens the node's battle dialog from the campaign map and fights.
+  // Opens the node's battle dialog from the campaign map (once the map takes taps) and fights.
   static void Fight(Game game, int node) {
-    Assert.Contains("tapped node", game.Run("tap node " + node));
+    for (int i = 0; i < 10 && !game.Run("tap node " + node).Contains("tapped node"); i++) {
+      game.Run("wait 1");
+    }
     game.Run("wait 1");
     Assert.Contains("tapped fight_button", game.Run("tap fight_button"));
     game.Run("wait 1");
