@@ -47,8 +47,9 @@ public class CampaignBattleTests {
   internal static void PlayOut(Game game) {
     for (int i = 0; i < 600 && Battle() != null; i++) {
       game.Run("tap paper");
-      GameView view = Battle().game_view;
-      if (view.model.current_player_idx == 0 && view.model.player_0_drawn.GetNumCards() > 0) {
+      PlayScene scene = Battle();
+      GameView view = scene != null ? scene.game_view : null;
+      if (view != null && view.model.current_player_idx == 0 && view.model.player_0_drawn.GetNumCards() > 0) {
         List<CardView> drawn = new[] { view.drawn_view.slot_0, view.drawn_view.slot_1, view.drawn_view.slot_2 }
           .Where(slot => slot.childCount > 0).Select(slot => slot.GetChild(0).GetComponent<CardView>()).ToList();
         int best = drawn.IndexOf(drawn.OrderByDescending(c => c.model.def.rank).First());
