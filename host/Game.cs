@@ -590,7 +590,7 @@ namespace Host {
         print(name + " is covered: the game is busy");
         return;
       }
-      bool done;
+      bool done = false;
       PPToggle toggle = go.GetComponent<PPToggle>();
       PPButton pp_button = go.GetComponent<PPButton>();
       Button button = go.GetComponent<Button>();
@@ -601,27 +601,12 @@ namespace Host {
       } else if (button != null) {
         done = button.press();
       } else if (PPTouchKit.listeners.Contains(go) && go.GetComponent<IPointerClickHandler>() == null) {
-        done = touch_kit_tap(go);
+        // The touch kit's own touches arrive in a frame's update, after the frame's Start calls.
+        in_frame(() => done = PPTouchKit.tap(go));
       } else {
         done = EventSystem.current.send_click(go);
       }
       print(done ? "tapped " + name : name + " does not respond");
-    }
-
-    // Down, up and click sent to that registered object, as the touch kit sends them to the
-    // objects under a finger (the objects of one name, such as cards, are told apart here).
-    // They arrive in a frame's update, as the touch kit's do, after the frame's Start calls.
-    static bool touch_kit_tap(GameObject go) {
-      TKTouch touch = new TKTouch(0) { tapCount = 1 };
-      in_frame(() => {
-        go.SendMessage("PPOnPointerDown", touch, SendMessageOptions.DontRequireReceiver);
-        touch.phase = TouchPhase.Ended;
-        if (go != null) {
-          go.SendMessage("PPOnPointerUp", touch, SendMessageOptions.DontRequireReceiver);
-          go.SendMessage("PPOnPointerClick", touch, SendMessageOptions.DontRequireReceiver);
-        }
-      });
-      return true;
     }
 
     // Runs the next frame with action done after its Update.
@@ -660,16 +645,9 @@ namespace Host {
         return;
       }
       if (PPTouchKit.listeners.Contains(go) && go.GetComponent<IPointerDownHandler>() == null) {
-        // Down now, up after the hold, no click: sent to this object, as the touch kit sends them.
-        TKTouch touch = new TKTouch(0) { tapCount = 1 };
-        in_frame(() => go.SendMessage("PPOnPointerDown", touch, SendMessageOptions.DontRequireReceiver));
+        in_frame(() => PPTouchKit.hold_down(go));
         EngineLoop.RunFor(hold_seconds);
-        touch.phase = TouchPhase.Ended;
-        in_frame(() => {
-          if (go != null) {
-            go.SendMessage("PPOnPointerUp", touch, SendMessageOptions.DontRequireReceiver);
-          }
-        });
+        in_frame(() => PPTouchKit.release(go));
       } else {
         PointerEventData data = new PointerEventData(EventSystem.current);
         GameObject pressed = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);

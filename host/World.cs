@@ -66,7 +66,7 @@ namespace Host {
       e["pvp_button"] = new[] { typeof(AnimatedImage) };
       e["store_button"] = new[] { typeof(AnimatedImage) };
       e["retreat_button"] = new[] { typeof(AnimatedImage) };
-      e["CardManagement.inventory_container"] = new[] { typeof(GridLayoutGroup) };
+      e["inventory_container"] = new[] { typeof(GridLayoutGroup) };
       e["inventory_sort_button"] = new[] { typeof(TextMeshProUGUI) };
       e["BattleDialog.overlay"] = new[] { typeof(Button) };
       e["LeaderboardDialog.overlay"] = new[] { typeof(Button) };

@@ -32,8 +32,6 @@ public class PPTouchKit : MonoBehaviour
 
     Dictionary<int, Press> presses = new Dictionary<int, Press>();
 
-    static Dictionary<string, GameObject> hook_holds = new Dictionary<string, GameObject>();
-
     public static void RegisterForEvents(GameObject go)
     {
         if (!listeners.Contains(go))
@@ -206,24 +204,15 @@ public class PPTouchKit : MonoBehaviour
         return WorldToScreen(go.transform.position);
     }
 
-    // --- Own hooks for the host: touches sent straight to a registered object by name ---
+    // --- Own hooks for the host: touches sent straight to one registered object ---
 
     /// <summary>
-    /// The first active registered object of that name, or null.
+    /// Down, up and click sent to that object, wherever it lies (objects of one name, such as
+    /// cards, are told apart by the caller). True when it is a registered one.
     /// </summary>
-    public static GameObject find_listener(string name)
+    public static bool tap(GameObject go)
     {
-        return listeners.Find(go => go != null && go.activeInHierarchy && go.name == name);
-    }
-
-    /// <summary>
-    /// Down, up and click sent to the named registered object, wherever it lies. True when there
-    /// was one.
-    /// </summary>
-    public static bool tap(string name)
-    {
-        GameObject go = find_listener(name);
-        if (go == null)
+        if (!listeners.Contains(go))
         {
             return false;
         }
@@ -237,41 +226,32 @@ public class PPTouchKit : MonoBehaviour
     }
 
     /// <summary>
-    /// The start of a hold: down sent to the named registered object. release sends the up.
-    /// True when there was one.
+    /// The start of a hold: down sent to that object. release sends the up. True when it is a
+    /// registered one.
     /// </summary>
-    public static bool hold_down(string name)
+    public static bool hold_down(GameObject go)
     {
-        GameObject go = find_listener(name);
-        if (go == null)
+        if (!listeners.Contains(go))
         {
             return false;
         }
-        hook_holds[name] = go;
         Send(new List<GameObject> { go }, "PPOnPointerDown", HookTouch(go));
         return true;
     }
 
     /// <summary>
     /// The end of a hold begun by hold_down: up, and no click, sent to the object that got the
-    /// down. True when one was held.
+    /// down, unless it is gone.
     /// </summary>
-    public static bool release(string name)
+    public static void release(GameObject go)
     {
-        GameObject go;
-        if (!hook_holds.TryGetValue(name, out go))
-        {
-            return false;
-        }
-        hook_holds.Remove(name);
         if (go == null)
         {
-            return false;
+            return;
         }
         TKTouch touch = HookTouch(go);
         touch.phase = TouchPhase.Ended;
         Send(new List<GameObject> { go }, "PPOnPointerUp", touch);
-        return true;
     }
 
     static TKTouch HookTouch(GameObject go)
