@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using I2.Loc;
@@ -14,7 +13,7 @@ using UnityEngine.UI;
 namespace Host {
   /// <summary>
   /// The game as the Unity player would run it, headless: Boot builds the first scene and starts
-  /// the player loop; Run carries out one typed command (tap, hold, swipe, wait, look, quit) and
+  /// the player loop; Run carries out one typed command (tap, hold, swipe, key, wait, look, quit) and
   /// lets the loop run a little after it. Both return what they printed, the game's own log lines
   /// included.
   /// </summary>
@@ -40,6 +39,7 @@ namespace Host {
       "  tap              tap the screen\n" +
       "  hold NAME [N]    press it and keep the finger down 0.6 s\n" +
       "  swipe NAME [N] down  swipe from it downwards\n" +
+      "  key NAME         press a key (escape, a)\n" +
       "  wait SECONDS     let the game run\n" +
       "  look             show the screen\n" +
       "  quit             stop";
@@ -98,12 +98,6 @@ namespace Host {
       }
       // The host HTTPDaddy's address names.
       UnityEngine.Networking.UnityWebRequest.host_overrides["game-server.example"] = server.address;
-
-      // A start is a new process to the game: the billing store it kept from an earlier start
-      // in this process is forgotten, so the new root's handler registers again.
-      foreach (string field in new[] { "store_controller", "store_extension_provider" }) {
-        typeof(IAPHandler).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-      }
 
       new World().Start();
       EngineLoop.RunFor(settle_seconds);
@@ -180,6 +174,13 @@ namespace Host {
             string[] target = new string[words.Length - 1];
             Array.Copy(words, target, target.Length);
             Swipe(target_name(target), target_index(target));
+            break;
+          case "key":
+            if (words.Length != 2) {
+              print("key NAME");
+              break;
+            }
+            Key(words[1]);
             break;
           case "wait":
             float seconds;
@@ -578,8 +579,9 @@ namespace Host {
     // --- The commands ---
 
     /// <summary>
-    /// Presses the named object as a finger would: a button is pressed, another touchable object
-    /// gets a click through the event system or the game's own touch kit.
+    /// Presses the named object as a finger would: a button or another object with a click handler
+    /// gets a click through the event system, an object of the game's own touch kit a touch down
+    /// at its place on the screen and up the next frame.
     /// </summary>
     public void Tap(string name, int index = 1) {
       GameObject go = find_target(name, index);
@@ -590,34 +592,56 @@ namespace Host {
         print(name + " is covered: the game is busy");
         return;
       }
-      bool done = false;
-      PPToggle toggle = go.GetComponent<PPToggle>();
-      PPButton pp_button = go.GetComponent<PPButton>();
-      Button button = go.GetComponent<Button>();
-      if (toggle != null) {
-        done = toggle.press();
-      } else if (pp_button != null) {
-        done = pp_button.press();
-      } else if (button != null) {
-        done = button.press();
-      } else if (PPTouchKit.listeners.Contains(go) && go.GetComponent<IPointerClickHandler>() == null) {
-        // The touch kit's own touches arrive in a frame's update, after the frame's Start calls.
-        in_frame(() => done = PPTouchKit.tap(go));
+      bool done = true;
+      if (is_touch_kit(go, go.GetComponent<IPointerClickHandler>())) {
+        touch(go, TouchPhase.Began);
+        touch(go, TouchPhase.Ended);
       } else {
-        done = EventSystem.current.send_click(go);
+        Selectable selectable = go.GetComponent<Selectable>();
+        in_frame(() => {
+          done = selectable != null ? selectable.isActiveAndEnabled && selectable.IsInteractable() : true;
+          done = EventSystem.current.send_click(go) && done;
+        });
       }
       print(done ? "tapped " + name : name + " does not respond");
     }
 
-    // Runs the next frame with action done after its Update.
+    static bool is_touch_kit(GameObject go, object handler) {
+      return PPTouchKit.listeners.Contains(go) && handler == null;
+    }
+
+    // Runs the next frame with action done where the frame's input is handled: after its Start
+    // calls, before its Update.
     static void in_frame(Action action) {
-      Action<float, float> handler = null;
-      handler = (dt, udt) => {
-        EngineLoop.after_update -= handler;
+      Action handler = null;
+      handler = () => {
+        EngineLoop.before_update -= handler;
         action();
       };
-      EngineLoop.after_update += handler;
+      EngineLoop.before_update += handler;
       EngineLoop.Step();
+    }
+
+    // One frame with a finger at the object's place on the screen, in that phase.
+    static void touch(GameObject go, TouchPhase phase) {
+      Input.feed_touches(new Touch { fingerId = 0, position = screen_point(go), phase = phase, tapCount = 1 });
+      EngineLoop.Step();
+    }
+
+    // Where the object lies on the screen: the middle of its collider seen through the main
+    // camera, else of its rectangle.
+    static Vector2 screen_point(GameObject go) {
+      BoxCollider2D box = go.GetComponent<BoxCollider2D>();
+      RectTransform rt = go.transform as RectTransform;
+      if (box == null && rt != null) {
+        Vector3[] corners = new Vector3[4];
+        rt.GetWorldCorners(corners);
+        return (Vector2)(corners[0] + corners[2]) / 2f;
+      }
+      Transform t = go.transform;
+      Vector3 world = box == null ? t.position : t.position + t.rotation * Vector3.Scale(t.lossyScale, new Vector3(box.offset.x, box.offset.y, 0f));
+      Vector3 p = Camera.main != null ? Camera.main.WorldToScreenPoint(world) : world;
+      return new Vector2(p.x, p.y);
     }
 
     /// <summary>
@@ -644,21 +668,38 @@ namespace Host {
         print(name + " is covered: the game is busy");
         return;
       }
-      if (PPTouchKit.listeners.Contains(go) && go.GetComponent<IPointerDownHandler>() == null) {
-        in_frame(() => PPTouchKit.hold_down(go));
-        EngineLoop.RunFor(hold_seconds);
-        in_frame(() => PPTouchKit.release(go));
+      if (is_touch_kit(go, go.GetComponent<IPointerDownHandler>())) {
+        touch(go, TouchPhase.Began);
+        for (float held = 0f; held < hold_seconds; held += EngineLoop.fixed_step) {
+          touch(go, TouchPhase.Stationary);
+        }
+        touch(go, TouchPhase.Ended);
       } else {
         PointerEventData data = new PointerEventData(EventSystem.current);
-        GameObject pressed = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
+        GameObject pressed = null;
+        in_frame(() => pressed = ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler));
         if (pressed == null) {
           print(name + " can't be held");
           return;
         }
         EngineLoop.RunFor(hold_seconds);
-        ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
+        in_frame(() => ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler));
       }
       print("held " + name);
+    }
+
+    /// <summary>
+    /// Presses the key for one frame.
+    /// </summary>
+    public void Key(string name) {
+      KeyCode key;
+      if (!Enum.TryParse(name, true, out key) || key == KeyCode.None) {
+        print("no key named " + name);
+        return;
+      }
+      Input.press_key(key);
+      EngineLoop.Step();
+      print("pressed " + name);
     }
 
     /// <summary>

@@ -23,20 +23,10 @@ public class PPButton : Selectable, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        press();
-    }
-
-    /// <summary>
-    /// Own hook (the host's `tap NAME`), as the Button stand-in has: raises onClick when the
-    /// button would take a click. True when it did.
-    /// </summary>
-    public bool press()
-    {
         if (!isActiveAndEnabled || !IsInteractable())
         {
-            return false;
+            return;
         }
         onClick.Invoke();
-        return true;
     }
 }

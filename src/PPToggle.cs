@@ -31,20 +31,10 @@ public class PPToggle : Selectable, IPointerClickHandler
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        press();
-    }
-
-    /// <summary>
-    /// Own hook (the host's `tap NAME`): flips isOn when the toggle would take a click. True when
-    /// it did.
-    /// </summary>
-    public bool press()
-    {
         if (!isActiveAndEnabled || !IsInteractable())
         {
-            return false;
+            return;
         }
         isOn = !isOn;
-        return true;
     }
 }

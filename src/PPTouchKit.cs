@@ -21,8 +21,6 @@ public class PPTouchKit : MonoBehaviour
     /// </summary>
     const float max_click_time = 0.5f;
 
-    const int hook_finger_id = 0;
-
     class Press
     {
         public TKTouch touch;
@@ -158,13 +156,6 @@ public class PPTouchKit : MonoBehaviour
         return cam != null ? cam.ScreenToWorldPoint(screen_pos) : (Vector3)screen_pos;
     }
 
-    static Vector2 WorldToScreen(Vector3 world_pos)
-    {
-        Camera cam = Camera.main;
-        Vector3 p = cam != null ? cam.WorldToScreenPoint(world_pos) : world_pos;
-        return new Vector2(p.x, p.y);
-    }
-
     static Rect ColliderRect(BoxCollider2D box)
     {
         Vector3 center = ColliderCenter(box);
@@ -187,79 +178,5 @@ public class PPTouchKit : MonoBehaviour
         float x = Mathf.Min(corners[0].x, corners[2].x);
         float y = Mathf.Min(corners[0].y, corners[2].y);
         return new Rect(x, y, Mathf.Max(corners[0].x, corners[2].x) - x, Mathf.Max(corners[0].y, corners[2].y) - y);
-    }
-
-    static Vector2 ScreenCenter(GameObject go)
-    {
-        BoxCollider2D box = go.GetComponent<BoxCollider2D>();
-        if (box != null)
-        {
-            return WorldToScreen(ColliderCenter(box));
-        }
-        RectTransform rt = go.transform as RectTransform;
-        if (rt != null)
-        {
-            return ScreenRect(rt).center;
-        }
-        return WorldToScreen(go.transform.position);
-    }
-
-    // --- Own hooks for the host: touches sent straight to one registered object ---
-
-    /// <summary>
-    /// Down, up and click sent to that object, wherever it lies (objects of one name, such as
-    /// cards, are told apart by the caller). True when it is a registered one.
-    /// </summary>
-    public static bool tap(GameObject go)
-    {
-        if (!listeners.Contains(go))
-        {
-            return false;
-        }
-        List<GameObject> target = new List<GameObject> { go };
-        TKTouch touch = HookTouch(go);
-        Send(target, "PPOnPointerDown", touch);
-        touch.phase = TouchPhase.Ended;
-        Send(target, "PPOnPointerUp", touch);
-        Send(target, "PPOnPointerClick", touch);
-        return true;
-    }
-
-    /// <summary>
-    /// The start of a hold: down sent to that object. release sends the up. True when it is a
-    /// registered one.
-    /// </summary>
-    public static bool hold_down(GameObject go)
-    {
-        if (!listeners.Contains(go))
-        {
-            return false;
-        }
-        Send(new List<GameObject> { go }, "PPOnPointerDown", HookTouch(go));
-        return true;
-    }
-
-    /// <summary>
-    /// The end of a hold begun by hold_down: up, and no click, sent to the object that got the
-    /// down, unless it is gone.
-    /// </summary>
-    public static void release(GameObject go)
-    {
-        if (go == null)
-        {
-            return;
-        }
-        TKTouch touch = HookTouch(go);
-        touch.phase = TouchPhase.Ended;
-        Send(new List<GameObject> { go }, "PPOnPointerUp", touch);
-    }
-
-    static TKTouch HookTouch(GameObject go)
-    {
-        TKTouch touch = new TKTouch(hook_finger_id);
-        touch.position = ScreenCenter(go);
-        touch.previousPosition = touch.position;
-        touch.tapCount = 1;
-        return touch;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,11 @@ public class HostTests {
 
   internal static Game Start(DataDir dir) {
     EngineLoop.Reset();
+    // A start in this process is a new process to the game: the billing store an earlier start
+    // kept is forgotten, so the new root's handler registers again.
+    foreach (string field in new[] { "store_controller", "store_extension_provider" }) {
+      typeof(IAPHandler).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+    }
     Game game = new Game();
     game.Boot(dir.path);
     return game;

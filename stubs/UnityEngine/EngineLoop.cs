@@ -22,6 +22,10 @@ namespace UnityEngine {
     // Raised each frame after Update and the coroutines, with (deltaTime, unscaledDeltaTime).
     public static event Action<float, float> after_update;
 
+    // Own: raised each frame after the Start calls, before FixedUpdate and Update: where the
+    // frame's input is handled, as Unity's input and event system do.
+    public static event Action before_update;
+
     // Raised at the end of Reset, for stand-ins to clear their own state.
     public static event Action on_reset;
 
@@ -42,6 +46,7 @@ namespace UnityEngine {
         guarded(op.tick);
       }
       run_starts();
+      if (before_update != null) guarded(before_update);
 
       fixed_accumulator += Time.deltaTime;
       while (fixed_accumulator + 1e-7 >= Time.fixedDeltaTime) {
@@ -85,7 +90,7 @@ namespace UnityEngine {
       }
     }
 
-    // Destroys every object, clears the loop's state and after_update subscribers, and resets
+    // Destroys every object, clears the loop's state and before_update and after_update subscribers, and resets
     // Time, Input, Screen, Application, AudioListener, Resources and scene registrations; then
     // raises on_reset.
     public static void Reset() {
@@ -102,6 +107,7 @@ namespace UnityEngine {
       pending_destroys.Clear();
       fixed_accumulator = 0;
       after_update = null;
+      before_update = null;
       Time.reset();
       Input.reset();
       Screen.reset();

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.EventSystems' EventSystem: holds the current event system and
 // "raycasts" a screen point against the UI graphics (nothing renders, so a hit is a plain rectangle
-// test). Own hooks let the host tap a screen point or click an object directly.
+// test). An own hook lets the host click an object directly.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -72,43 +72,11 @@ namespace UnityEngine.EventSystems {
       }
     }
 
-    // Own hook: a whole tap at a screen point, as a finger would make it. The topmost hit gets
-    // enter (up its hierarchy), down (the nearest handler up the hierarchy), then up to that same
-    // object, click when the click handler under the point is still that object, and exit.
-    // Returns the object that took the click, or null.
-    public GameObject tap_at(Vector2 screen_position) {
-      PointerEventData data = new PointerEventData(this);
-      data.position = screen_position;
-      data.pressPosition = screen_position;
-
-      GameObject over = top_hit(data);
-      if (over == null) {
-        return null;
-      }
-      send_up_chain(over, data, ExecuteEvents.pointerEnterHandler);
-      GameObject pressed = ExecuteEvents.ExecuteHierarchy(over, data, ExecuteEvents.pointerDownHandler);
-      if (pressed == null) {
-        pressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
-      }
-
-      GameObject over_on_release = top_hit(data);
-      if (pressed != null) {
-        ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerUpHandler);
-      }
-      GameObject clicked = null;
-      GameObject click_handler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over_on_release);
-      if (pressed != null && click_handler == pressed) {
-        data.clickCount = 1;
-        ExecuteEvents.Execute(pressed, data, ExecuteEvents.pointerClickHandler);
-        clicked = pressed;
-      }
-      send_up_chain(over, data, ExecuteEvents.pointerExitHandler);
-      return clicked;
-    }
-
-    // Own hook: the same sequence sent straight to target (and its parents for enter/exit and for
-    // finding the handlers), skipping the raycast, so whatever lies over it does not matter.
-    // True when a click handler took it.
+    // Own hook: a whole tap on target as a finger would make it, sent straight to target (and its
+    // parents for enter/exit and for finding the handlers), skipping the raycast, so whatever lies
+    // over it does not matter: enter, down (the nearest handler up the hierarchy), up to that same
+    // object, click when the click handler of target is still that object, and exit. True when a
+    // click handler took it.
     public bool send_click(GameObject target) {
       if (target == null) {
         return false;
@@ -133,17 +101,6 @@ namespace UnityEngine.EventSystems {
       }
       send_up_chain(target, data, ExecuteEvents.pointerExitHandler);
       return clicked;
-    }
-
-    GameObject top_hit(PointerEventData data) {
-      List<RaycastResult> results = new List<RaycastResult>();
-      RaycastAll(data, results);
-      if (results.Count == 0) {
-        data.pointerCurrentRaycast = new RaycastResult();
-        return null;
-      }
-      data.pointerCurrentRaycast = results[0];
-      return results[0].gameObject;
     }
 
     static void send_up_chain<T>(GameObject go, BaseEventData data, ExecuteEvents.EventFunction<T> fn)

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.UI's Selectable, SpriteState and Button: interactable state (also
 // switched off by a parent CanvasGroup), pointer down/inside tracking, and Button's onClick raised
-// by a pointer click or by the own press() hook.
+// by a pointer click.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -83,17 +83,10 @@ namespace UnityEngine.UI {
     }
 
     public virtual void OnPointerClick(PointerEventData eventData) {
-      press();
-    }
-
-    // Own hook (the host's `tap NAME`): raises onClick when the button is active, enabled and
-    // interactable. True when it did.
-    public bool press() {
       if (!isActiveAndEnabled || !IsInteractable()) {
-        return false;
+        return;
       }
       on_click.Invoke();
-      return true;
     }
   }
 }
