@@ -111,4 +111,19 @@ public class HostTests {
     Assert.Contains(I2.Loc.LocalizationManager.GetTranslation("PVP_GATE"), gated);
     Assert.Equal("main_menu", game.CurrentScreen());
   }
+
+  [Fact]
+  public void TheNextStartKeepsTheChosenLanguage() {
+    using DataDir dir = new DataDir();
+    using (Game game = StartReturningPlayer(dir)) {
+      game.Run("tap settings_button");
+      game.Run("wait 1");
+      game.Run("tap r_arrow");
+    }
+    using Game again = Start(dir);
+    WaitForScreen(again, "main_menu");
+    again.Run("tap settings_button");
+    again.Run("wait 1");
+    Assert.Contains("lang_pager \"Español\"", again.Run("look"));
+  }
 }

@@ -1,7 +1,9 @@
 // Stand-in for the I2 Localization runtime's LocalizationManager: reads the language table
 // (data/languages.csv: a Key column, then one column per language code), looks terms up in the
 // current language, fills {[NAME]} parameters, and refreshes live Localize components when the
-// language changes.
+// language changes. Like the runtime it keeps the chosen language between starts: its code goes to
+// a file in the save folder (Application.persistentDataPath) and is picked again at the next start;
+// without one, the table's first language.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,7 +43,8 @@ namespace I2.Loc {
     public static string CurrentLanguageCode {
       get {
         ensure_loaded();
-        if (current_code == null && language_codes.Count > 0) current_code = language_codes[0];
+        if (current_code == null && File.Exists(language_file)) current_code = File.ReadAllText(language_file);
+        if (!language_codes.Contains(current_code) && language_codes.Count > 0) current_code = language_codes[0];
         return current_code;
       }
       set {
@@ -49,8 +52,13 @@ namespace I2.Loc {
         if (value == null || !language_codes.Contains(value)) return;
         if (value == current_code) return;
         current_code = value;
+        File.WriteAllText(language_file, value);
         localize_all();
       }
+    }
+
+    static string language_file {
+      get { return Path.Combine(Application.persistentDataPath, "i2_language"); }
     }
 
     public static List<string> GetAllLanguagesCode(bool allowRegions = true, bool SkipDisabled = true) {
