@@ -209,11 +209,11 @@ public class CampaignNode {
                     List<string> boosted_extras = new List<string>();
                     SkillHelpers.ParseExtra(skill.extra, ranks => {
                         for (int i = 1; i < amount + 1; i++) {
-                            // The list is changed below, so GetLast and ranks[0] move each step
-                            // and the range grows outward by one each time.
                             CardRank upper_rank = Util.GetLast(ranks) + 1;
                             CardRank lower_rank = ranks[0] - 1;
                             if (Enum.IsDefined(typeof(CardRank), upper_rank)) {
+                                // The list is changed here, so GetLast and ranks[0] move each step
+                                // and the range grows outward by one each time.
                                 ranks.Add(upper_rank);
                                 // Order matters here! There can be only one primary slayer check.
                                 // And it must be the first one.

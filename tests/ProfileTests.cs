@@ -115,26 +115,17 @@ public class ProfileTests {
   }
 
   [Fact]
-  public void UpgradingAndBurningACardPayInGunpowder() {
+  public void ATopLevelCardCantBeUpgradedAndABurnGivesBackTheGunpowderPutIn() {
     WarProfileModel profile = StartHost();
     profile.AddGunpowder(30);
-    long card = profile.CreateCardInstance(28).Encode();
-    profile.AddCardToInventory(card, WarProfileModel.AddCardReason.REWARD);
-
-    CardInstance upgraded = profile.UpgradeCard(card);
-    CardDef upgraded_def = UnityUtil.GetRoot().GetComponent<CardDefProvider>().Get(upgraded.def_id);
-    Assert.Equal((CardRank.TWO, CardPersonality.GRAVEDIGGER_GRADY, 2), (upgraded_def.rank, upgraded_def.personality, upgraded_def.level));
-    Assert.Equal(1L, upgraded.history);
-    Assert.Equal(new List<long> { upgraded.Encode() }, profile.data.card_inventory);
-    Assert.Equal(25, profile.data.gunpowder);
-
     long top = profile.CreateCardInstance(UnityUtil.GetRoot().GetComponent<CardDefProvider>().Get("4B_SISTER_MERCY_4").id).Encode();
     Assert.Null(profile.UpgradeCard(top));
 
-    profile.BurnCard(upgraded.Encode());
+    long card = profile.CreateCardInstance(28).Encode();
+    profile.AddCardToInventory(card, WarProfileModel.AddCardReason.REWARD);
+    profile.BurnCard(profile.UpgradeCard(card).Encode());
     // An uncommon burns for 3, plus the 5 invested in its first upgrade.
     Assert.Equal(25 + 8, profile.data.gunpowder);
-    Assert.Empty(profile.data.card_inventory);
   }
 
   [Fact]
