@@ -99,7 +99,7 @@ public class BattlefieldConditionTutorial : Tutorial
 
         teleprinter = dialogue.Say(new List<DialogueMessage>
         {
-            new DialogueMessage(CardPersonality.NONE, ScriptLocalization.Get("BATTLEFIELD_CONDS_TUT_1"), -1.0f),
+            new DialogueMessage(CardPersonality.NONE, ScriptLocalization.Get("BATTLEFIELD_CONDS_TUT_1"), -1.0f, skippable: false),
             new DialogueMessage(CardPersonality.NONE, ScriptLocalization.Get("BATTLEFIELD_CONDS_TUT_2"), -1.0f, skippable: true)
         },
         DialogueLocation.BOTTOM);

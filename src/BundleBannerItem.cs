@@ -22,6 +22,7 @@ public class BundleBannerItem : MonoBehaviour
         this.description_text.fontSize = description_size;
         this.description_text.lineSpacing = description_line_spacing;
 
+        this.price_text.text = price;
         // Moves the price text's parent, so any price background moves with the text.
         this.price_text.transform.parent.GetComponent<RectTransform>().anchoredPosition = price_loc;
 

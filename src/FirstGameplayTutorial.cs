@@ -231,6 +231,16 @@ public class FirstGameplayTutorial : Tutorial
 		AcquireGame();
 		PrimeGame(game);
 
+		// Any winner other than player 0 cancels the tutorial, so it is replayed later.
+		game.events.on_end_game += winner_idx => {
+			if(winner_idx == 0) {
+				Complete();
+			}
+			else {
+				Cancel();
+			}
+		};
+
 		yield return new WaitForSeconds(6f);
 
 		teleprinter = dialogue_service.Say(new List<DialogueMessage>() {
@@ -318,12 +328,16 @@ public class FirstGameplayTutorial : Tutorial
 
 		int war_round_idx = game.round_idx;
 		// The WAR step is reported only once the war round has ended.
-		yield return UnityUtil.WaitForCond(() => game.round_idx>war_round_idx);
+		yield return UnityUtil.WaitForCond(() => game.round_idx>war_round_idx || game.is_game_over);
+		if(game.is_game_over)
+			yield break;
 
 		WarAnalytics.FinishTutorialStep(GameplayTutorialStep.WAR);
 
 		// Discarding is unlocked two rounds after the war.
-		yield return UnityUtil.WaitForCond(() => game.round_idx>=war_round_idx+2);
+		yield return UnityUtil.WaitForCond(() => game.round_idx>=war_round_idx+2 || game.is_game_over);
+		if(game.is_game_over)
+			yield break;
 
 		teleprinter = dialogue_service.Say(CardPersonality.NONE, I2.Loc.ScriptLocalization.Get("FIRST_GAMEPLAY_TUT_DISCARD"));
 		teleprinter.on_dismiss += () => {
@@ -331,17 +345,6 @@ public class FirstGameplayTutorial : Tutorial
 
 			WarAnalytics.FinishTutorialStep(GameplayTutorialStep.DISCARD);
 		};
-
-		// Any winner other than player 0 cancels the tutorial, so it is replayed later.
-		game.events.on_end_game += winner_idx => {
-			if(winner_idx == 0) {
-				Complete();
-			}
-			else {
-				Cancel();
-			}
-		};
-
 	}
 
 	private void Complete()

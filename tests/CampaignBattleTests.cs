@@ -89,9 +89,14 @@ public class CampaignBattleTests {
 
     Assert.Equal(0, profile.GetCampaignProgress()[0]);
     Assert.Contains(Analytics.sent_events, e => e.name == "earn_gold" && e.data["why"].ToString() == "PVE_WIN" && e.data["amount"].ToString() == "35");
-    // The first battle ran the gameplay tutorial.
+    // The first battle ran the gameplay tutorial, and the win completed it whether or not a war
+    // came; none of its messages stays.
     Assert.Contains(Analytics.sent_events, e => e.name == "reach_gameplay_tutorial_step" && e.data["what"].ToString() == "PLAY_CARD");
-    Assert.Contains("map 1 of 10: 1 *, 2 open, 3 locked", game.Run("look"));
+    Assert.Contains(Analytics.sent_events, e => e.name == "finish_tutorial" && e.data["what"].ToString() == "GAMEPLAY");
+    Assert.True(profile.data.has_completed_gameplay_tut);
+    string map = game.Run("look");
+    Assert.Contains("map 1 of 10: 1 *, 2 open, 3 locked", map);
+    Assert.DoesNotContain("FIRST_GAMEPLAY_TUT", map);
   }
 
   [Fact]
@@ -144,12 +149,14 @@ public class CampaignBattleTests {
     WarProfileModel profile = WarUtil.GetProfile();
 
     // The fourth battle is muddy: the tutorial explains it in the dialog, then in the battle it
-    // holds play until the player has looked at the battle info.
+    // holds play until the player has looked at the battle info; its message can't be tapped away.
     game.Run("tap node 4");
     game.Run("wait 2");
     Assert.Contains("BATTLEFIELD_CONDS_TUT_0", game.Run("look"));
     game.Run("tap fight_button");
-    game.Run("wait 7");
+    game.Run("wait 8");
+    game.Run("tap paper");
+    game.Run("wait 2");
     Assert.Contains("BATTLEFIELD_CONDS_TUT_1", game.Run("look"));
     game.Run("tap battle_info_zone_button");
     game.Run("wait 1");
@@ -159,7 +166,9 @@ public class CampaignBattleTests {
     game.Run("tap paper");
     game.Run("wait 1");
     Assert.True(profile.data.has_completed_bf_conditions_tut);
+    Assert.Contains(Analytics.sent_events, e => e.name == "finish_tutorial" && e.data["what"].ToString() == "BATTLEFIELD_CONDITIONS");
     Assert.False(Battle().game_view.model.prevent_play);
+    Assert.Equal(1f, ((LocalGameModel)Battle().game_view.model).timer_scale);
 
     game.Run("tap exit_button");
     game.Run("wait 1");

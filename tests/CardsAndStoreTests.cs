@@ -123,6 +123,19 @@ public class CardsAndStoreTests {
   }
 
   [Fact]
+  public void EachBannerOfferShowsItsProductsPrice() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    Open(game, "store");
+    // A new player's banners: the time-limited offer first, then the two bundles.
+    foreach (string id in new[] { WarIAPHandler.nbp_id, WarIAPHandler.bundle_1_id, WarIAPHandler.bundle_2_id }) {
+      Assert.Contains("price_text \"" + UnityUtil.GetRoot().GetComponent<WarIAPHandler>().GetProduct(id).local_price_str + "\"", game.Run("look"));
+      game.Run("tap right_arrow");
+      game.Run("wait 1");
+    }
+  }
+
+  [Fact]
   public void APaidBundleDeliversItsGemsGunpowderCardsAndDoubler() {
     using DataDir dir = new DataDir();
     using Game game = StartReturningPlayer(dir);
