@@ -37,6 +37,8 @@ namespace Host {
       { "skill_detail", new[] { typeof(SkillDetailListElement), typeof(LocalizationParamsManager) } },
       { "condition_detail_list_item", new[] { typeof(ConditionDetailListItem), typeof(LocalizationParamsManager) } },
       { "out_of_energy_dialog", new[] { typeof(OutOfEnergyDialog), typeof(LocalizationParamsManager) } },
+      // The PvP lobby's own variant, which checks and refills PvP energy (its type is set in parts).
+      { "pvp_out_of_energy_dialog", new[] { typeof(OutOfEnergyDialog), typeof(LocalizationParamsManager) } },
       { "skill_list_item", new[] { typeof(InterstitialSkillDetailListElement) } },
       { "achievement_banner", new[] { typeof(AchievementNotification) } },
       { "achievement_list_dialog", new[] { typeof(AchievementsListDialog) } },
@@ -46,7 +48,8 @@ namespace Host {
       { "card_list_item", new[] { typeof(CardListItem), typeof(Image) } },
       { "empty_list_item", new[] { typeof(CardListItem), typeof(Image) } },
       { "proxy_list_item", new[] { typeof(Image) } },
-      { "interstitial_card_list_item", new[] { typeof(InterstitialCardListItem) } },
+      // The bundle dialog's card slides fade each item through its canvas group.
+      { "interstitial_card_list_item", new[] { typeof(InterstitialCardListItem), typeof(CanvasGroup) } },
       { "card_details_dialog", new[] { typeof(CardDetailDialog) } },
       { "card", new[] { typeof(CardView), typeof(StateMachine), typeof(Blackboard), typeof(SpriteRenderer), typeof(BoxCollider2D) } },
       { "highlight", new[] { typeof(SpriteRenderer) } },
@@ -70,6 +73,7 @@ namespace Host {
       { "Teleprinter.message_fab", "teleprinter_message" },
       { "Dialogue.message_fab", "dialogue_message" },
       { "IAPInterstitial.card_list_item_fab", "interstitial_card_list_item" },
+      { "PVPScene.out_of_energy_dialog_fab", "pvp_out_of_energy_dialog" },
     };
 
     /// <summary>

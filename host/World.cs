@@ -296,6 +296,8 @@ namespace Host {
           pointer.animations.Add(frames);
         }
       };
+      // The PvP lobby's out-of-energy dialog checks and refills PvP energy.
+      p["pvp_out_of_energy_dialog"] = go => go.GetComponent<OutOfEnergyDialog>().type = OutOfEnergyDialogType.PVP;
       p["proxy_list_item"] = go => {
         filler.Fill(Filler.Child("level_stars", go.transform, new[] { typeof(UILevelStars) }).GetComponent<UILevelStars>());
       };
@@ -522,6 +524,10 @@ namespace Host {
       }
       Part<AchievementsListButton>("achievements_button", menu.main_container, typeof(PPButton));
       Part<SettingsModule>("settings_module", menu.settings_container);
+      // The settings dialog (reset profile) is reached from the settings panel: its button puts a
+      // copy of the dialog on the root canvas, as a click listener wired in the editor would.
+      GameObject settings_dialog_button = Filler.Child("settings_dialog_button", menu.settings_container, new[] { typeof(Image), typeof(Button) });
+      settings_dialog_button.AddComponent<ClickOpens>().prefab = prefabs.Get("settings_dialog");
 
       // The back button and the version show only with the settings.
       menu.outliers_group = Filler.Child("outliers_group", canvas, new[] { typeof(CanvasGroup) }).GetComponent<CanvasGroup>();
@@ -602,6 +608,22 @@ namespace Host {
       label(pvp.retreat_button.transform, "price");
       pvp.retreat_button.transform.Find("price").SetAsFirstSibling();
       Part<PVPEnergyBar>("pvp_energy_bar", canvas, typeof(ProgressBar));
+    }
+  }
+
+  /// <summary>
+  /// Stands in for a button's On Click listener wired in the editor to put a copy of a prefab on
+  /// the root canvas: it registers the listener in Awake, so every copy made by Instantiate has
+  /// its own (listeners added at run time are not copied).
+  /// </summary>
+  public class ClickOpens : MonoBehaviour {
+    public GameObject prefab;
+
+    void Awake() {
+      GetComponent<Button>().onClick.AddListener(() => {
+        GameObject go = Instantiate(prefab);
+        go.transform.SetParent(UnityUtil.GetRootCanvas().transform, false);
+      });
     }
   }
 }

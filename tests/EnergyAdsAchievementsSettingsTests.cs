@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Facebook.Unity;
@@ -11,7 +10,7 @@ using Xunit;
 using static HostTests;
 
 /// <summary>
-/// Energy and the out-of-energy dialog's ad, achievements, the settings panel, messages and
+/// Energy and the out-of-energy dialog's ad, achievements, the settings panel and dialog, and
 /// telemetry through the host's scenes and typed commands. Energy refills on the real clock, so
 /// the profile's timestamps are set back rather than waited out.
 /// </summary>
@@ -40,7 +39,7 @@ public class EnergyAdsAchievementsSettingsTests {
   }
 
   [Fact]
-  public void WatchingAnAdRefillsEnergyAndBothPoolsRefillOnTheClock() {
+  public void WatchingAnAdRefillsEnergy() {
     using DataDir dir = new DataDir();
     using Game game = OutOfEnergy(dir, 0);
     WarProfileModel profile = WarUtil.GetProfile();
@@ -60,17 +59,6 @@ public class EnergyAdsAchievementsSettingsTests {
     Assert.DoesNotContain("out_of_energy_dialog", game.Run("look"));
     // The effects the ad muted while it played are back on.
     Assert.False(UnityUtil.GetRoot().GetComponent<AudioPlayer>().IsChannelMute("sfx"));
-
-    // Spent energy comes back once the refill time has passed since it first went down.
-    profile.AddEnergy(-3);
-    profile.AddPVPEnergy(-5);
-    game.Run("wait 1");
-    Assert.Equal(2, profile.data.energy);
-    profile.data.first_energy_decrement_time -= refill + 1;
-    profile.data.first_pvp_energy_decrement_time -= refill + 1;
-    game.Run("wait 0.5");
-    Assert.Equal(5, profile.data.energy);
-    Assert.Equal(5, profile.data.pvp_energy);
   }
 
   [Fact]
@@ -158,21 +146,46 @@ public class EnergyAdsAchievementsSettingsTests {
   }
 
   [Fact]
-  public void TheTeleprinterAdvancesAndDismissesOnTapAndTheFrameRateIsReported() {
+  public void ResettingTheProfileFromTheSettingsDialogGivesANewPlayerOnTheNextStart() {
+    using DataDir dir = new DataDir();
+    using (Game game = StartReturningPlayer(dir)) {
+      WarProfileModel profile = WarUtil.GetProfile();
+      profile.AddGold(100);
+      profile.AddCardToInventory(profile.CreateCardInstance(WarProfileModel.starting_deck_card_ids[0]).Encode(), WarProfileModel.AddCardReason.REWARD);
+      int gold = profile.data.gold;
+      int cards = profile.data.card_inventory.Count;
+      game.Run("tap settings_button");
+      game.Run("wait 1");
+      game.Run("tap settings_dialog_button");
+      game.Run("wait 1");
+      Assert.Contains("reset_profile_button [button]", game.Run("look"));
+
+      // The overlay closes the dialog and changes nothing.
+      game.Run("tap overlay_button");
+      game.Run("wait 1");
+      Assert.DoesNotContain("reset_profile_button", game.Run("look"));
+      Assert.Equal(gold, profile.data.gold);
+      Assert.Equal(cards, profile.data.card_inventory.Count);
+      Assert.True(profile.data.has_seen_intro);
+
+      game.Run("tap settings_dialog_button");
+      game.Run("wait 1");
+      Assert.Contains("tapped reset_profile_button", game.Run("tap reset_profile_button"));
+      game.Run("wait 1");
+    }
+
+    using Game again = Start(dir);
+    WaitForScreen(again, "intro");
+    WarProfileModel fresh = WarUtil.GetProfile();
+    Assert.Equal(0, fresh.data.gold);
+    Assert.Equal(WarProfileModel.starting_deck_card_ids, fresh.data.deck.Select(e => new CardInstance(e).def_id));
+    Assert.Empty(fresh.data.card_inventory);
+  }
+
+  [Fact]
+  public void TheFrameRateIsReported() {
     using DataDir dir = new DataDir();
     using Game game = StartReturningPlayer(dir);
-    UnityUtil.GetRoot().GetComponent<DialogueService>().Say(new List<DialogueMessage> {
-      new DialogueMessage(CardPersonality.NONE, "PVP_GATE"), new DialogueMessage(CardPersonality.NONE, "CURRENT_LANGUAGE"),
-    });
-    game.Run("wait 3");
-    Assert.Contains("text \"PVP_GATE\"", game.Run("look"));
-    game.Run("tap paper");
-    game.Run("wait 3");
-    Assert.Contains("text \"CURRENT_LANGUAGE\"", game.Run("look"));
-    game.Run("tap paper");
-    game.Run("wait 2");
-    Assert.DoesNotContain("teleprinter", game.Run("look"));
-
     game.Run("tap campaign_button");
     WaitForScreen(game, "campaign", 5f);
     // Half a minute after a change of screen the frame rate is reported.

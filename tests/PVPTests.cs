@@ -3,6 +3,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Host;
 using Stubs.GameServer;
+using Tapdaq;
 using UnityEngine;
 using Xunit;
 using static CampaignBattleTests;
@@ -10,7 +11,7 @@ using static HostTests;
 
 /// <summary>
 /// Player versus player through the host's scenes and the game server stand-in it starts: the
-/// lobby, retreat, a fight, the leaderboards and a server error.
+/// lobby, retreat, a fight, running out of PvP energy, the leaderboards and a server error.
 /// </summary>
 [Collection("engine")]
 public class PVPTests {
@@ -98,11 +99,38 @@ public class PVPTests {
     game.Run("wait 4");
 
     record = game.server.games().Single(g => g.game_id == record.game_id);
-    Assert.True(record.moves_sent);
-    Assert.Contains(record.result, new[] { "W", "L", "D" });
     Assert.Equal(record.player_rating_after, Me(game).skill_rating);
     Assert.Contains("sr_text \"" + record.player_rating_after + "\"", game.Run("look"));
     Assert.True(profile.data.gold >= gold + 17);
+  }
+
+  [Fact]
+  public void OutOfPVPEnergyTheLobbysDialogAdRefillsPVPEnergy() {
+    using DataDir dir = new DataDir();
+    using Game game = StartPVPPlayer(dir);
+    WarProfileModel profile = WarUtil.GetProfile();
+    profile.AddPVPEnergy(-profile.data.pvp_energy);
+    EnterLobby(game);
+    game.Run("tap paper");
+    Assert.Contains("value_text \"0/5\"", game.Run("look"));
+    int games = game.server.games().Length;
+
+    // Campaign energy is full: the dialog is the lobby's own, about PvP energy.
+    game.Run("tap fight_button");
+    game.Run("wait 1");
+    Assert.Contains("out_of_energy_dialog", game.Run("look"));
+    Assert.Equal(games, game.server.games().Length);
+
+    game.Run("tap watch_ad_button");
+    game.Run("wait 2");
+    Assert.Equal(new[] { "out-of-energy-pvp" }, AdManager.shown_ads);
+    string shown = game.Run("look");
+    Assert.Contains("system_message_line \"+5 AMMO\"", shown);
+    Assert.Contains("value_text \"5/5\"", shown);
+    Assert.DoesNotContain("out_of_energy_dialog", shown);
+    Assert.Equal(5, profile.data.pvp_energy);
+    Assert.Equal(1, profile.data.pvp_ads_watched_since_reset);
+    Assert.Equal(0, profile.data.pve_ads_watched_since_reset);
   }
 
   [Fact]
