@@ -31,10 +31,6 @@ namespace UnityEngine.Analytics {
       EngineLoop.on_reset += () => sent_events.Clear();
     }
 
-    public static AnalyticsResult CustomEvent(string customEventName) {
-      return CustomEvent(customEventName, null);
-    }
-
     public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
       if (string.IsNullOrEmpty(customEventName)) {
         return AnalyticsResult.InvalidData;

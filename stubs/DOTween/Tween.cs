@@ -271,13 +271,6 @@ namespace DG.Tweening {
       return this;
     }
 
-    internal bool has_nested(Tween t) {
-      foreach (Item item in items) {
-        if (item.tween == t) return true;
-      }
-      return false;
-    }
-
     internal override void capture_start() {}
 
     internal override void apply_at(int idx, float progress) {

@@ -8,7 +8,7 @@
 // Every call's params carry "game_version", which must equal game_version here; all but the logins
 // carry the session "token" a login gave.
 // Point the game at it with UnityWebRequest.host_overrides[<the game's server host>] = server.address.
-// Own hooks for tests: maintenance_mode, fail_next, expire_sessions, calls, find_player, games.
+// Own hooks for tests: maintenance_mode, calls, find_player, games.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,11 +27,9 @@ namespace Stubs.GameServer {
 
     readonly object state_lock = new object();
     readonly Ladder ladder;
-    readonly Dictionary<string, Queue<ErrorCode>> failures = new Dictionary<string, Queue<ErrorCode>>();
     readonly List<string> call_log = new List<string>();
     HttpListener listener;
     int listening_port;
-    bool is_running;
     string expected_version = default_game_version;
     bool is_in_maintenance;
 
@@ -47,17 +45,9 @@ namespace Stubs.GameServer {
       return server;
     }
 
-    public int port {
-      get { return listening_port; }
-    }
-
     // "127.0.0.1:<port>", the value for UnityWebRequest.host_overrides.
     public string address {
       get { return "127.0.0.1:" + listening_port; }
-    }
-
-    public bool is_listening {
-      get { return is_running; }
     }
 
     // The game version calls must send; any other answers VERSION_MISMATCH.
@@ -70,27 +60,6 @@ namespace Stubs.GameServer {
     public bool maintenance_mode {
       get { lock (state_lock) return is_in_maintenance; }
       set { lock (state_lock) is_in_maintenance = value; }
-    }
-
-    // The next call of `method` answers this error instead (calls queue up one failure each).
-    public void fail_next(string method, int error_code) {
-      fail_next(method, (ErrorCode)error_code);
-    }
-
-    public void fail_next(string method, ErrorCode error_code) {
-      lock (state_lock) {
-        Queue<ErrorCode> queue;
-        if (!failures.TryGetValue(method, out queue)) {
-          queue = new Queue<ErrorCode>();
-          failures[method] = queue;
-        }
-        queue.Enqueue(error_code);
-      }
-    }
-
-    // Forgets every session token, so the next call with one answers PLAYER_SERVER_SESSION_INVALID.
-    public void expire_sessions() {
-      lock (state_lock) ladder.ExpireSessions();
     }
 
     // The methods called so far, in order.
@@ -122,7 +91,6 @@ namespace Stubs.GameServer {
       lock (state_lock) {
         stopping = listener;
         listener = null;
-        is_running = false;
       }
       if (stopping != null) {
         try {
@@ -157,7 +125,6 @@ namespace Stubs.GameServer {
         }
         listener = candidate;
         listening_port = chosen;
-        is_running = true;
         break;
       }
       HttpListener serving = listener;
@@ -248,11 +215,6 @@ namespace Stubs.GameServer {
 
       lock (state_lock) {
         call_log.Add(method);
-        Queue<ErrorCode> queue;
-        if (failures.TryGetValue(method, out queue) && queue.Count > 0) {
-          ErrorCode code = queue.Dequeue();
-          return Failure(id, code, "Failing " + method + " as asked (" + code + ")");
-        }
         if (!Ladder.methods.Contains(method)) {
           return Failure(id, ErrorCode.METHOD_NOT_FOUND, "No method '" + method + "'");
         }

@@ -131,10 +131,6 @@ namespace Stubs.GameServer {
       get { return games; }
     }
 
-    public void ExpireSessions() {
-      sessions.Clear();
-    }
-
     public JObject Call(string method, JObject p) {
       switch (method) {
         case "login_with_google_play": return LoginWithGooglePlay(p);

@@ -19,3 +19,11 @@ namespace PicaVoxel {
 namespace UnityEngine.Experimental.Networking.PlayerConnection {
   internal static class NamespacePlaceholder { }
 }
+
+namespace GooglePlayGames.BasicApi {
+  internal static class NamespacePlaceholder { }
+}
+
+namespace UnityEngine.Assertions {
+  internal static class NamespacePlaceholder { }
+}

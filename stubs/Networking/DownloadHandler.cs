@@ -6,15 +6,6 @@ using System.Text;
 namespace UnityEngine.Networking {
   public class DownloadHandler : IDisposable {
     byte[] received;
-    bool is_done;
-
-    public bool isDone {
-      get { return is_done; }
-    }
-
-    public byte[] data {
-      get { return received; }
-    }
 
     public string text {
       get { return received == null ? null : Encoding.UTF8.GetString(received); }
@@ -23,7 +14,6 @@ namespace UnityEngine.Networking {
     // Called by the request on the main thread once the whole answer is in.
     internal void receive_body(byte[] bytes) {
       received = bytes ?? new byte[0];
-      is_done = true;
     }
 
     public void Dispose() {

@@ -12,10 +12,7 @@ using Stubs.Services;
 namespace UnityEngine.Networking {
   public class UnityWebRequest : IDisposable {
     public const string kHttpVerbGET = "GET";
-    public const string kHttpVerbHEAD = "HEAD";
     public const string kHttpVerbPOST = "POST";
-    public const string kHttpVerbPUT = "PUT";
-    public const string kHttpVerbDELETE = "DELETE";
 
     // Own setting: a host name found in a request URL -> what to send to instead. The value is
     // "host:port" (sent over plain http, as the loopback stand-in servers speak) or a full
@@ -30,9 +27,7 @@ namespace UnityEngine.Networking {
     string request_url;
     string request_method = kHttpVerbGET;
     UnityWebRequestAsyncOperation operation;
-    bool is_done;
     bool is_network_error;
-    string error_text;
     long response_code;
     bool is_disposed;
 
@@ -55,14 +50,6 @@ namespace UnityEngine.Networking {
       this.method = method;
     }
 
-    public string url {
-      get { return request_url; }
-      set {
-        ThrowIfSent();
-        request_url = value;
-      }
-    }
-
     public string method {
       get { return request_method; }
       set {
@@ -74,22 +61,9 @@ namespace UnityEngine.Networking {
       }
     }
 
-    public bool isDone {
-      get { return is_done; }
-    }
-
     // True when no answer came back at all (no connection, timeout).
     public bool isNetworkError {
       get { return is_network_error; }
-    }
-
-    // True when the server answered with an error status.
-    public bool isHttpError {
-      get { return is_done && !is_network_error && response_code >= 400; }
-    }
-
-    public string error {
-      get { return error_text; }
     }
 
     // The answer's HTTP status, 0 until one arrives.
@@ -106,15 +80,6 @@ namespace UnityEngine.Networking {
       request_headers.Add(new KeyValuePair<string, string>(name, value ?? string.Empty));
     }
 
-    public string GetRequestHeader(string name) {
-      foreach (KeyValuePair<string, string> header in request_headers) {
-        if (string.Equals(header.Key, name, StringComparison.OrdinalIgnoreCase)) {
-          return header.Value;
-        }
-      }
-      return null;
-    }
-
     // The older name of SendWebRequest.
     public AsyncOperation Send() {
       return SendWebRequest();
@@ -127,15 +92,15 @@ namespace UnityEngine.Networking {
       if (operation != null) {
         throw new InvalidOperationException("UnityWebRequest has already been sent; create a new one");
       }
-      operation = new UnityWebRequestAsyncOperation(this);
+      operation = new UnityWebRequestAsyncOperation();
 
       HttpRequestMessage message;
       try {
         message = BuildMessage();
-      } catch (Exception ex) {
+      } catch (Exception) {
         // A malformed URL fails like an unreachable host, on the next frame.
         int gen = ServiceQueue.generation;
-        ServiceQueue.Post(gen, () => Finish(0, null, "Cannot resolve destination host (" + ex.Message + ")"));
+        ServiceQueue.Post(gen, () => Finish(0, null));
         return operation;
       }
 
@@ -145,29 +110,20 @@ namespace UnityEngine.Networking {
       Task.Run(async () => {
         long code = 0;
         byte[] body = null;
-        string failure = null;
         using (CancellationTokenSource cts = timeout_seconds > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout_seconds)) : new CancellationTokenSource()) {
           try {
             using (HttpResponseMessage response = await client.SendAsync(message, cts.Token).ConfigureAwait(false)) {
               code = (long)response.StatusCode;
               body = await response.Content.ReadAsByteArrayAsync(cts.Token).ConfigureAwait(false);
-              if (code >= 400) {
-                failure = "HTTP/1.1 " + code + " " + response.ReasonPhrase;
-              }
             }
-          } catch (OperationCanceledException) {
+          } catch (Exception) {
             code = 0;
             body = null;
-            failure = "Request timeout";
-          } catch (Exception ex) {
-            code = 0;
-            body = null;
-            failure = "Cannot connect to destination host (" + ex.GetBaseException().Message + ")";
           } finally {
             message.Dispose();
           }
         }
-        ServiceQueue.Post(generation, () => Finish(code, body, failure));
+        ServiceQueue.Post(generation, () => Finish(code, body));
         ServiceQueue.EndWork();
       });
       return operation;
@@ -216,14 +172,12 @@ namespace UnityEngine.Networking {
     }
 
     // Runs on the main thread: publishes the answer and completes the operation.
-    void Finish(long code, byte[] body, string failure) {
+    void Finish(long code, byte[] body) {
       response_code = code;
       is_network_error = code == 0;
-      error_text = failure;
       if (downloadHandler != null && body != null) {
         downloadHandler.receive_body(body);
       }
-      is_done = true;
       operation.mark_done();
     }
 
@@ -249,14 +203,7 @@ namespace UnityEngine.Networking {
 
   // The operation SendWebRequest returns; done once the request's answer is in.
   public class UnityWebRequestAsyncOperation : AsyncOperation {
-    readonly UnityWebRequest request;
-
-    internal UnityWebRequestAsyncOperation(UnityWebRequest request) {
-      this.request = request;
-    }
-
-    public UnityWebRequest webRequest {
-      get { return request; }
+    internal UnityWebRequestAsyncOperation() {
     }
   }
 }

@@ -34,10 +34,6 @@ namespace UnityEngine.Purchasing {
       return new ConfigurationBuilder();
     }
 
-    public HashSet<ProductDefinition> products {
-      get { return new HashSet<ProductDefinition>(definitions); }
-    }
-
     // Adding an id twice keeps the first definition, as a set would.
     public ConfigurationBuilder AddProduct(string id, ProductType type) {
       ProductDefinition definition = new ProductDefinition(id, type);

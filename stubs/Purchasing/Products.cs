@@ -74,10 +74,6 @@ namespace UnityEngine.Purchasing {
     // The unified receipt of the last purchase the store delivered, null before any.
     public string receipt { get; internal set; }
     public string transactionID { get; internal set; }
-
-    public bool hasReceipt {
-      get { return !string.IsNullOrEmpty(receipt); }
-    }
   }
 
   public class ProductCollection {
@@ -87,21 +83,9 @@ namespace UnityEngine.Purchasing {
       this.products = products;
     }
 
-    public Product[] all {
-      get { return products.ToArray(); }
-    }
-
-    public HashSet<Product> set {
-      get { return new HashSet<Product>(products); }
-    }
-
     // The product with that id, or null.
     public Product WithID(string id) {
       return products.Find(product => product.definition.id == id);
-    }
-
-    public Product WithStoreSpecificID(string id) {
-      return products.Find(product => product.definition.storeSpecificId == id);
     }
   }
 }

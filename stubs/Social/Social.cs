@@ -79,22 +79,15 @@ namespace UnityEngine {
 
     internal static readonly LocalUser device_user = new LocalUser();
     static readonly ISocialPlatform default_platform = new LocalSocialPlatform();
-    static ISocialPlatform active_platform = default_platform;
 
     static Social() {
       EngineLoop.on_reset += () => {
         device_user.sign_out();
-        active_platform = default_platform;
       };
     }
 
-    public static ISocialPlatform Active {
-      get { return active_platform; }
-      set { active_platform = value ?? default_platform; }
-    }
-
     public static ILocalUser localUser {
-      get { return active_platform.localUser; }
+      get { return default_platform.localUser; }
     }
   }
 }

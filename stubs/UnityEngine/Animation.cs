@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine.Animator and AnimatorStateInfo. There are no animation clips: Play
 // enters the named state, SetTrigger enters a state named after the trigger (and records the
 // trigger in the own fired_triggers list); a state lasts the own state_length seconds of game time
-// (scaled by speed), so normalizedTime goes from 0 to 1 over that time and on. Parameters set
-// with SetBool/SetInteger/SetFloat can be read back. Own add_event stands in for a clip's
-// animation event: when the named state has run its length, the method is sent to the Animator's
-// GameObject (SendMessage), once per entry into the state.
+// (scaled by speed), so normalizedTime goes from 0 to 1 over that time and on. Own add_event
+// stands in for a clip's animation event: when the named state has run its length, the method is
+// sent to the Animator's GameObject (SendMessage), once per entry into the state.
 using System;
 using System.Collections.Generic;
 
@@ -12,10 +11,8 @@ namespace UnityEngine {
   public struct AnimatorStateInfo {
     internal string state_name;
     internal float normalized_time;
-    internal float state_length;
 
     public float normalizedTime { get { return normalized_time; } }
-    public float length { get { return state_length; } }
 
     public bool IsName(string name) {
       return state_name == name;
@@ -27,9 +24,6 @@ namespace UnityEngine {
     public readonly List<string> fired_triggers = new List<string>();
     string state_name = "";
     double state_start;
-    readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-    readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-    readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
     readonly Dictionary<string, List<string>> state_events = new Dictionary<string, List<string>>();
     bool has_sent_events;
@@ -86,17 +80,9 @@ namespace UnityEngine {
       enter(name);
     }
 
-    public void SetBool(string name, bool value) { bools[name] = value; }
-    public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
-    public void SetInteger(string name, int value) { ints[name] = value; }
-    public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
-    public void SetFloat(string name, float value) { floats[name] = value; }
-    public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
-
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
       AnimatorStateInfo info = new AnimatorStateInfo();
       info.state_name = state_name;
-      info.state_length = state_length;
       info.normalized_time = state_length <= 0f ? 1f : (float)((Time.scaled_clock - state_start) * speed / state_length);
       return info;
     }

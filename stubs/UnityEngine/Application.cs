@@ -1,7 +1,7 @@
-// Stand-in for UnityEngine.Application, RuntimePlatform and Handheld. Own: override_version,
-// override_identifier, override_platform and override_persistent_data_path change what the game
-// reads (defaults: "1.0", Android, a folder under the system temp dir); last_opened_url holds the
-// last URL passed to OpenURL (which is also logged); Handheld.vibrations counts Vibrate calls.
+// Stand-in for UnityEngine.Application, RuntimePlatform and Handheld: version "1.0" on Android.
+// Own: override_persistent_data_path changes what the game reads (default: a folder under the
+// system temp dir); last_opened_url holds the last URL passed to OpenURL (which is also logged);
+// Handheld.vibrations counts Vibrate calls.
 using System;
 using System.IO;
 
@@ -59,9 +59,6 @@ namespace UnityEngine {
       Debug.Log("Application.OpenURL: " + url);
     }
 
-    public static void override_version(string version) { version_value = version; }
-    public static void override_identifier(string identifier) { identifier_value = identifier; }
-    public static void override_platform(RuntimePlatform platform) { platform_value = platform; }
     public static void override_persistent_data_path(string path) { persistent_path = path; }
   }
 

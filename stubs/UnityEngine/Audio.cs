@@ -24,10 +24,7 @@ namespace UnityEngine {
 
   public sealed class AudioSource : Behaviour {
     bool playing;
-    bool paused;
     double play_start;
-    float paused_at;
-    double one_shot_end = -1;
 
     public AudioClip clip { get; set; }
     public float volume { get; set; } = 1f;
@@ -38,7 +35,7 @@ namespace UnityEngine {
     public bool ignoreListenerPause { get; set; }
     public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
-    // Own: how many times Play and PlayOneShot were called, for tests.
+    // Own: how many times Play was called, for tests.
     public int play_count;
 
     internal override void engine_awake() {
@@ -47,26 +44,12 @@ namespace UnityEngine {
 
     float elapsed() {
       if (!playing) return 0f;
-      if (paused) return paused_at;
       return (float)((Time.unscaled_clock - play_start) * pitch);
-    }
-
-    public float time {
-      get {
-        float t = elapsed();
-        if (clip == null || clip.length <= 0f) return 0f;
-        return loop ? t % clip.length : Mathf.Min(t, clip.length);
-      }
-      set {
-        play_start = Time.unscaled_clock - value / (pitch == 0f ? 1f : pitch);
-        paused_at = value;
-      }
     }
 
     public bool isPlaying {
       get {
-        if (Time.unscaled_clock < one_shot_end) return true;
-        if (!playing || paused || clip == null) return false;
+        if (!playing || clip == null) return false;
         return loop || elapsed() < clip.length;
       }
     }
@@ -74,33 +57,11 @@ namespace UnityEngine {
     public void Play() {
       play_count++;
       playing = true;
-      paused = false;
       play_start = Time.unscaled_clock;
     }
 
     public void Stop() {
       playing = false;
-      paused = false;
-      one_shot_end = -1;
-    }
-
-    public void Pause() {
-      if (!playing || paused) return;
-      paused_at = elapsed();
-      paused = true;
-    }
-
-    public void UnPause() {
-      if (!paused) return;
-      paused = false;
-      play_start = Time.unscaled_clock - paused_at / (pitch == 0f ? 1f : pitch);
-    }
-
-    public void PlayOneShot(AudioClip clip, float volumeScale = 1f) {
-      if (clip == null) return;
-      play_count++;
-      double end = Time.unscaled_clock + clip.length;
-      if (end > one_shot_end) one_shot_end = end;
     }
   }
 

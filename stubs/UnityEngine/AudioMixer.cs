@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Audio's mixer types. An AudioMixer (own create_blank, which gives it a
 // "Master" group) holds groups (own add_group), exposed parameters (own expose; SetFloat and
-// GetFloat work on exposed names only, ClearFloat returns one to its exposed default) and
-// snapshots (own add_snapshot); the own current_snapshot is the one last transitioned to.
+// GetFloat work on exposed names only) and snapshots; the own current_snapshot is the one last
+// transitioned to.
 using System;
 using System.Collections.Generic;
 
@@ -37,14 +37,6 @@ namespace UnityEngine.Audio {
       values[parameter] = default_value;
     }
 
-    // Own: adds a snapshot; the first one added is current.
-    public AudioMixerSnapshot add_snapshot(string name) {
-      AudioMixerSnapshot snapshot = new AudioMixerSnapshot(this, name);
-      snapshots.Add(snapshot);
-      if (current_snapshot == null) current_snapshot = snapshot;
-      return snapshot;
-    }
-
     // Groups whose path contains subPath, ignoring case.
     public AudioMixerGroup[] FindMatchingGroups(string subPath) {
       List<AudioMixerGroup> found = new List<AudioMixerGroup>();
@@ -69,13 +61,6 @@ namespace UnityEngine.Audio {
 
     public bool GetFloat(string name, out float value) {
       return values.TryGetValue(name, out value);
-    }
-
-    public bool ClearFloat(string name) {
-      float d;
-      if (!defaults.TryGetValue(name, out d)) return false;
-      values[name] = d;
-      return true;
     }
 
     // The heaviest snapshot becomes current (the blend itself is not modelled).
@@ -114,14 +99,6 @@ namespace UnityEngine.Audio {
     internal AudioMixerSnapshot(AudioMixer mixer, string name) {
       this.mixer = mixer;
       this.name = name;
-    }
-
-    public AudioMixer audioMixer {
-      get { return mixer; }
-    }
-
-    public void TransitionTo(float timeToReach) {
-      mixer.current_snapshot = this;
     }
   }
 }

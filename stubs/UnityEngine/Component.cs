@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Component and UnityEngine.Behaviour: a part attached to one
-// GameObject, forwarding name, tag, lookups and messages to it. Behaviour adds the enabled flag;
+// GameObject, forwarding name and lookups to it. Behaviour adds the enabled flag;
 // switching it on a live object sends OnEnable/OnDisable.
-using System;
 
 namespace UnityEngine {
   public class Component : Object {
@@ -30,21 +29,8 @@ namespace UnityEngine {
       else game_object.name = value;
     }
 
-    public string tag {
-      get { return game_object.tag; }
-      set { game_object.tag = value; }
-    }
-
-    public bool CompareTag(string tag) {
-      return game_object.CompareTag(tag);
-    }
-
     public T GetComponent<T>() {
       return game_object.GetComponent<T>();
-    }
-
-    public Component GetComponent(Type type) {
-      return game_object.GetComponent(type);
     }
 
     public T[] GetComponents<T>() {
@@ -55,40 +41,8 @@ namespace UnityEngine {
       return game_object.GetComponentInChildren<T>(false);
     }
 
-    public T GetComponentInChildren<T>(bool includeInactive) {
-      return game_object.GetComponentInChildren<T>(includeInactive);
-    }
-
-    public T[] GetComponentsInChildren<T>() {
-      return game_object.GetComponentsInChildren<T>(false);
-    }
-
-    public T[] GetComponentsInChildren<T>(bool includeInactive) {
-      return game_object.GetComponentsInChildren<T>(includeInactive);
-    }
-
     public T GetComponentInParent<T>() {
       return game_object.GetComponentInParent<T>(false);
-    }
-
-    public T GetComponentInParent<T>(bool includeInactive) {
-      return game_object.GetComponentInParent<T>(includeInactive);
-    }
-
-    public T[] GetComponentsInParent<T>(bool includeInactive = false) {
-      return game_object.GetComponentsInParent<T>(includeInactive);
-    }
-
-    public void SendMessage(string methodName) {
-      game_object.SendMessage(methodName);
-    }
-
-    public void SendMessage(string methodName, object value) {
-      game_object.SendMessage(methodName, value);
-    }
-
-    public void SendMessage(string methodName, object value, SendMessageOptions options) {
-      game_object.SendMessage(methodName, value, options);
     }
   }
 

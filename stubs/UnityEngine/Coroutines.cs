@@ -65,8 +65,6 @@ namespace UnityEngine {
 
     public bool allowSceneActivation { get; set; } = true;
 
-    public int priority { get; set; }
-
     public void report_progress(float value) {
       progress_value = Mathf.Clamp01(value);
     }
@@ -84,7 +82,6 @@ namespace UnityEngine {
 
   public sealed class Coroutine : YieldInstruction {
     internal MonoBehaviour owner;
-    internal IEnumerator root;
     internal string method_name;
     internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
     internal bool done;
@@ -106,7 +103,6 @@ namespace UnityEngine {
     internal static Coroutine start(MonoBehaviour owner, IEnumerator routine, string method_name) {
       Coroutine c = new Coroutine();
       c.owner = owner;
-      c.root = routine;
       c.method_name = method_name;
       c.stack.Push(routine);
       running.Add(c);

@@ -2,7 +2,6 @@
 // tangents, clamped before the first and after the last key) and Gradient/GradientColorKey/
 // GradientAlphaKey (colour and alpha interpolated linearly between keys).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine {
   public struct Keyframe {
@@ -39,17 +38,6 @@ namespace UnityEngine {
         key_list = value == null ? new Keyframe[0] : (Keyframe[])value.Clone();
         Array.Sort(key_list, (a, b) => a.time.CompareTo(b.time));
       }
-    }
-
-    public int length {
-      get { return key_list.Length; }
-    }
-
-    public int AddKey(float time, float value) {
-      List<Keyframe> list = new List<Keyframe>(key_list);
-      list.Add(new Keyframe(time, value));
-      keys = list.ToArray();
-      return Array.FindIndex(key_list, k => k.time == time);
     }
 
     public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
@@ -100,27 +88,6 @@ namespace UnityEngine {
   public class Gradient {
     GradientColorKey[] color_keys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
     GradientAlphaKey[] alpha_keys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
-
-    public GradientColorKey[] colorKeys {
-      get { return (GradientColorKey[])color_keys.Clone(); }
-      set {
-        color_keys = (GradientColorKey[])value.Clone();
-        Array.Sort(color_keys, (a, b) => a.time.CompareTo(b.time));
-      }
-    }
-
-    public GradientAlphaKey[] alphaKeys {
-      get { return (GradientAlphaKey[])alpha_keys.Clone(); }
-      set {
-        alpha_keys = (GradientAlphaKey[])value.Clone();
-        Array.Sort(alpha_keys, (a, b) => a.time.CompareTo(b.time));
-      }
-    }
-
-    public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) {
-      this.colorKeys = colorKeys;
-      this.alphaKeys = alphaKeys;
-    }
 
     public Color Evaluate(float time) {
       Color c = Color.white;

@@ -33,26 +33,11 @@ namespace UnityEngine {
     }
 
     public static void Log(object message) { write(LogType.Log, text_of(message)); }
-    public static void Log(object message, Object context) { Log(message); }
     public static void LogWarning(object message) { write(LogType.Warning, text_of(message)); }
-    public static void LogWarning(object message, Object context) { LogWarning(message); }
     public static void LogError(object message) { write(LogType.Error, text_of(message)); }
-    public static void LogError(object message, Object context) { LogError(message); }
-
-    public static void LogFormat(string format, params object[] args) {
-      write(LogType.Log, string.Format(format, args));
-    }
 
     public static void LogException(Exception exception) {
       write(LogType.Exception, exception == null ? "Null" : exception.ToString());
-    }
-
-    public static void Assert(bool condition) {
-      if (!condition) write(LogType.Assert, "Assertion failed");
-    }
-
-    public static void Assert(bool condition, object message) {
-      if (!condition) write(LogType.Assert, text_of(message));
     }
   }
 }

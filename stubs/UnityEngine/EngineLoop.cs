@@ -82,14 +82,6 @@ namespace UnityEngine {
       for (int i = 0; i < frames; i++) Step();
     }
 
-    // Own: sends OnApplicationPause(paused) to every MonoBehaviour on an active scene object.
-    public static void SetApplicationPaused(bool paused) {
-      foreach (MonoBehaviour b in behaviours.ToArray()) {
-        if (b.is_destroyed || !b.game_object.is_live) continue;
-        Messages.call(b, "OnApplicationPause", paused);
-      }
-    }
-
     // Destroys every object, clears the loop's state and before_update and after_update subscribers, and resets
     // Time, Input, Screen, Application, AudioListener, Resources and scene registrations; then
     // raises on_reset.

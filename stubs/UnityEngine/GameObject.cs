@@ -68,10 +68,6 @@ namespace UnityEngine {
       set { tag_value = string.IsNullOrEmpty(value) ? "Untagged" : value; }
     }
 
-    public bool CompareTag(string tag) {
-      return tag_value == tag;
-    }
-
     public bool activeSelf {
       get { return active_self; }
     }
@@ -155,12 +151,6 @@ namespace UnityEngine {
       return found.ToArray();
     }
 
-    public Component[] GetComponents(Type type) {
-      List<Component> found = new List<Component>();
-      collect(this, type, found);
-      return found.ToArray();
-    }
-
     public T GetComponentInChildren<T>() {
       return GetComponentInChildren<T>(false);
     }
@@ -168,10 +158,6 @@ namespace UnityEngine {
     public T GetComponentInChildren<T>(bool includeInactive) {
       Component c = find_in_children(this, typeof(T), includeInactive);
       return c == null ? default(T) : (T)(object)c;
-    }
-
-    public Component GetComponentInChildren(Type type, bool includeInactive = false) {
-      return find_in_children(this, type, includeInactive);
     }
 
     public T[] GetComponentsInChildren<T>() {
@@ -184,31 +170,9 @@ namespace UnityEngine {
       return found.ToArray();
     }
 
-    public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) {
-      List<Component> found = new List<Component>();
-      collect_in_children(this, type, includeInactive, found);
-      return found.ToArray();
-    }
-
-    public T GetComponentInParent<T>() {
-      return GetComponentInParent<T>(false);
-    }
-
     public T GetComponentInParent<T>(bool includeInactive) {
       Component c = find_in_parent(this, typeof(T), includeInactive);
       return c == null ? default(T) : (T)(object)c;
-    }
-
-    public Component GetComponentInParent(Type type, bool includeInactive = false) {
-      return find_in_parent(this, type, includeInactive);
-    }
-
-    public T[] GetComponentsInParent<T>(bool includeInactive = false) {
-      List<T> found = new List<T>();
-      for (Transform t = transform_field; t != null; t = t.parent_field) {
-        if (includeInactive || t.game_object.activeInHierarchy) collect(t.game_object, typeof(T), found);
-      }
-      return found.ToArray();
     }
 
     internal static void collect<T>(GameObject go, Type type, List<T> into) {
@@ -248,14 +212,6 @@ namespace UnityEngine {
     }
 
     // --- Messages ---
-
-    public void SendMessage(string methodName) {
-      SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-    }
-
-    public void SendMessage(string methodName, object value) {
-      SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-    }
 
     public void SendMessage(string methodName, SendMessageOptions options) {
       SendMessage(methodName, null, options);

@@ -20,9 +20,6 @@ namespace UnityEngine {
     public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) {
     }
 
-    public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
-    public float x { get { return x_min; } set { x_min = value; } }
     public float y { get { return y_min; } set { y_min = value; } }
     public float width { get { return w; } set { w = value; } }
     public float height { get { return h; } set { h = value; } }
@@ -47,11 +44,6 @@ namespace UnityEngine {
       set { h = value - y_min; }
     }
 
-    public Vector2 position {
-      get { return new Vector2(x_min, y_min); }
-      set { x_min = value.x; y_min = value.y; }
-    }
-
     public Vector2 size {
       get { return new Vector2(w, h); }
       set { w = value.x; h = value.y; }
@@ -63,14 +55,9 @@ namespace UnityEngine {
     }
 
     public Vector2 min { get { return new Vector2(xMin, yMin); } }
-    public Vector2 max { get { return new Vector2(xMax, yMax); } }
 
     public bool Contains(Vector2 point) {
       return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-    }
-
-    public bool Contains(Vector3 point) {
-      return Contains(new Vector2(point.x, point.y));
     }
 
     public static bool operator ==(Rect a, Rect b) {
@@ -99,7 +86,6 @@ namespace UnityEngine {
 
     public Vector3 center { get { return center_value; } set { center_value = value; } }
     public Vector3 size { get { return extents_value * 2f; } set { extents_value = value * 0.5f; } }
-    public Vector3 extents { get { return extents_value; } set { extents_value = value; } }
     public Vector3 min { get { return center_value - extents_value; } }
     public Vector3 max { get { return center_value + extents_value; } }
 
@@ -118,11 +104,6 @@ namespace UnityEngine {
     public void Encapsulate(Bounds bounds) {
       Encapsulate(bounds.min);
       Encapsulate(bounds.max);
-    }
-
-    public bool Contains(Vector3 point) {
-      Vector3 lo = min, hi = max;
-      return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
     }
 
     public override string ToString() {
@@ -149,8 +130,5 @@ namespace UnityEngine {
       this.top = top;
       this.bottom = bottom;
     }
-
-    public int horizontal { get { return left + right; } }
-    public int vertical { get { return top + bottom; } }
   }
 }

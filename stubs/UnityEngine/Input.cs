@@ -39,10 +39,6 @@ namespace UnityEngine {
       get { return frame_touches.Length; }
     }
 
-    public static Touch GetTouch(int index) {
-      return frame_touches[index];
-    }
-
     public static bool GetKeyDown(KeyCode key) {
       return keys_down.Contains(key);
     }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.MonoBehaviour: a script component. The player loop (EngineLoop) sends
-// it Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy and
-// OnApplicationPause by name through reflection; it runs coroutines (see Coroutines.cs).
+// it Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable and OnDestroy by name
+// through reflection; it runs coroutines (see Coroutines.cs).
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -63,12 +63,6 @@ namespace UnityEngine {
       return Coroutines.start(this, routine, method_name);
     }
 
-    public void StopCoroutine(IEnumerator routine) {
-      foreach (Coroutine c in coroutines.ToArray()) {
-        if (c.root == routine) Coroutines.stop(c);
-      }
-    }
-
     public void StopCoroutine(Coroutine routine) {
       if (routine != null && routine.owner == this) Coroutines.stop(routine);
     }
@@ -77,14 +71,6 @@ namespace UnityEngine {
       foreach (Coroutine c in coroutines.ToArray()) {
         if (c.method_name == methodName) Coroutines.stop(c);
       }
-    }
-
-    public void StopAllCoroutines() {
-      foreach (Coroutine c in coroutines.ToArray()) Coroutines.stop(c);
-    }
-
-    public static void print(object message) {
-      Debug.Log(message);
     }
   }
 }

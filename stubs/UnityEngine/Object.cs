@@ -2,7 +2,6 @@
 // equal to null and is false as a bool; Instantiate deep-copies (see Cloning.cs); Destroy waits
 // for the end of the frame, DestroyImmediate acts at once; FindObjectOfType(s) searches the
 // components (or GameObjects) of active scene objects.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -63,14 +62,6 @@ namespace UnityEngine {
       return Cloning.instantiate(original, parent, false, false, Vector3.zero, Quaternion.identity);
     }
 
-    public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) {
-      return Cloning.instantiate(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity);
-    }
-
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-      return Cloning.instantiate(original, null, true, true, position, rotation);
-    }
-
     public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) {
       return Cloning.instantiate(original, parent, true, true, position, rotation);
     }
@@ -81,14 +72,6 @@ namespace UnityEngine {
 
     public static T Instantiate<T>(T original, Transform parent) where T : Object {
       return (T)Instantiate((Object)original, parent);
-    }
-
-    public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object {
-      return (T)Instantiate((Object)original, parent, worldPositionStays);
-    }
-
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-      return (T)Instantiate((Object)original, position, rotation);
     }
 
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
@@ -114,19 +97,10 @@ namespace UnityEngine {
       return null;
     }
 
-    public static Object FindObjectOfType(Type type) {
-      foreach (Object o in EngineLoop.find_objects(type)) return o;
-      return null;
-    }
-
     public static T[] FindObjectsOfType<T>() where T : Object {
       List<T> found = new List<T>();
       foreach (Object o in EngineLoop.find_objects(typeof(T))) found.Add((T)o);
       return found.ToArray();
-    }
-
-    public static Object[] FindObjectsOfType(Type type) {
-      return new List<Object>(EngineLoop.find_objects(type)).ToArray();
     }
   }
 }

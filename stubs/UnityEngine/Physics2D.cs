@@ -1,13 +1,12 @@
 // Stand-in for the UnityEngine 2D physics types the game names: Physics2D (gravity setting
 // only; nothing is simulated), Collider2D/BoxCollider2D (an enabled flag and a box) and
-// Collision2D (what a collision message would carry).
+// Collision2D (a collision message's argument; none is sent).
 namespace UnityEngine {
   public static class Physics2D {
     public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
   }
 
   public class Collider2D : Behaviour {
-    public bool isTrigger { get; set; }
   }
 
   public sealed class BoxCollider2D : Collider2D {
@@ -16,10 +15,5 @@ namespace UnityEngine {
   }
 
   public class Collision2D {
-    public Collider2D collider { get; internal set; }
-
-    public GameObject gameObject {
-      get { return collider == null ? null : collider.gameObject; }
-    }
   }
 }

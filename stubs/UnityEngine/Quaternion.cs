@@ -85,17 +85,6 @@ namespace UnityEngine {
       return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
     }
 
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
-      return LerpUnclamped(a, b, Mathf.Clamp01(t));
-    }
-
-    public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t) {
-      if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-      Quaternion r = new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
-      float m = (float)Math.Sqrt(r.x * r.x + r.y * r.y + r.z * r.z + r.w * r.w);
-      return m > 0f ? new Quaternion(r.x / m, r.y / m, r.z / m, r.w / m) : identity;
-    }
-
     public static Quaternion operator *(Quaternion a, Quaternion b) {
       return new Quaternion(
           a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,

@@ -59,11 +59,6 @@ namespace UnityEngine {
       set { anchored_position = value; mark_changed(); }
     }
 
-    public Vector3 anchoredPosition3D {
-      get { return new Vector3(anchored_position.x, anchored_position.y, local_z); }
-      set { anchored_position = new Vector2(value.x, value.y); local_z = value.z; mark_changed(); }
-    }
-
     public Vector2 anchorMin {
       get { return anchor_min; }
       set { anchor_min = value; mark_changed(); }
@@ -93,24 +88,13 @@ namespace UnityEngine {
       }
     }
 
-    // Lower-left corner relative to the lower-left anchor; setting it keeps offsetMax.
+    // Lower-left corner relative to the lower-left anchor; setting it keeps the upper-right corner.
     public Vector2 offsetMin {
       get { return anchored_position - Vector2.Scale(size_delta, pivot_value); }
       set {
         Vector2 shift = value - offsetMin;
         size_delta -= shift;
         anchored_position += Vector2.Scale(shift, Vector2.one - pivot_value);
-        mark_changed();
-      }
-    }
-
-    // Upper-right corner relative to the upper-right anchor; setting it keeps offsetMin.
-    public Vector2 offsetMax {
-      get { return anchored_position + Vector2.Scale(size_delta, Vector2.one - pivot_value); }
-      set {
-        Vector2 shift = value - offsetMax;
-        size_delta += shift;
-        anchored_position += Vector2.Scale(shift, pivot_value);
         mark_changed();
       }
     }

@@ -24,10 +24,6 @@ namespace UnityEngine {
       get { return rect_value; }
     }
 
-    public float pixelsPerUnit {
-      get { return pixels_per_unit; }
-    }
-
     public Bounds bounds {
       get { return new Bounds(Vector3.zero, new Vector3(rect_value.width / pixels_per_unit, rect_value.height / pixels_per_unit, 0.2f)); }
     }
@@ -35,8 +31,6 @@ namespace UnityEngine {
 
   public sealed class Material : Object {
     readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-    readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-    readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
     Material() {
     }
@@ -44,8 +38,6 @@ namespace UnityEngine {
     public Material(Material source) {
       name = source.name;
       ints = new Dictionary<string, int>(source.ints);
-      floats = new Dictionary<string, float>(source.floats);
-      colors = new Dictionary<string, Color>(source.colors);
     }
 
     // Own: a blank material of that name.
@@ -55,31 +47,15 @@ namespace UnityEngine {
       return m;
     }
 
-    public Color color {
-      get { return GetColor("_Color"); }
-      set { SetColor("_Color", value); }
-    }
-
     public void SetInt(string name, int value) { ints[name] = value; }
     public int GetInt(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
-    public void SetFloat(string name, float value) { floats[name] = value; }
-    public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
-    public void SetColor(string name, Color value) { colors[name] = value; }
-    public Color GetColor(string name) { Color v; return colors.TryGetValue(name, out v) ? v : Color.white; }
   }
 
   public class Renderer : Component {
     Material shared_material;
     Material own_material;
 
-    public bool enabled { get; set; } = true;
     public int sortingOrder { get; set; }
-    public string sortingLayerName { get; set; } = "Default";
-
-    public Material sharedMaterial {
-      get { return shared_material; }
-      set { shared_material = value; own_material = null; }
-    }
 
     // As in Unity, reading material gives this renderer its own copy of the shared material.
     public Material material {
@@ -108,8 +84,6 @@ namespace UnityEngine {
   public sealed class SpriteRenderer : Renderer {
     public Sprite sprite { get; set; }
     public Color color { get; set; } = Color.white;
-    public bool flipX { get; set; }
-    public bool flipY { get; set; }
 
     internal override Vector3 local_size() {
       return sprite == null ? Vector3.zero : sprite.bounds.size;
@@ -120,7 +94,6 @@ namespace UnityEngine {
     float aspect_value = -1f;
 
     public float orthographicSize { get; set; } = 5f;
-    public bool orthographic { get; set; } = true;
 
     // The first enabled camera on an active object tagged "MainCamera".
     public static Camera main {
@@ -137,9 +110,6 @@ namespace UnityEngine {
       get { return aspect_value > 0f ? aspect_value : (float)Screen.width / Screen.height; }
       set { aspect_value = value; }
     }
-
-    public int pixelWidth { get { return Screen.width; } }
-    public int pixelHeight { get { return Screen.height; } }
 
     public Vector3 WorldToViewportPoint(Vector3 position) {
       Vector3 rel = position - transform.position;
@@ -174,14 +144,11 @@ namespace UnityEngine {
     public Camera worldCamera { get; set; }
     public string sortingLayerName { get; set; } = "Default";
     public int sortingOrder { get; set; }
-    public bool overrideSorting { get; set; }
-    public float scaleFactor { get; set; } = 1f;
   }
 
   public sealed class CanvasGroup : Behaviour {
     public float alpha { get; set; } = 1f;
     public bool interactable { get; set; } = true;
     public bool blocksRaycasts { get; set; } = true;
-    public bool ignoreParentGroups { get; set; }
   }
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources: Load returns the asset the host registered under that path
-// (own register, with the asset itself or a builder called on the first Load; the built asset is
-// kept, and built again if it was destroyed). Unknown paths give null, as in Unity.
+// (own register, with a builder called on the first Load; the built asset is kept, and built
+// again if it was destroyed). Unknown paths give null, as in Unity.
 using System;
 using System.Collections.Generic;
 
@@ -8,11 +8,6 @@ namespace UnityEngine {
   public static class Resources {
     static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
     static readonly Dictionary<string, Func<Object>> builders = new Dictionary<string, Func<Object>>();
-
-    public static void register(string path, Object asset) {
-      builders.Remove(path);
-      assets[path] = asset;
-    }
 
     public static void register(string path, Func<Object> build) {
       assets.Remove(path);
@@ -29,15 +24,6 @@ namespace UnityEngine {
         return asset;
       }
       return null;
-    }
-
-    public static T Load<T>(string path) where T : Object {
-      return Load(path) as T;
-    }
-
-    public static Object Load(string path, Type systemTypeInstance) {
-      Object asset = Load(path);
-      return asset != null && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
     }
 
     internal static void reset() {

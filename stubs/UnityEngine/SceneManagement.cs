@@ -19,10 +19,6 @@ namespace UnityEngine.SceneManagement {
       scenes[name] = build;
     }
 
-    public static AsyncOperation LoadSceneAsync(string sceneName) {
-      return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-    }
-
     public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) {
       Action build;
       if (sceneName == null || !scenes.TryGetValue(sceneName, out build)) {

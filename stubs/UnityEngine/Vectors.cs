@@ -15,50 +15,10 @@ namespace UnityEngine {
 
     public static Vector2 zero { get { return new Vector2(0f, 0f); } }
     public static Vector2 one { get { return new Vector2(1f, 1f); } }
-    public static Vector2 up { get { return new Vector2(0f, 1f); } }
-    public static Vector2 down { get { return new Vector2(0f, -1f); } }
-    public static Vector2 left { get { return new Vector2(-1f, 0f); } }
-    public static Vector2 right { get { return new Vector2(1f, 0f); } }
-
-    public float this[int index] {
-      get { return index == 0 ? x : index == 1 ? y : throw new IndexOutOfRangeException("Invalid Vector2 index"); }
-      set {
-        if (index == 0) x = value;
-        else if (index == 1) y = value;
-        else throw new IndexOutOfRangeException("Invalid Vector2 index");
-      }
-    }
-
-    public void Set(float new_x, float new_y) {
-      x = new_x;
-      y = new_y;
-    }
 
     public float sqrMagnitude { get { return x * x + y * y; } }
-    public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
-    public Vector2 normalized {
-      get {
-        float m = magnitude;
-        return m > 1e-5f ? this / m : zero;
-      }
-    }
-
-    public void Normalize() {
-      this = normalized;
-    }
-
-    public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-    public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
     public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
-
-    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) {
-      return LerpUnclamped(a, b, Mathf.Clamp01(t));
-    }
-
-    public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t) {
-      return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-    }
 
     public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
     public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
@@ -101,36 +61,8 @@ namespace UnityEngine {
     public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
     public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
     public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-    public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
-    public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
     public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
     public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
-    public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
-
-    public float this[int index] {
-      get {
-        switch (index) {
-          case 0: return x;
-          case 1: return y;
-          case 2: return z;
-          default: throw new IndexOutOfRangeException("Invalid Vector3 index");
-        }
-      }
-      set {
-        switch (index) {
-          case 0: x = value; break;
-          case 1: y = value; break;
-          case 2: z = value; break;
-          default: throw new IndexOutOfRangeException("Invalid Vector3 index");
-        }
-      }
-    }
-
-    public void Set(float new_x, float new_y, float new_z) {
-      x = new_x;
-      y = new_y;
-      z = new_z;
-    }
 
     public float sqrMagnitude { get { return x * x + y * y + z * z; } }
     public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
@@ -142,26 +74,11 @@ namespace UnityEngine {
       }
     }
 
-    public void Normalize() {
-      this = normalized;
-    }
-
-    public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-    public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
-
     public static Vector3 Cross(Vector3 a, Vector3 b) {
       return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     }
 
     public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) {
-      return LerpUnclamped(a, b, Mathf.Clamp01(t));
-    }
-
-    public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) {
-      return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-    }
 
     public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
     public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -193,14 +110,6 @@ namespace UnityEngine {
       this.y = y;
       this.z = z;
       this.w = w;
-    }
-
-    public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
-    public static Vector4 one { get { return new Vector4(1f, 1f, 1f, 1f); } }
-
-    public static Vector4 Lerp(Vector4 a, Vector4 b, float t) {
-      t = Mathf.Clamp01(t);
-      return new Vector4(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
     }
 
     public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }

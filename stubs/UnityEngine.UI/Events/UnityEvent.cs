@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events' UnityAction delegates and UnityEvent: a list of runtime
+// Stand-in for UnityEngine.Events' UnityAction delegate and UnityEvent: a list of runtime
 // listeners called in the order they were added. Persistent (inspector) listeners do not exist here.
 using System;
 using System.Collections.Generic;
@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events {
   public delegate void UnityAction();
-  public delegate void UnityAction<T0>(T0 arg0);
 
   [Serializable]
   public abstract class UnityEventBase {
@@ -26,11 +25,6 @@ namespace UnityEngine.Events {
       listeners.Add(call);
     }
 
-    protected void remove_listener(Delegate call) {
-      // Removes every registration of the same delegate.
-      listeners.RemoveAll(d => d.Equals(call));
-    }
-
     // A snapshot, so listeners added or removed while invoking take effect from the next Invoke.
     protected Delegate[] listener_snapshot() {
       return listeners.ToArray();
@@ -47,30 +41,9 @@ namespace UnityEngine.Events {
       add_listener(call);
     }
 
-    public void RemoveListener(UnityAction call) {
-      remove_listener(call);
-    }
-
     public void Invoke() {
       foreach (Delegate d in listener_snapshot()) {
         ((UnityAction)d)();
-      }
-    }
-  }
-
-  [Serializable]
-  public class UnityEvent<T0> : UnityEventBase {
-    public void AddListener(UnityAction<T0> call) {
-      add_listener(call);
-    }
-
-    public void RemoveListener(UnityAction<T0> call) {
-      remove_listener(call);
-    }
-
-    public void Invoke(T0 arg0) {
-      foreach (Delegate d in listener_snapshot()) {
-        ((UnityAction<T0>)d)(arg0);
       }
     }
   }

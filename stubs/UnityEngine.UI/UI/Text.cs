@@ -10,11 +10,6 @@ namespace UnityEngine.UI {
       set { text_value = value ?? ""; }
     }
 
-    public int fontSize {
-      get { return font_size; }
-      set { font_size = value; }
-    }
-
     // The settings TextGenerator measures with: this label's font size within the given extents.
     public TextGenerationSettings GetGenerationSettings(Vector2 extents) {
       TextGenerationSettings settings = new TextGenerationSettings();
