@@ -100,7 +100,7 @@ public class CampaignBattleTests {
   }
 
   [Fact]
-  public void FightIsRefusedForWantOfEnergy() {
+  public void FightIsRefusedForWantOfEnergyAndTheBackKeyClosesTheTopDialog() {
     using DataDir dir = new DataDir();
     using Game game = StartReturningPlayer(dir);
     WarProfileModel profile = WarUtil.GetProfile();
@@ -113,6 +113,16 @@ public class CampaignBattleTests {
     Assert.Null(Battle());
     Assert.Contains("out_of_energy_dialog", game.Run("look"));
     Assert.Equal(0, profile.data.energy);
+
+    // The back key closes the top dialog only, then the battle dialog under it.
+    game.Run("key escape");
+    game.Run("wait 1");
+    string shown = game.Run("look");
+    Assert.DoesNotContain("out_of_energy_dialog", shown);
+    Assert.Contains("fight_button", shown);
+    game.Run("key escape");
+    game.Run("wait 1");
+    Assert.DoesNotContain("fight_button", game.Run("look"));
   }
 
   [Fact]
