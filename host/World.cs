@@ -219,11 +219,32 @@ namespace Host {
           Filler.Child("star_" + i, stars, new[] { typeof(SpriteRenderer) });
         }
       };
-      // The card piles keep themselves aligned to the screen.
-      foreach (Type pile in new[] { typeof(DeckView), typeof(DrawnView), typeof(DiscardView) }) {
+      // The card piles keep themselves aligned to the screen, each where the screen shows it (world
+      // units of 100 base pixels), so a finger on one pile touches no other: the opponent's drawn
+      // cards along the top, then its deck and discard, the played cards in the middle, the
+      // player's deck and discard, the player's drawn cards along the bottom. A deck takes touches
+      // on its own box.
+      Dictionary<string, Vector3> places = new Dictionary<string, Vector3> {
+        { "opponent_drawn_view", new Vector3(0f, 2.2f, 0f) },
+        { "opponent_deck_view", new Vector3(-0.95f, 1.1f, 0f) },
+        { "opponent_discard_view", new Vector3(0.95f, 1.1f, 0f) },
+        { "opponent_played_view", new Vector3(0.55f, 0f, 0f) },
+        { "self_played_view", new Vector3(-0.55f, 0f, 0f) },
+        { "deck_view", new Vector3(-0.95f, -1.1f, 0f) },
+        { "self_discard_view", new Vector3(0.95f, -1.1f, 0f) },
+        { "drawn_view", new Vector3(0f, -2.2f, 0f) },
+      };
+      foreach (Type pile in new[] { typeof(DeckView), typeof(DrawnView), typeof(DiscardView), typeof(PlayedView) }) {
         s[pile] = c => {
-          if (c.GetComponent<eageramoeba.DetectResize.alignElement>() == null) {
+          if (c.GetComponent<eageramoeba.DetectResize.alignElement>() == null && !(c is PlayedView)) {
             c.gameObject.AddComponent<eageramoeba.DetectResize.alignElement>();
+          }
+          if (c is DeckView && c.GetComponent<BoxCollider2D>() == null) {
+            c.gameObject.AddComponent<BoxCollider2D>();
+          }
+          Vector3 place;
+          if (places.TryGetValue(c.name, out place)) {
+            c.transform.localPosition = place;
           }
         };
       }

@@ -126,7 +126,7 @@ public class CampaignBattleTests {
   }
 
   [Fact]
-  public void ForfeitingFromThePauseDialogLeavesTheBattleUnwon() {
+  public void HoldingADrawnCardShowsItAndForfeitingLeavesTheBattleUnwon() {
     using DataDir dir = new DataDir();
     using Game game = StartWithWins(dir, 1);
     WarProfileModel profile = WarUtil.GetProfile();
@@ -139,6 +139,14 @@ public class CampaignBattleTests {
     Assert.Equal(node.GetMasteryDeck(0).Select(d => d.id).OrderBy(id => id), model.player_1_deck.GetCards().Select(c => c.def.id).OrderBy(id => id));
 
     game.Run("wait 8");
+    // Holding a drawn card shows that card's details, and no other card's.
+    CardView first = new[] { Battle().game_view.drawn_view.slot_0, Battle().game_view.drawn_view.slot_1, Battle().game_view.drawn_view.slot_2 }
+      .First(slot => slot.childCount > 0).GetChild(0).GetComponent<CardView>();
+    game.Run("hold card 1");
+    Assert.Contains("card_name \"" + first.model.def.personality + "_NAME\"", game.Run("look"));
+    Assert.Single(Object.FindObjectsOfType<CardDetailDialog>());
+    game.Run("tap overlay_button");
+    game.Run("wait 1");
     game.Run("tap exit_button");
     game.Run("wait 1");
     Assert.Equal(0f, Time.timeScale);
