@@ -599,8 +599,9 @@ namespace Host {
       } else {
         Selectable selectable = go.GetComponent<Selectable>();
         in_frame(() => {
-          done = selectable != null ? selectable.isActiveAndEnabled && selectable.IsInteractable() : true;
-          done = EventSystem.current.send_click(go) && done;
+          // A button or toggle that is off takes the click and does nothing with it.
+          bool takes = selectable == null || (selectable.isActiveAndEnabled && selectable.IsInteractable());
+          done = EventSystem.current.send_click(go) && takes;
         });
       }
       print(done ? "tapped " + name : name + " does not respond");
