@@ -378,8 +378,14 @@ public class LocalGameModel : IGameModel
         has_discarded_this_turn = b.has_discarded_this_turn;
         is_waiting = b.is_waiting;
         ignore_paused_timer = b.ignore_paused_timer;
+        _prevent_play = b._prevent_play;
+        _prevent_draw = b._prevent_draw;
+        _prevent_discard = b._prevent_discard;
+        prevent_timeout = b.prevent_timeout;
+        _timer_scale = b._timer_scale;
         
         _turn_timer = new CountdownModel(b.turn_timer);
+        _turn_timer.on_timeout += TimeoutCurrentTurn;
         _game_time_elapsed = b._game_time_elapsed;
         
         has_started = b.has_started;
@@ -541,7 +547,7 @@ public class LocalGameModel : IGameModel
                                 events.on_matchup(card, other_card);
 
                                 if (matchup_winner != null)
-                                    matchup_winner.ExecOnWinSkills(other_card, this);
+                                    matchup_winner.ExecOnWinSkills(matchup_winner == card ? other_card : card, this);
                                 
                                 // Award cards based on matchup outcome
 
