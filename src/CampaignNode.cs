@@ -180,18 +180,19 @@ public class CampaignNode {
                     SkillHelpers.ParseExtra(skill.extra, ranks => {
                         // Each step tries to add the next higher rank and falls back to the next
                         // lower rank only when the higher one is not a defined CardRank. With a
-                        // range of ranks 3 to 5 and amount 2, the upper ranks are 6 and 7, checked
-                        // against the original last rank.
+                        // range of ranks 3 to 5 and amount 2, the upper ranks are 6 and 7.
                         for (int i = 1; i < amount + 1; i++) {
-                            // The ranks list is not changed here, so each step offsets from the
-                            // original ends.
-                            CardRank upper_rank = Util.GetLast(ranks) + i;
-                            CardRank lower_rank = ranks[0] - i;
+                            // The ranks list grows with each added rank, so each step offsets
+                            // from the current ends and the range has no gap.
+                            CardRank upper_rank = Util.GetLast(ranks) + 1;
+                            CardRank lower_rank = ranks[0] - 1;
                             if (Enum.IsDefined(typeof(CardRank), upper_rank)) {
                                 boosted_extra = boosted_extra + "," + upper_rank.ToString();
+                                ranks.Add(upper_rank);
                             }
                             else if (Enum.IsDefined(typeof(CardRank), lower_rank)) {
                                 boosted_extra = boosted_extra.Insert(0, lower_rank.ToString() + ",");
+                                ranks.Insert(0, lower_rank);
                             }
                         }
                     }, null, null, null);

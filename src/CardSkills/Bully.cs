@@ -55,8 +55,7 @@ namespace CardSkills {
 					List<CardModel> opponents_drawn_cards = opponents_drawn.GetCards();
 					int idx_a = opponents_drawn_cards.FindIndex(x => x.id == a.id);
 					int idx_b = opponents_drawn_cards.FindIndex(x => x.id == b.id);
-					// Never returns 0, so a card compared with itself reports -1.
-					return idx_a > idx_b ? 1 : -1;
+					return idx_a.CompareTo(idx_b);
 				}
 			});
 

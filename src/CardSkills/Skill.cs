@@ -133,7 +133,7 @@ namespace CardSkills {
   }
 
   public class Nemesis : Skill {
-    List<CardColor> colors_to_proc = new List<CardColor>();
+    List<CardColor> colors_to_proc = null;
     List<CardRank> ranks_to_proc = new List<CardRank>();
 
     public Nemesis() { }
@@ -142,8 +142,7 @@ namespace CardSkills {
       // The base gets an empty extra, since this class parses extra itself.
       base.Init(card, level, string.Empty);
       SkillHelpers.ParseExtra(extra, (ranks) => { this.ranks_to_proc = ranks; }, (colors) => { this.colors_to_proc = colors; });
-      // This null check only triggers if ParseExtra hands back a null list. With no color group
-      // the field keeps its empty list, so there is no fallback to the opposite color.
+      // With no color group the field stays null and falls back to the opposite color.
       if (this.colors_to_proc == null) {
         this.colors_to_proc = new List<CardColor> { card.def.color == CardColor.RED ? CardColor.BLUE : CardColor.RED };
       }
@@ -181,15 +180,16 @@ namespace CardSkills {
         this.player_to_buff = 1;
         this.game = game;
       }
-      // This subscribes on each matchup. The handler removes itself only after it fires for the
-      // matching player, so repeated matchups before that add duplicate handlers.
+      // This subscribes on each matchup. An earlier subscription is dropped first, so repeated
+      // matchups before the handler fires leave one handler.
+      game.events.on_play_card -= this.OnGamePlayCard;
       game.events.on_play_card += this.OnGamePlayCard;
       on_complete();
     }
 
     private void OnGamePlayCard(CardModel played, int player_idx) {
-      // Only the owner's next play is buffed, and player_to_buff is reset to -1 so other handler
-      // copies do nothing.
+      // Only the owner's next play is buffed, and player_to_buff is reset to -1 so the buff is
+      // given once.
       if (this.player_to_buff == player_idx) {
         // buff the card the player just played
         if (this.player_to_buff == 0) {
