@@ -58,8 +58,8 @@ public class HTTPDaddy : MonoBehaviour {
 
     #region Core Methods
     /// <summary>
-    /// Unlike the social logins, this never sets session_user_id, so ValidateSessionToken passes
-    /// afterwards only when Social.localUser.id equals that field.
+    /// Like the social logins, the session is tied to Social.localUser.id, so ValidateSessionToken
+    /// passes afterwards while that user stays authenticated.
     /// </summary>
     public void Login(Action on_complete, Action<ErrorID> on_error) {
         // Only the def_id of each encoded card instance goes to the server, not the full encoded
@@ -74,8 +74,7 @@ public class HTTPDaddy : MonoBehaviour {
             deck = deck,
             game_version = current_version,
         }, (SuccessResponse res) => {
-            session_token = res.result.Value<string>("token");
-            session_token_time = DateTime.Now.ToUnixEpoch();
+            SetSessionToken(res.result.Value<string>("token"),Social.localUser.id);
             on_complete();
         }, (FailureResponse res) => {
             StandardErrorHandler(on_error, res);

@@ -121,8 +121,8 @@ public class LeaderboardDialog : MonoBehaviour
             {
 
                 // The response can arrive after the dialog is destroyed; Unity's overloaded null
-                // check catches that case.
-                if(this.gameObject == null)
+                // check catches that case. A response for a board paged away from is dropped.
+                if(this == null || leaderboard_id != ordered_leaderboards[current_leaderboard_idx])
                 {
                     return;
                 }

@@ -157,6 +157,26 @@ public class PVPTests {
   }
 
   [Fact]
+  public void AnAccountLoginLetsTheServerCallsThrough() {
+    using DataDir dir = new DataDir();
+    using Game game = StartPVPPlayer(dir);
+    // Signed in on the device, and logged in to the server with the account alone.
+    Social.localUser.Authenticate((bool success) => { });
+    HTTPDaddy daddy = UnityUtil.GetRoot().GetComponent<HTTPDaddy>();
+    bool logged_in = false;
+    daddy.Login(() => logged_in = true, (ErrorID err) => { });
+    game.Run("wait 1");
+    Assert.True(logged_in);
+
+    PlayerVitalsData vitals = null;
+    ErrorID error = ErrorID.NONE;
+    daddy.GetVitals((PlayerVitalsData data) => vitals = data, (ErrorID err) => error = err);
+    game.Run("wait 1");
+    Assert.Equal(ErrorID.NONE, error);
+    Assert.Equal(game.server.players().Single(p => p.platform == "credentials").skill_rating, (int)vitals.skill_rating);
+  }
+
+  [Fact]
   public void AServerErrorShowsTheErrorDialogAndReturnsToTheMenu() {
     using DataDir dir = new DataDir();
     using Game game = StartPVPPlayer(dir);
