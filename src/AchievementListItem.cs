@@ -61,9 +61,9 @@ public class AchievementListItem : MonoBehaviour
 
         if (achievement.is_incremental && !rewards_fulfilled)
         { 
-            progress_bar.max_value = rewards.requirement;
-            // At level 0 min_value stays at its prefab value. Otherwise the bar spans the tier,
-            // from the previous requirement to the next.
+            progress_bar.max_value = achievement.GetCurrentLevel().requirement;
+            // At level 0 min_value stays at its prefab value. Otherwise the bar spans the current
+            // tier, from the previous requirement to the current one, as GetProgress does.
             if(achievement.GetCurrentLevelIdx() > 0) progress_bar.min_value = achievement.GetPreviousLevel().requirement;
             progress_bar.SetProgress(achievement.GetProgress());
         }

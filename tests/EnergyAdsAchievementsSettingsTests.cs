@@ -110,6 +110,17 @@ public class EnergyAdsAchievementsSettingsTests {
     // The first opening explains the list in the teleprinter.
     Assert.Contains("text \"ACHIEVEMENTS_TUT_0\"", list);
     Assert.True(profile.data.has_opened_achievements_dialog);
+
+    // Battles past two more tiers (5 and 10) are granted one tier per pass; a list opened before
+    // then shows each row's bar against the tier the row names.
+    game.Run("tap overlay");
+    game.Run("wait 1");
+    for (int i = 1; i < 10; i++) {
+      profile.CompleteCampaignNode(new BattleID(i / 5, i % 5).Encode(), 0);
+    }
+    game.Run("tap achievements_button");
+    Assert.Matches("CAMPAIGN_HERO_NAME \\(2/6\\)\"\\s+requirements_txt \"[^\"]*\"\\s+progress_bar\\s+value_text \"5/5\""
+      + "|CAMPAIGN_HERO_NAME \\(3/6\\)\"\\s+requirements_txt \"[^\"]*\"\\s+progress_bar\\s+value_text \"10/10\"", game.Run("look"));
   }
 
   [Fact]
