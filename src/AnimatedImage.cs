@@ -77,8 +77,9 @@ public class AnimatedImage : MonoBehaviour {
 
       // Catches up after a long frame. At fps 10 (spf 0.1) with 0.25 s accumulated, two frames
       // advance and 0.05 s carries over. With fps 0, spf is infinite and frames never advance.
+      // A non-looping run stops at the last frame rather than wrapping past it.
       int num_skipped_frames = Mathf.FloorToInt(time_accum / spf);
-      cur_frame_idx = Util.Wrap(cur_frame_idx + num_skipped_frames, 0, frames.Count - 1);
+      cur_frame_idx = is_looping ? Util.Wrap(cur_frame_idx + num_skipped_frames, 0, frames.Count - 1) : Mathf.Min(cur_frame_idx + num_skipped_frames, frames.Count - 1);
       GetComponent<Image>().sprite = frames[cur_frame_idx];
       time_accum -= (num_skipped_frames * spf);
     }
