@@ -24,12 +24,13 @@ public class EndGameAnnouncement : MonoBehaviour {
     Sprite target_spr = null;
     AudioClip target_clip;
 
-    // Any outcome other than VICTORY, including a draw, shows the defeat sprite and clip.
+    // A win shows the victory sprite and clip, a draw the draw sprite; any other outcome shows
+    // the defeat sprite. Every outcome but a win plays the defeat clip, as there is no draw clip.
     if (outcome == Outcome.WIN) {
       target_spr = this.victory_spr;
       target_clip = this.victory_clip;
     } else {
-      target_spr = this.defeat_spr;
+      target_spr = outcome == Outcome.DRAW ? this.draw_spr : this.defeat_spr;
       target_clip = this.defeat_clip;
     };
 
