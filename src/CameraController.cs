@@ -119,9 +119,10 @@ public class CameraController : MonoBehaviour {
 
     float max_intensity = 0.125f;
     while (is_shaking_continuous) {
-      // While paused, the camera is held at the origin instead of jittering.
+      // While paused, the camera is held at the origin instead of jittering, at this
+      // controller's own z as in a momentary shake.
       if (UnityUtil.is_paused) {
-        cam.transform.localPosition = Vector3.zero;
+        cam.transform.localPosition = new Vector3(0, 0, transform.localPosition.z);
       } else {
         Vector2 offset = max_intensity * Random.insideUnitCircle;
         cam.transform.localPosition = new Vector3(
@@ -133,7 +134,7 @@ public class CameraController : MonoBehaviour {
       yield return UnityUtil.WaitForUnscaledSeconds(1f / 30f);
     }
 
-    cam.transform.localPosition = Vector3.zero;
+    cam.transform.localPosition = new Vector3(0, 0, transform.localPosition.z);
 
     is_shaking = false;
   }
