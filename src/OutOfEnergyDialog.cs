@@ -30,7 +30,7 @@ public class OutOfEnergyDialog : MonoBehaviour
             modal_controller.SetBlocking(true);
 
             // Setting this stops Update, so the countdown cannot close the dialog while the ad
-            // flow is running.
+            // flow is running. An ad that fails to load clears it again.
             has_started_watching = true;
 
             var placement_name = type == OutOfEnergyDialogType.PVE ? "out-of-energy-pve" : "out-of-energy-pvp";
@@ -41,9 +41,9 @@ public class OutOfEnergyDialog : MonoBehaviour
                     PPAnalytics.WatchAd(placement_name);
                     UnityUtil.GetRoot().GetComponent<AdHandler>().ShowRewardedAd(placement_name, did_finish =>
                     {
-                        // Called with ?. because the dialog may already be destroyed when the ad
-                        // finishes.
-                        gameObject?.GetComponent<Dialog>().Close();
+                        // Checked against null because the dialog may already be destroyed when
+                        // the ad finishes.
+                        if (this != null) GetComponent<Dialog>().Close();
                     }, reward =>
                     {
                         var profile = WarUtil.GetProfile();
@@ -79,6 +79,7 @@ public class OutOfEnergyDialog : MonoBehaviour
                 else
                 {
                     modal_controller.SetBlocking(false);
+                    has_started_watching = false;
                     ErrorDialog.Create(ErrorID.CANT_LOAD_AD);
                 }
             });
