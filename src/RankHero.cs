@@ -43,8 +43,8 @@ class RankHero : Achievement
 
     public override int GetNextLevelIdx()
     {
-        // The first tier whose threshold is still below the metric is the next one. Example: rank
-        // 30 gives index 3 (25).
-        return levels.FindIndex((AchievementLevelDef def) => def.requirement < GetMetric());
+        // The first tier whose threshold is still at or below the metric is the next one, as
+        // Condition leaves it unmet. Example: rank 30 gives index 3 (25), and so does rank 25.
+        return levels.FindIndex((AchievementLevelDef def) => def.requirement <= GetMetric());
     }
 }
