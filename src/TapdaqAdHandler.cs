@@ -50,7 +50,7 @@ public class TapdaqAdHandler : AdHandler
         {
             // Throttles reloads per placement: with last_load_time 100, the placement becomes
             // eligible again once real time passes 120 seconds.
-            if (Time.realtimeSinceStartup > ii.last_load_time + 20f || Time.realtimeSinceStartup == -1f) {
+            if (Time.realtimeSinceStartup > ii.last_load_time + 20f || ii.last_load_time == -1f) {
                 if (ii.load_condition() && !ii.is_loading && 
                     ii.type == AdPlacementType.REWARDED_VIDEO) // rewarded
                 {
