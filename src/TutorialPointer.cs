@@ -33,11 +33,13 @@ public class TutorialPointer : MonoBehaviour {
             // plus the margin. With a label 40 high, an arrow 20 high and margin 6, y is -20 - 10
             // - 6 = -36.
             arrow_trans.anchoredPosition = new Vector2(0, -GetComponent<RectTransform>().rect.height * .5f - arrow_trans.rect.height * .5f - margin);
-            // A y scale of -1 flips the arrow sprite so that it points down.
+            // A y scale of -1 flips the arrow sprite so that it points down. Each direction sets
+            // its own rotation and scale, so none carries over from an earlier call.
+            arrow_trans.rotation = Quaternion.identity;
             arrow_trans.localScale = new Vector3(1, -1, 0);
         } else if(dir_to_point == Direction.UP) {
-            // This branch sets neither rotation nor scale, so those values carry over from any
-            // earlier SetDirection call on the same pointer.
+            arrow_trans.rotation = Quaternion.identity;
+            arrow_trans.localScale = Vector3.one;
             arrow_trans.anchoredPosition = new Vector2(0, arrow_trans.rect.height * .5f * arrow_trans.localScale.x + margin);
         } else if(dir_to_point == Direction.LEFT) {
             arrow_trans.anchoredPosition = new Vector2(-GetComponent<RectTransform>().rect.width * .5f - arrow_trans.rect.height * .5f - margin, 0);
@@ -48,6 +50,7 @@ public class TutorialPointer : MonoBehaviour {
         } else if(dir_to_point == Direction.RIGHT) {
             arrow_trans.anchoredPosition = new Vector2(GetComponent<RectTransform>().rect.width * .5f + arrow_trans.rect.height * .5f + margin, 0);
             arrow_trans.rotation = Quaternion.Euler(0, 0, -90);
+            arrow_trans.localScale = Vector3.one;
         }
     }
 
