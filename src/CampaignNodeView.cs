@@ -216,9 +216,10 @@ public class CampaignNodeView : MonoBehaviour {
         }
         else
         {
-            // Kill(true) completes the tween first, so the node returns to its resting position
-            // rather than staying mid-bounce.
-            bounce_tween?.Kill(true);
+            // An endless loop can't be completed, so the bounce is sent back to its start, the
+            // node's resting position, before it is killed rather than left mid-bounce.
+            this.DOGoto(0);
+            bounce_tween?.Kill();
         }
     }
 

@@ -35,7 +35,7 @@ public class PlayScreenHudTutorial : MonoBehaviour
         // drifts.
         s.Append(turn_indicator_arrow.GetComponent<RectTransform>().DOAnchorPosX(-10, 0.25f).SetRelative());
         s.Append(turn_indicator_arrow.GetComponent<RectTransform>().DOAnchorPosX(10, 0.25f).SetRelative());
-        s.SetLoops(-1);
+        s.SetLoops(-1).SetTarget(this);
         s.Play();
 
         StartCoroutine(Cycle());
@@ -47,6 +47,8 @@ public class PlayScreenHudTutorial : MonoBehaviour
     public void PrettyDestroy()
     {
         GetComponent<CanvasGroup>().DOFade(0, 0.25f).OnComplete(() => {
+            // The endless arrow loop targets this tutorial, so it is killed along with it.
+            DOTween.Kill(this);
             Destroy(gameObject);
         });
     }
