@@ -24,6 +24,8 @@ public class Dialog : MonoBehaviour {
 
   public bool close_on_back = true;
 
+  bool is_closing;
+
   void Start() {
     var root = UnityUtil.GetRoot();
     if (root != null) {
@@ -69,6 +71,7 @@ public class Dialog : MonoBehaviour {
     // The blocker is never lowered here because the object is removed when the transition ends.
     SetBlocking(true);
     this.tween = tween;
+    is_closing = true;
 
     AudioPlayer a = UnityUtil.GetRoot()?.GetComponent<AudioPlayer>();
     if (close_clip != null && a != null) {
@@ -76,6 +79,7 @@ public class Dialog : MonoBehaviour {
     }
 
     tween.Start(() => {
+      is_closing = false;
       if (OnClose != null) {
         OnClose();
       }
@@ -93,7 +97,10 @@ public class Dialog : MonoBehaviour {
 
   private bool OnWantToExitListener() {
     if (close_on_back) {
-      Close();
+      // A press while the close transition runs is taken without starting a second one.
+      if (!is_closing) {
+        Close();
+      }
       return false;
     } else {
       return true;

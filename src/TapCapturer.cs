@@ -82,6 +82,12 @@ public class TapCapturer : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 		{
 			for (int ii = 0; ii < listeners.Count; ii++)
 			{
+				// Destroyed listeners are skipped, as in the touch kit version.
+				if (listeners[ii] == null)
+				{
+					continue;
+				}
+
 				ExecuteEvents.Execute(listeners[ii].gameObject, pe, ev);
 			}
 			return;

@@ -71,6 +71,17 @@ public class Teleprinter : MonoBehaviour {
 			}
 		}
 
+		// An advance or dismissal asked for while the paper was tweening is carried out once it
+		// stops.
+		if (this.queued_advance && this.CanAdvance()) {
+			this.queued_advance = false;
+			this.AdvanceOrDismiss();
+		}
+		if (this.queued_dismiss != -1 && this.queued_dismiss == this.current_message_idx && this.CanDismiss()) {
+			this.queued_dismiss = -1;
+			this.Dismiss();
+		}
+
 		// After a skippable message with no timer has sat for 6 seconds, a hand appears at the
 		// paper's bottom-right corner as a hint to tap.
 		float helper_max_time = 6f;
@@ -193,7 +204,8 @@ public class Teleprinter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// While the paper is tweening, the request is only recorded in queued_advance.
+	/// While the paper is tweening, the request is recorded in queued_advance and carried out by
+	/// Update once the tween ends.
 	/// </summary>
 	public void AdvanceOrDismiss() {
 		if (!this.CanAdvance()) {
@@ -239,7 +251,7 @@ public class Teleprinter : MonoBehaviour {
 		this.audio_player.Play(this.cut_clip, 0.55f, "sfx");
 		RectTransform cached_dying_paper_trans = this.active_paper_trans;
 		// First a 40-unit nudge, then a 112-unit drop, then the printhead is hidden.
-		cached_dying_paper_trans.DOAnchorPosX(40, 0.25f).SetRelative(true).OnComplete(() => {
+		cached_dying_paper_trans.DOAnchorPosX(40, 0.25f).SetRelative(true).SetUpdate(true).OnComplete(() => {
 			cached_dying_paper_trans.GetComponent<RectTransform>().DOAnchorPosY(-112, 0.25f).SetEase(Ease.InQuad).SetUpdate(true).OnComplete(() => {
 				this.SleepPrinthead();
 				this.is_dismissing = false;
@@ -249,6 +261,7 @@ public class Teleprinter : MonoBehaviour {
 		this.active_paper_go = null;
 		this.current_message_idx = -1;
 		this.last_message_start_time = -1;
+		this.message_time_remaining = -1;
 		this.on_dismiss.Invoke();
 	}
 

@@ -50,9 +50,8 @@ public static class UnityUtil
     // returns paused
     public static bool TogglePause()
     {
-        is_paused = !is_paused;
         // Returns the new pause state.
-        SetPause(is_paused);
+        SetPause(!is_paused);
         return is_paused;
     }
 
@@ -228,9 +227,6 @@ public static class UnityUtil
         {
             var child = go.transform.GetChild(ii).gameObject;
 
-            var child_components = child.GetComponentsInChildrenOnly<T>();
-            if (child_components.Length > 0)
-                components.AddRange(child_components);
             components.AddRange(child.GetComponentsInChildrenRecursive<T>());
         }
 

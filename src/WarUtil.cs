@@ -81,14 +81,18 @@ public static class WarUtil {
 
     /// <summary>
     /// Turns back on only the buttons a DisableButtonsExcept call returned; buttons destroyed
-    /// meanwhile are still in the lists.
+    /// meanwhile are still in the lists and are passed over.
     /// </summary>
     static public void ReEnableButtons(Tuple<List<Button>, List<PPButton>> buttons) {
         foreach (var button in buttons.Item1) {
-            button.interactable = true;
+            if (button != null) {
+                button.interactable = true;
+            }
         }
         foreach (var button in buttons.Item2) {
-            button.interactable = true;
+            if (button != null) {
+                button.interactable = true;
+            }
         }
     }
 }

@@ -79,6 +79,16 @@ public class CampaignBattleTests {
       LocalGameModel model = (LocalGameModel)Battle().game_view.model;
       Assert.Equal(WarProfileModel.starting_deck_card_ids.OrderBy(id => id), model.player_0_deck.GetCards().Select(c => c.def.id).OrderBy(id => id));
       Assert.All(model.player_1_deck.GetCards(), c => Assert.Equal(CardColor.BLUE, c.def.color));
+      if (tries == 0) {
+        // The tutorial's first message, tapped while its paper still slides in, gives way to the
+        // next once the paper stops.
+        for (int i = 0; i < 100 && !game.Run("look").Contains("FIRST_GAMEPLAY_TUT_DICE"); i++) {
+          game.Run("wait 0.1");
+        }
+        Assert.Contains("tapped paper", game.Run("tap paper"));
+        game.Run("wait 2");
+        Assert.Contains("FIRST_GAMEPLAY_TUT_PLAY_CARD", game.Run("look"));
+      }
       PlayOut(game);
       game.Run("wait 2");
       if (!profile.GetCampaignProgress().ContainsKey(0)) {
