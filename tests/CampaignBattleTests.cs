@@ -191,7 +191,14 @@ public class CampaignBattleTests {
     game.Run("tap overlay");
     game.Run("wait 2");
     Assert.Contains("BATTLEFIELD_CONDS_TUT_2", game.Run("look"));
-    game.Run("tap paper");
+    // Holding a card pauses the game and shows the card; the tutorial then takes its message away.
+    game.Run("hold card 1");
+    game.Run("wait 1");
+    string held = game.Run("look");
+    Assert.Equal(0f, Time.timeScale);
+    Assert.Contains("card_name", held);
+    Assert.DoesNotContain("BATTLEFIELD_CONDS_TUT_2", held);
+    game.Run("tap overlay_button");
     game.Run("wait 1");
     Assert.True(profile.data.has_completed_bf_conditions_tut);
     Assert.Contains(Analytics.sent_events, e => e.name == "finish_tutorial" && e.data["what"].ToString() == "BATTLEFIELD_CONDITIONS");
