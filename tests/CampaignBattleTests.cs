@@ -79,6 +79,16 @@ public class CampaignBattleTests {
       LocalGameModel model = (LocalGameModel)Battle().game_view.model;
       Assert.Equal(WarProfileModel.starting_deck_card_ids.OrderBy(id => id), model.player_0_deck.GetCards().Select(c => c.def.id).OrderBy(id => id));
       Assert.All(model.player_1_deck.GetCards(), c => Assert.Equal(CardColor.BLUE, c.def.color));
+      if (tries == 0) {
+        // The tutorial's first message, tapped while its paper still slides in, gives way to the
+        // next once the paper stops.
+        for (int i = 0; i < 100 && !game.Run("look").Contains("FIRST_GAMEPLAY_TUT_DICE"); i++) {
+          game.Run("wait 0.1");
+        }
+        Assert.Contains("tapped paper", game.Run("tap paper"));
+        game.Run("wait 2");
+        Assert.Contains("FIRST_GAMEPLAY_TUT_PLAY_CARD", game.Run("look"));
+      }
       PlayOut(game);
       game.Run("wait 2");
       if (!profile.GetCampaignProgress().ContainsKey(0)) {
@@ -181,7 +191,14 @@ public class CampaignBattleTests {
     game.Run("tap overlay");
     game.Run("wait 2");
     Assert.Contains("BATTLEFIELD_CONDS_TUT_2", game.Run("look"));
-    game.Run("tap paper");
+    // Holding a card pauses the game and shows the card; the tutorial then takes its message away.
+    game.Run("hold card 1");
+    game.Run("wait 1");
+    string held = game.Run("look");
+    Assert.Equal(0f, Time.timeScale);
+    Assert.Contains("card_name", held);
+    Assert.DoesNotContain("BATTLEFIELD_CONDS_TUT_2", held);
+    game.Run("tap overlay_button");
     game.Run("wait 1");
     Assert.True(profile.data.has_completed_bf_conditions_tut);
     Assert.Contains(Analytics.sent_events, e => e.name == "finish_tutorial" && e.data["what"].ToString() == "BATTLEFIELD_CONDITIONS");
