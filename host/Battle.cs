@@ -195,6 +195,9 @@ namespace Host {
     static string battle_state_of(GameObject go) {
       EndGameAnnouncement end = go.GetComponent<EndGameAnnouncement>();
       if (end != null && end.image != null) {
+        if (end.image.sprite != null && end.image.sprite == end.draw_spr) {
+          return "draw";
+        }
         return end.image.sprite != null && end.image.sprite == end.victory_spr ? "victory" : "defeat";
       }
       if (go.GetComponent<WarAnnouncement>() != null) {

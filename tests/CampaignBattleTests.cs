@@ -171,6 +171,23 @@ public class CampaignBattleTests {
   }
 
   [Fact]
+  public void ABattleEndingLevelAnnouncesADraw() {
+    using DataDir dir = new DataDir();
+    using Game game = StartWithWins(dir, 1);
+    Fight(game, 2);
+    game.Run("wait 8");
+    // The battle ends with the scores level (no round won yet): the announcement shows the draw,
+    // as the end dialog does.
+    IGameModel model = Battle().game_view.model;
+    Assert.Equal(model.GetScore(0), model.GetScore(1));
+    model.EndGame();
+    game.Run("wait 0.5");
+    string end = game.Run("look");
+    Assert.Contains("draw", end);
+    Assert.DoesNotContain("defeat", end);
+  }
+
+  [Fact]
   public void ABattleWithAConditionRunsItsTutorialOnce() {
     using DataDir dir = new DataDir();
     using Game game = StartWithWins(dir, 3);
