@@ -389,8 +389,8 @@ public class CardDetailDialog : MonoBehaviour
                 CancelUpgradePreview();
             });
 
-            // Input is unblocked before the expand animation, while the dialog is still collapsed.
-            UnityUtil.GetRootCanvas().GetComponent<RootCanvasController>().blocker.SetBlocking(false);
+            // Input is unblocked only once the dialog has expanded and the preview stamp exists,
+            // since confirm, cancel and the overlay act on the stamp.
             GetComponent<Dialog>().content.DOScaleX(1, 0.25f).OnComplete(() =>
             {
                 // Show stamp
@@ -405,6 +405,7 @@ public class CardDetailDialog : MonoBehaviour
                 var pos = UnityUtil.SwitchToRectTransform(upgrade_button.GetComponent<RectTransform>(), preview_stamp_go.GetComponent<RectTransform>());
                 preview_stamp_go.GetComponent<RectTransform>().anchoredPosition = pos  - new Vector3(20, 10);
                 preview_stamp_go.GetComponent<Image>().DOFade(0, 0.25f).From();
+                UnityUtil.GetRootCanvas().GetComponent<RootCanvasController>().blocker.SetBlocking(false);
             });
         });
     }

@@ -423,6 +423,12 @@ public class CardManagement : MonoBehaviour
         {
             RemoveInventoryListItem(li);
             SwapCards(li.inventory_item.card);
+
+            // The move can empty the last page, so the page is clamped back.
+            if (current_page_idx > last_page_idx)
+            {
+                SetPage(last_page_idx);
+            }
             return;
         }
 
@@ -636,12 +642,12 @@ public class CardManagement : MonoBehaviour
                 if(li != null){
                     OnTapInventoryListItem(li);
                 }else{
-                    // Without a view, the deck entry to swap out is found by its rank's slot
-                    // index.
-                    InventoryItem deck_card_inv_item = deck_items[(int)inventory_item.def.rank - 2];
+                    // Without a view, the deck entry to swap out is the deck's card of the same
+                    // rank; deck_items holds no entry for an empty slot.
+                    InventoryItem deck_card_inv_item = deck_items.Find((InventoryItem ii) => ii.def.rank == inventory_item.def.rank);
                     inventory_items.Remove(inventory_item);
                     deck_items.Remove(deck_card_inv_item);
-                    SwapCards(inventory_item.card, deck_card_inv_item.card);
+                    SwapCards(inventory_item.card, deck_card_inv_item != null ? deck_card_inv_item.card : null);
                 }
             };
 

@@ -72,6 +72,9 @@ public class DeckView : CardStack {
 			return;
 		}
 
+		// A card taken out while it still slides in is first put in place, so the slide neither
+		// goes on under its new parent nor turns it back into a deck card when it ends.
+		card_view.transform.DOComplete();
 		card_view.transform.SetParent( game.transform, true );
 		card_view.GetComponent<BoxCollider2D>().enabled = true;
 		card_view.GetComponent<StateMachine>().SetState<CardStates.Free>();

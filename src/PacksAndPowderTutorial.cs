@@ -27,6 +27,9 @@ public class PacksAndPowderTutorial : Tutorial {
   private bool has_equipped;
   private long unequipped_card_id;
 
+  // The card screen's buttons, all turned off while its lessons run.
+  private System.Tuple<List<Button>, List<PPButton>> cards_disabled_buttons;
+
   /// CONSTRUCTOR ///
   public PacksAndPowderTutorial() {
     profile = WarUtil.GetProfile();
@@ -140,12 +143,12 @@ public class PacksAndPowderTutorial : Tutorial {
     // - Equip a card (should be the bought one)
     // - Decommission the card that was swapped out
     // - Upgrade a card
-    var disabled_buttons = WarUtil.DisableButtonsExcept(string.Empty);
+    cards_disabled_buttons = WarUtil.DisableButtonsExcept(string.Empty);
     yield return TeachEquip();
     yield return TeachDecommission();
     yield return TeachUpgrade();
     pointer.gameObject.SetActive(false);
-    WarUtil.ReEnableButtons(disabled_buttons);
+    WarUtil.ReEnableButtons(cards_disabled_buttons);
 
     // Mark the tutorial as complete
     Complete();
@@ -287,8 +290,13 @@ public class PacksAndPowderTutorial : Tutorial {
       neutered_card_list_items.Add(deck_card.GetComponent<CardListItem>());
     }
     // If the swapped-out card cannot be found, the lesson cannot continue, so the whole tutorial
-    // is cancelled.
+    // is cancelled, and the cards and buttons locked for it are given back.
     if (matched_card == null) {
+      foreach (var card in neutered_card_list_items) {
+        card.can_hold = true;
+        card.can_tap = true;
+      }
+      WarUtil.ReEnableButtons(cards_disabled_buttons);
       Cancel();
       yield break;
     }

@@ -59,7 +59,9 @@ public static class SortComparers
     CardColor b_color = b.color;
     // Red comes first and blue last; any other pair of colors falls through to rank.
     if (a_color == CardColor.RED && a_color != b_color) return -1;
+    if (b_color == CardColor.RED && a_color != b_color) return 1;
     if (a_color == CardColor.BLUE && a_color != b_color) return 1;
+    if (b_color == CardColor.BLUE && a_color != b_color) return -1;
     return RankSort(a, b, tiebreaker);
   }
 

@@ -98,11 +98,14 @@ public class StoreScene : MonoBehaviour
     }
 
     /// <summary>
-    /// Both tab contents fade over 0.25 s. The hidden one is turned off only when its fade ends, so
-    /// a quick switch back can start the other tab's fade while this one is still running.
+    /// Both tab contents fade over 0.25 s and the hidden one is turned off when its fade ends. The
+    /// fades still running from an earlier switch are killed first, so a quick switch back does
+    /// not have an old fade turn off the tab it shows.
     /// </summary>
     public void GoToPacksTab()
     {
+        packs_tab_content.GetComponent<CanvasGroup>().DOKill();
+        currency_tab_content.GetComponent<CanvasGroup>().DOKill();
         packs_tab_content.gameObject.SetActive(true);
         packs_tab_content.GetComponent<CanvasGroup>().DOFade(1.0f, 0.25f);
         currency_tab_content.GetComponent<CanvasGroup>().DOFade(0.0f, 0.25f)
@@ -118,6 +121,8 @@ public class StoreScene : MonoBehaviour
 
     public void GoToCurrencyTab()
     {
+        packs_tab_content.GetComponent<CanvasGroup>().DOKill();
+        currency_tab_content.GetComponent<CanvasGroup>().DOKill();
         currency_tab_content.gameObject.SetActive(true);
         packs_tab_content.GetComponent<CanvasGroup>().DOFade(0.0f, 0.25f)
             .OnComplete(() =>

@@ -64,6 +64,9 @@ public class CardsAndStoreTests {
     game.Run("hold " + Item(game, "7R_PROFESSOR_TUCKER_1"));
     game.Run("wait 2");
     game.Run("tap upgrade_button");
+    // A confirm while the preview still expands is not taken, and the dialog takes the next one.
+    game.Run("wait 0.25");
+    game.Run("tap confirm_button");
     game.Run("wait 2");
     game.Run("tap confirm_button");
     game.Run("wait 3");
@@ -115,6 +118,11 @@ public class CardsAndStoreTests {
     Open(game, "store");
     game.Run("tap currency_tab");
     game.Run("wait 2");
+    // Back to the packs and at once to the gems again: the gems stay shown.
+    game.Run("tap packs_tab");
+    game.Run("tap currency_tab");
+    game.Run("wait 2");
+    Assert.Contains("currency_list", game.Run("look"));
 
     game.Run("tap buy_button");
     game.Run("wait 2");
