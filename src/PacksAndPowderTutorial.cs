@@ -228,6 +228,17 @@ public class PacksAndPowderTutorial : Tutorial {
       deck_card.GetComponent<CardListItem>().can_tap = false;
       neutered_card_list_items.Add(deck_card.GetComponent<CardListItem>());
     }
+    // If the bought card is not on the shown page, the lesson cannot continue, so the whole
+    // tutorial is cancelled, and the cards and buttons locked for it are given back.
+    if (card_to_equip == null) {
+      foreach (var card in neutered_card_list_items) {
+        card.can_hold = true;
+        card.can_tap = true;
+      }
+      WarUtil.ReEnableButtons(cards_disabled_buttons);
+      Cancel();
+      yield break;
+    }
 
     // Show the player how to equip it
     pointer.gameObject.SetActive(true);

@@ -192,4 +192,31 @@ public class CardsAndStoreTests {
     Assert.Contains(Profile().data.deck, c => Pretty(c) == "3R_PRIVATE_LONGSHOT_2");
     Assert.True(Profile().data.has_completed_packs_and_powder_tut);
   }
+
+  [Fact]
+  public void ThePacksAndPowderTutorialGivesTheCardsBackWhenTheBoughtCardIsOffThePage() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    Profile().data.has_completed_gameplay_tut = true;
+    Profile().CompleteCampaignNode(new BattleID(0, 0).Encode(), 0);
+    Profile().AddGold(100);
+    Profile().AddGunpowder(3);
+    // A first page full of the lowest card: the bought card sorts onto the second page.
+    for (int i = 0; i < 9; i++) {
+      Give(28);
+    }
+    long deck_two = Profile().data.deck.Single(c => Pretty(c).StartsWith("2"));
+    Open(game, "campaign");
+    foreach (string step in new[] { "tap paper", "tap back_button", "tap store_button", "tap buy_button", "tap back_button", "tap cards_button" }) {
+      game.Run(step);
+      game.Run("wait 4");
+    }
+
+    string shown = game.Run("look");
+    Assert.Contains("back_button [button]", shown);
+    Assert.DoesNotContain("tutorial_pointer", shown);
+    game.Run("tap card_list_item 14");
+    game.Run("wait 3");
+    Assert.DoesNotContain(deck_two, Profile().data.deck);
+  }
 }
