@@ -390,6 +390,17 @@ public class PacksAndPowderTutorial : Tutorial {
       inventory_card.GetComponent<CardListItem>().can_tap = false;
       neutered_card_list_items.Add(inventory_card.GetComponent<CardListItem>());
     }
+    // If the deck holds no first-level longshot, the lesson cannot continue, so the whole
+    // tutorial is cancelled, and the cards and buttons locked for it are given back.
+    if (matched_card == null) {
+      foreach (var card in neutered_card_list_items) {
+        card.can_hold = true;
+        card.can_tap = true;
+      }
+      WarUtil.ReEnableButtons(cards_disabled_buttons);
+      Cancel();
+      yield break;
+    }
     // The deck list is scrolled back to its origin so the highlighted card sits where the pointer
     // is placed.
     GameObject.Find("deck_container")

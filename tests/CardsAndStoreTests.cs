@@ -165,22 +165,34 @@ public class CardsAndStoreTests {
     Assert.True(Profile().data.card_inventory.Count > 1);
   }
 
-  [Fact]
-  public void ThePacksAndPowderTutorialLeadsThroughBuyingEquippingBurningAndUpgrading() {
-    using DataDir dir = new DataDir();
-    using Game game = StartReturningPlayer(dir);
+  // The packs and powder tutorial from the campaign map: the pointer leads back to the menu, into
+  // the store to buy the gold pack, then to the cards.
+  static void BuyThePackInThePacksAndPowderTutorial(Game game) {
     Profile().data.has_completed_gameplay_tut = true;
     Profile().CompleteCampaignNode(new BattleID(0, 0).Encode(), 0);
     Profile().AddGold(100);
     Profile().AddGunpowder(3);
     Open(game, "campaign");
     Assert.Contains("PACKS_AND_POWDER_TUT_0", game.Run("look"));
-
-    // The pointer leads back to the menu, into the store to buy the gold pack, then to the cards.
     foreach (string step in new[] { "tap paper", "tap back_button", "tap store_button", "tap buy_button", "tap back_button", "tap cards_button" }) {
       game.Run(step);
       game.Run("wait 4");
     }
+  }
+
+  // The steps of a lesson the tutorial cancelled leave the cards screen as it was without it.
+  static void AssertTheCardsAreGivenBack(Game game) {
+    string shown = game.Run("look");
+    Assert.Contains("back_button [button]", shown);
+    Assert.DoesNotContain("tutorial_pointer", shown);
+    Assert.False(Profile().data.has_completed_packs_and_powder_tut);
+  }
+
+  [Fact]
+  public void ThePacksAndPowderTutorialLeadsThroughBuyingEquippingBurningAndUpgrading() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    BuyThePackInThePacksAndPowderTutorial(game);
     long bought = Profile().data.card_inventory.Single();
     // Equip the bought card, burn the card it replaced, upgrade the deck's three.
     foreach (string step in new[] { "tap card_list_item 14", "hold card_list_item 14", "tap burn_button", "tap burn_button", "hold card_list_item 2", "tap upgrade_button", "tap confirm_button" }) {
@@ -197,26 +209,34 @@ public class CardsAndStoreTests {
   public void ThePacksAndPowderTutorialGivesTheCardsBackWhenTheBoughtCardIsOffThePage() {
     using DataDir dir = new DataDir();
     using Game game = StartReturningPlayer(dir);
-    Profile().data.has_completed_gameplay_tut = true;
-    Profile().CompleteCampaignNode(new BattleID(0, 0).Encode(), 0);
-    Profile().AddGold(100);
-    Profile().AddGunpowder(3);
     // A first page full of the lowest card: the bought card sorts onto the second page.
     for (int i = 0; i < 9; i++) {
       Give(28);
     }
     long deck_two = Profile().data.deck.Single(c => Pretty(c).StartsWith("2"));
-    Open(game, "campaign");
-    foreach (string step in new[] { "tap paper", "tap back_button", "tap store_button", "tap buy_button", "tap back_button", "tap cards_button" }) {
-      game.Run(step);
-      game.Run("wait 4");
-    }
+    BuyThePackInThePacksAndPowderTutorial(game);
 
-    string shown = game.Run("look");
-    Assert.Contains("back_button [button]", shown);
-    Assert.DoesNotContain("tutorial_pointer", shown);
+    AssertTheCardsAreGivenBack(game);
     game.Run("tap card_list_item 14");
     game.Run("wait 3");
     Assert.DoesNotContain(deck_two, Profile().data.deck);
+  }
+
+  [Fact]
+  public void ThePacksAndPowderTutorialGivesTheCardsBackWhenTheDecksLongshotIsUpgraded() {
+    using DataDir dir = new DataDir();
+    using Game game = StartReturningPlayer(dir);
+    // A player who upgraded the deck's longshot before the lesson that upgrades it.
+    Profile().UpgradeCard(Profile().data.deck.Single(c => Pretty(c) == "3R_PRIVATE_LONGSHOT_1"), true);
+    Profile().AddGunpowder(-Profile().data.gunpowder);
+    BuyThePackInThePacksAndPowderTutorial(game);
+    foreach (string step in new[] { "tap card_list_item 14", "hold card_list_item 14", "tap burn_button", "tap burn_button" }) {
+      game.Run(step);
+      game.Run("wait 2");
+    }
+
+    game.Run("wait 2");
+    AssertTheCardsAreGivenBack(game);
+    Assert.Empty(Profile().data.card_inventory);
   }
 }
