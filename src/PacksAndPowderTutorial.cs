@@ -27,6 +27,9 @@ public class PacksAndPowderTutorial : Tutorial {
   private bool has_equipped;
   private long unequipped_card_id;
 
+  // The card screen's buttons, all turned off while its lessons run.
+  private System.Tuple<List<Button>, List<PPButton>> cards_disabled_buttons;
+
   /// CONSTRUCTOR ///
   public PacksAndPowderTutorial() {
     profile = WarUtil.GetProfile();
@@ -140,12 +143,12 @@ public class PacksAndPowderTutorial : Tutorial {
     // - Equip a card (should be the bought one)
     // - Decommission the card that was swapped out
     // - Upgrade a card
-    var disabled_buttons = WarUtil.DisableButtonsExcept(string.Empty);
+    cards_disabled_buttons = WarUtil.DisableButtonsExcept(string.Empty);
     yield return TeachEquip();
     yield return TeachDecommission();
     yield return TeachUpgrade();
     pointer.gameObject.SetActive(false);
-    WarUtil.ReEnableButtons(disabled_buttons);
+    WarUtil.ReEnableButtons(cards_disabled_buttons);
 
     // Mark the tutorial as complete
     Complete();
@@ -225,6 +228,17 @@ public class PacksAndPowderTutorial : Tutorial {
       deck_card.GetComponent<CardListItem>().can_tap = false;
       neutered_card_list_items.Add(deck_card.GetComponent<CardListItem>());
     }
+    // If the bought card is not on the shown page, the lesson cannot continue, so the whole
+    // tutorial is cancelled, and the cards and buttons locked for it are given back.
+    if (card_to_equip == null) {
+      foreach (var card in neutered_card_list_items) {
+        card.can_hold = true;
+        card.can_tap = true;
+      }
+      WarUtil.ReEnableButtons(cards_disabled_buttons);
+      Cancel();
+      yield break;
+    }
 
     // Show the player how to equip it
     pointer.gameObject.SetActive(true);
@@ -287,8 +301,13 @@ public class PacksAndPowderTutorial : Tutorial {
       neutered_card_list_items.Add(deck_card.GetComponent<CardListItem>());
     }
     // If the swapped-out card cannot be found, the lesson cannot continue, so the whole tutorial
-    // is cancelled.
+    // is cancelled, and the cards and buttons locked for it are given back.
     if (matched_card == null) {
+      foreach (var card in neutered_card_list_items) {
+        card.can_hold = true;
+        card.can_tap = true;
+      }
+      WarUtil.ReEnableButtons(cards_disabled_buttons);
       Cancel();
       yield break;
     }
@@ -370,6 +389,17 @@ public class PacksAndPowderTutorial : Tutorial {
       inventory_card.GetComponent<CardListItem>().can_hold = false;
       inventory_card.GetComponent<CardListItem>().can_tap = false;
       neutered_card_list_items.Add(inventory_card.GetComponent<CardListItem>());
+    }
+    // If the deck holds no first-level longshot, the lesson cannot continue, so the whole
+    // tutorial is cancelled, and the cards and buttons locked for it are given back.
+    if (matched_card == null) {
+      foreach (var card in neutered_card_list_items) {
+        card.can_hold = true;
+        card.can_tap = true;
+      }
+      WarUtil.ReEnableButtons(cards_disabled_buttons);
+      Cancel();
+      yield break;
     }
     // The deck list is scrolled back to its origin so the highlighted card sits where the pointer
     // is placed.
