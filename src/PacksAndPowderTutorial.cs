@@ -229,14 +229,9 @@ public class PacksAndPowderTutorial : Tutorial {
       neutered_card_list_items.Add(deck_card.GetComponent<CardListItem>());
     }
     // If the bought card is not on the shown page, the lesson cannot continue, so the whole
-    // tutorial is cancelled, and the cards and buttons locked for it are given back.
+    // tutorial is cancelled.
     if (card_to_equip == null) {
-      foreach (var card in neutered_card_list_items) {
-        card.can_hold = true;
-        card.can_tap = true;
-      }
-      WarUtil.ReEnableButtons(cards_disabled_buttons);
-      Cancel();
+      GiveBackAndCancel(neutered_card_list_items);
       yield break;
     }
 
@@ -301,14 +296,9 @@ public class PacksAndPowderTutorial : Tutorial {
       neutered_card_list_items.Add(deck_card.GetComponent<CardListItem>());
     }
     // If the swapped-out card cannot be found, the lesson cannot continue, so the whole tutorial
-    // is cancelled, and the cards and buttons locked for it are given back.
+    // is cancelled.
     if (matched_card == null) {
-      foreach (var card in neutered_card_list_items) {
-        card.can_hold = true;
-        card.can_tap = true;
-      }
-      WarUtil.ReEnableButtons(cards_disabled_buttons);
-      Cancel();
+      GiveBackAndCancel(neutered_card_list_items);
       yield break;
     }
 
@@ -391,14 +381,9 @@ public class PacksAndPowderTutorial : Tutorial {
       neutered_card_list_items.Add(inventory_card.GetComponent<CardListItem>());
     }
     // If the deck holds no first-level longshot, the lesson cannot continue, so the whole
-    // tutorial is cancelled, and the cards and buttons locked for it are given back.
+    // tutorial is cancelled.
     if (matched_card == null) {
-      foreach (var card in neutered_card_list_items) {
-        card.can_hold = true;
-        card.can_tap = true;
-      }
-      WarUtil.ReEnableButtons(cards_disabled_buttons);
-      Cancel();
+      GiveBackAndCancel(neutered_card_list_items);
       yield break;
     }
     // The deck list is scrolled back to its origin so the highlighted card sits where the pointer
@@ -461,6 +446,17 @@ public class PacksAndPowderTutorial : Tutorial {
   }
 
   /// UTIL ///
+  // For a lesson that can't go on: the cards and buttons locked for it are given back and the
+  // whole tutorial is cancelled.
+  private void GiveBackAndCancel(List<CardListItem> neutered_card_list_items) {
+    foreach (var card in neutered_card_list_items) {
+      card.can_hold = true;
+      card.can_tap = true;
+    }
+    WarUtil.ReEnableButtons(cards_disabled_buttons);
+    Cancel();
+  }
+
   private IEnumerator WaitForCanAdvance() {
     return UnityUtil.WaitForCond(() => teleprinter.CanAdvance());
   }
