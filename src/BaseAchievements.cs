@@ -45,10 +45,10 @@ public class Achievement
 
     public AchievementLevelDef GetPreviousLevel()
     {
-        var id = GetPreviousLevelIdx();
+        var idx = GetPreviousLevelIdx();
         // At level 0 this returns null, so callers check the index before reading requirement.
-        if (id < 0) return null;
-        return levels[id];
+        if (idx < 0) return null;
+        return levels[idx];
     }
 
     public int GetPreviousLevelIdx()

@@ -58,9 +58,9 @@ public class CardDefStore {
     var rankStr = pretty_id.Substring(0, first_underscore);
     // The color is the last 'B' or 'R' in the rank part, so a rank name that itself holds either
     // letter still splits at the true suffix.
-    var last_of_card_index = rankStr.LastIndexOfAny(new[] { 'B', 'R' });
-    var color_str = rankStr.Substring(last_of_card_index);
-    var rank_str = rankStr.Substring(0, last_of_card_index);
+    var color_idx = rankStr.LastIndexOfAny(new[] { 'B', 'R' });
+    var color_str = rankStr.Substring(color_idx);
+    var rank_str = rankStr.Substring(0, color_idx);
     var personality_str = pretty_id.Substring(first_underscore + 1, last_underscore - first_underscore - 1);
     var level_str = pretty_id.Substring(last_underscore + 1);
     // Rank and personality go through Enum.Parse, so the pieces must match enum names or numeric

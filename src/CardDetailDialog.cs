@@ -81,9 +81,9 @@ public class CardDetailDialog : MonoBehaviour
         // previous Init.
         burn_button.Reset();
 
-        var warden_dialog = GetComponent<Dialog>();
+        var dialog = GetComponent<Dialog>();
 
-        warden_dialog.content.anchoredPosition = new Vector2(0f, 0f);
+        dialog.content.anchoredPosition = new Vector2(0f, 0f);
         // Pushes the dialog to z = -2, keeping x and y.
         transform.position = new Vector3(transform.position.x, transform.position.y, -2);
 
@@ -232,18 +232,18 @@ public class CardDetailDialog : MonoBehaviour
 
         // The copy has the same width, so preferredHeight gives the wrapped height of the new text
         // without changing the visible one.
-        var unsuitable_description = Instantiate(description);
+        var hidden_description = Instantiate(description);
         {
-            unsuitable_description.transform.SetParent(UnityUtil.GetRootCanvas().transform, false);
-            unsuitable_description.color = Color.clear;
-            unsuitable_description.GetComponent<RectTransform>().sizeDelta = description.GetComponent<RectTransform>().sizeDelta;
-            unsuitable_description.text = description_str;
+            hidden_description.transform.SetParent(UnityUtil.GetRootCanvas().transform, false);
+            hidden_description.color = Color.clear;
+            hidden_description.GetComponent<RectTransform>().sizeDelta = description.GetComponent<RectTransform>().sizeDelta;
+            hidden_description.text = description_str;
         }
 
         var padding_y = description.transform.parent.GetComponent<VerticalLayoutGroup>().padding;
-        var target_height = unsuitable_description.preferredHeight + padding_y.top + padding_y.bottom;
+        var target_height = hidden_description.preferredHeight + padding_y.top + padding_y.bottom;
         
-        Destroy(unsuitable_description.gameObject);
+        Destroy(hidden_description.gameObject);
 
         var current_size = new Vector2(description.transform.parent.GetComponent<LayoutElement>().preferredWidth, description.transform.parent.GetComponent<LayoutElement>().preferredHeight);
 

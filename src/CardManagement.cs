@@ -280,9 +280,9 @@ public class CardManagement : MonoBehaviour
     {
         int iidx = inventory_items.IndexOf(item);
         // The place on its page: with 9 per page, iidx 11 sits in compartment 2 of page 1.
-        int shelf_idx = iidx % items_per_page;
+        int compartment_idx = iidx % items_per_page;
 
-        return shelf_idx;
+        return compartment_idx;
     }
 
     Tuple<CardListItem, InventoryItem> AddInventoryListItem(CardInstance card_instance)
@@ -628,11 +628,11 @@ public class CardManagement : MonoBehaviour
 
             bool is_at_max_level = UnityUtil.GetRoot().GetComponent<CardDefProvider>().GetNextLevel(inventory_item.def) == null;
 
-            Action OnUpgradeFun = null;
-            Action<CardInstance, bool> OnCombineFun = null;
-            Action OnSellFun = null;
+            Action OnEquipFun = null;
+            Action<CardInstance, bool> OnUpgradeFun = null;
+            Action OnBurnFun = null;
 
-            OnUpgradeFun = delegate
+            OnEquipFun = delegate
             {
                 if (deck_items.Find((InventoryItem ii) => { return ii.card.id == instance_id; }) != null)
                 {
@@ -651,7 +651,7 @@ public class CardManagement : MonoBehaviour
                 }
             };
 
-            OnSellFun = delegate
+            OnBurnFun = delegate
             {
                 if (deck_items.Find((InventoryItem ii) => { return ii.card.id == instance_id; }) != null)
                 {
@@ -667,7 +667,7 @@ public class CardManagement : MonoBehaviour
                 }
             };
 
-            OnCombineFun = delegate (CardInstance new_card, bool is_in_deck)
+            OnUpgradeFun = delegate (CardInstance new_card, bool is_in_deck)
             {
                 if(is_in_deck)
                 {
@@ -707,9 +707,9 @@ public class CardManagement : MonoBehaviour
                 li.inventory_item.def,
                 !is_at_max_level,
                 !in_deck,
-                OnUpgradeFun,
-                OnSellFun,
-                OnCombineFun
+                OnEquipFun,
+                OnBurnFun,
+                OnUpgradeFun
             );
             card_details_dialog_go.GetComponent<Dialog>().Open(new SlideInFlipAndUpScale(card_details_dialog_go.GetComponent<Dialog>()));
         });

@@ -33,9 +33,9 @@ public class Compass : MonoBehaviour {
   private void SyncDirectionButton(Button button, int dest)
   {
     button.onClick.RemoveAllListeners();
-    List<CampaignNode> last_nodes = campaign_view.campaign_model.GetNodesForMapIdx(current_map_idx);
+    List<CampaignNode> map_nodes = campaign_view.campaign_model.GetNodesForMapIdx(current_map_idx);
     // Uses the last node of the current map; an empty node list here is not handled.
-    bool last_is_mastered = Util.GetLast(last_nodes).mastery_achieved >= 0;
+    bool last_is_mastered = Util.GetLast(map_nodes).mastery_achieved >= 0;
 
     // Moving back is always allowed; moving forward needs the last node of this map mastered.
     if (dest >= 0 && ((dest > current_map_idx && last_is_mastered) || dest < current_map_idx))

@@ -48,7 +48,7 @@ public interface IGameModel {
 	void RemoveCard(int id);
 	void PlayCard(CardModel card, Action<bool> on_complete);
 	void DrawFromPlayer(int player_idx, Action<List<CardModel>> on_complete);
-	void DrawFromCurrentPlayer(Action<List<CardModel>> drawn);
+	void DrawFromCurrentPlayer(Action<List<CardModel>> on_complete);
 	List<CardModel> GetCards();
 	CardStackModel GetStack(StackID stack_id);
 	int GetScore(int player_idx);

@@ -270,7 +270,7 @@ public class LocalGameModel : IGameModel
     private bool					is_waiting			        = false;
 
     // Provides all card defs in a game
-    private CardDefStore            card_def_provider           = null;
+    private CardDefStore            card_def_store              = null;
 
     // Everything should use this RNG
     private System.Random           _random                     = new System.Random();
@@ -338,11 +338,11 @@ public class LocalGameModel : IGameModel
         skill_factory.Register<CardSkills.Shelling>("shelling");
         skill_factory.Register<CardSkills.Paragon>("paragon");
 
-        this.card_def_provider = card_def_store;
+        this.card_def_store = card_def_store;
     }
 
     // Copy constructor
-    public LocalGameModel(LocalGameModel b) : this(b.card_def_provider, b.seed)
+    public LocalGameModel(LocalGameModel b) : this(b.card_def_store, b.seed)
     {
         // Re-create models --------------------
         // Create new instances of these card models (another reason I should do this it becomes more obvious who owns

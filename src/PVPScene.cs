@@ -81,11 +81,11 @@ public class PVPScene : MonoBehaviour {
         );
       }
 
-      // The returned rating is what the server is asked to match against for the replacement
-      // opponent.
-      int preferred_skill_rating = WarUtil.GetProfile().NotePVPRetreat();
+      // The returned count of retreats since the last battle goes to the server, which picks the
+      // replacement opponent.
+      int num_retreat_attempts = WarUtil.GetProfile().NotePVPRetreat();
       battle_info_module.SetLoading(true);
-      daddy.CreateGame(preferred_skill_rating, (BattleData battle_data) => {
+      daddy.CreateGame(num_retreat_attempts, (BattleData battle_data) => {
         current_opponent = new WarPlayerData((int)battle_data.skill_rating);
         battle_info_module.Init(
             battle_data.name,

@@ -52,9 +52,9 @@ internal class SortedMultiDictionary<TKey, TValue>
    {
 	   List<TValue> ret = new List<TValue>();
 
-	   foreach (var key in _data)
+	   foreach (var pair in _data)
 	   {
-		   ret.AddRange(_data[key.Key]);
+		   ret.AddRange(_data[pair.Key]);
 	   }
 
 	   return ret;

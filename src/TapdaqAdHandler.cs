@@ -46,21 +46,21 @@ public class TapdaqAdHandler : AdHandler
 
     void Update()
     {
-        foreach (AdPlacement ii in placements)
+        foreach (AdPlacement placement in placements)
         {
             // Throttles reloads per placement: with last_load_time 100, the placement becomes
             // eligible again once real time passes 120 seconds.
-            if (Time.realtimeSinceStartup > ii.last_load_time + 20f || ii.last_load_time == -1f) {
-                if (ii.load_condition() && !ii.is_loading && 
-                    ii.type == AdPlacementType.REWARDED_VIDEO) // rewarded
+            if (Time.realtimeSinceStartup > placement.last_load_time + 20f || placement.last_load_time == -1f) {
+                if (placement.load_condition() && !placement.is_loading && 
+                    placement.type == AdPlacementType.REWARDED_VIDEO) // rewarded
                 {
-                    if (!AdManager.IsRewardedVideoReady(ii.name))
+                    if (!AdManager.IsRewardedVideoReady(placement.name))
                     {
-                        AdManager.LoadRewardedVideo(ii.name);
+                        AdManager.LoadRewardedVideo(placement.name);
                         // is_loading stays set until an availability callback carrying this
                         // placement's tag clears it.
-                        ii.is_loading = true;
-                        ii.last_load_time = Time.realtimeSinceStartup;
+                        placement.is_loading = true;
+                        placement.last_load_time = Time.realtimeSinceStartup;
                     }
                 }
             }

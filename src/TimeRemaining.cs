@@ -61,9 +61,9 @@ public class TimeRemaining : MonoBehaviour
         }
     }
 
-    public void SetMaxTime(float max_spm)
+    public void SetMaxTime(float max_time)
     {
-        model.SetMaxTime(max_spm);       
+        model.SetMaxTime(max_time);       
     }
 
     public void SetTime(float time)

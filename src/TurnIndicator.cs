@@ -20,8 +20,8 @@ public class TurnIndicator : MonoBehaviour
     {
         this.game = game;
         this.opponent_color = opponent_color;
-        game.events.on_end_turn += SyncText;
-        game.events.on_start_game += SyncText;
+        game.events.on_end_turn += SyncSprite;
+        game.events.on_start_game += SyncSprite;
     }
 
     /// <summary>
@@ -31,12 +31,12 @@ public class TurnIndicator : MonoBehaviour
     {
         if (game != null)
         {
-            game.events.on_end_turn -= SyncText;
-            game.events.on_start_game -= SyncText;
+            game.events.on_end_turn -= SyncSprite;
+            game.events.on_start_game -= SyncSprite;
         }
     }
 
-    void SyncText(int player_idx)
+    void SyncSprite(int player_idx)
     {
         if (player_idx == 1)
         {

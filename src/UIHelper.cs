@@ -61,8 +61,8 @@ public class UIHelper
 
     public static void OffsetChildren (GameObject go, Vector2 offset)
     {
-        int chlidren_count = go.transform.childCount;
-        for (int ii = 0; ii < chlidren_count; ii++)
+        int children_count = go.transform.childCount;
+        for (int ii = 0; ii < children_count; ii++)
         {
             // Every direct child must have a RectTransform; deeper descendants move with their
             // parents.

@@ -61,17 +61,17 @@ namespace CardSkills {
 
 			CardModel qualified_card = null;
 
-			int last_index = candidates.Count;
+			int num_candidates = candidates.Count;
 			// The list is ascending, so LOWEST uses the first element and HIGHEST the last.
-			if (last_index > 0 && cond == BullyCondition.LOWEST) {
+			if (num_candidates > 0 && cond == BullyCondition.LOWEST) {
 				CardModel lowest = candidates[0];
 				// Swaps when the opponent's color is outside the preferred colors, or when the
 				// chosen card is stronger than the opponent's played card.
 				if (color_preferences != null && !color_preferences.Contains(opponent.def.color) || lowest.bonus + lowest.def.rank > opponent.bonus + opponent.def.rank) {
 					qualified_card = lowest;
 				}
-			} else if (last_index > 0) {
-				CardModel highest = candidates[last_index - 1];
+			} else if (num_candidates > 0) {
+				CardModel highest = candidates[num_candidates - 1];
 				// For the HIGHEST case the swap happens when the chosen card is weaker than the
 				// opponent's played card.
 				if (color_preferences != null && !color_preferences.Contains(opponent.def.color) || highest.bonus + highest.def.rank < opponent.bonus + opponent.def.rank) {
