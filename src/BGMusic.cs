@@ -21,12 +21,12 @@ public class BGMusic : MonoBehaviour {
 
   void Awake() {
     // instantiate 2 audiosources and store references
-    GameObject source_obj_0 = Instantiate(audio_emitter_prefab) as GameObject;
+    GameObject source_obj_0 = Instantiate(audio_emitter_prefab);
     source_obj_0.transform.SetParent(transform, false);
     source_0 = source_obj_0.GetComponent<AudioSource>();
     source_0.loop = true;
 
-    GameObject source_obj_1 = Instantiate(audio_emitter_prefab) as GameObject;
+    GameObject source_obj_1 = Instantiate(audio_emitter_prefab);
     source_obj_1.transform.SetParent(transform, false);
     source_1 = source_obj_1.GetComponent<AudioSource>();
     source_1.loop = true;

@@ -58,7 +58,7 @@ public class BattleDialog : MonoBehaviour {
 			if( WarUtil.GetProfile().data.energy >= battle_info.GetEnergyCost() ) { 
 				StartBattle();
 			} else {
-				GameObject out_of_energy_dialog_go = (GameObject)Instantiate( out_of_energy_dialog_fab );
+				GameObject out_of_energy_dialog_go = Instantiate( out_of_energy_dialog_fab );
 				out_of_energy_dialog_go.transform.SetParent( UnityUtil.GetRootCanvas().transform, false );
 			} 
 		} );
@@ -100,7 +100,7 @@ public class BattleDialog : MonoBehaviour {
 
 
 		if( battle_info.battlefield_condition != null ) {
-			GameObject condition_detail_list_item_go = (GameObject)Instantiate( condition_detail_list_item_fab );
+			GameObject condition_detail_list_item_go = Instantiate( condition_detail_list_item_fab );
 			condition_detail_list_item_go.transform.SetParent( conditions_list, false );
 			condition_detail_list_item_go
 				.GetComponent<ConditionDetailListItem>()
@@ -149,7 +149,7 @@ public class BattleDialog : MonoBehaviour {
 		yield return 0; // wait a frame so that the condition_list renders
 		yield return 0; // wait one more to get the new content size
 
-		stamp_go = (GameObject)Instantiate( stamp_fab );
+		stamp_go = Instantiate( stamp_fab );
 		stamp_go.GetComponent<Image>().sprite = no_conditions_stamp_spr;
 		stamp_go.GetComponent<Image>().SetNativeSize();
 		stamp_go.transform.SetParent( conditions_list.parent, false );
@@ -195,7 +195,7 @@ public class BattleDialog : MonoBehaviour {
 	/// fires, so listeners see the battle already set up.
 	/// </summary>
 	private void StartBattle() {
-		GameObject play_scene_go = (GameObject)Instantiate( play_scene_fab );
+		GameObject play_scene_go = Instantiate( play_scene_fab );
 		play_scene_go.transform.SetParent( UnityUtil.GetRoot().transform, false );
 		play_scene_go.GetComponent<PlayScene>().Init( battle_info );
 

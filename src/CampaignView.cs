@@ -119,7 +119,7 @@ public class CampaignView : MonoBehaviour {
         is_pressable = true;
       }
 
-      GameObject node_go = GameObject.Instantiate(node_fab) as GameObject;
+      GameObject node_go = GameObject.Instantiate(node_fab);
       node_go.transform.SetParent(node_container, false);
       node_go.GetComponent<RectTransform>().anchoredPosition = node_pos;
       node_go.GetComponent<CampaignNodeView>().Init(

@@ -175,7 +175,7 @@ public class CardManagement : MonoBehaviour
             int iidx = GetCompartmentIndexOfCard(current_page_items[i]);
             AddInventoryItemView(current_page_items[i]);
 
-            int delay_multiplier = (int)(iidx / num_columns);
+            int delay_multiplier = iidx / num_columns;
 
             // The base delay of 0.05 * num_rows + 0.25 waits out the longest shrink delay plus its
             // 0.25 s duration. The new views then grow in row by row, top row first.
@@ -223,7 +223,7 @@ public class CardManagement : MonoBehaviour
         }
         else
         {
-            target_idx = deck_items.FindLastIndex((candidate) => (int)candidate.def.rank < (int)card_def.rank);
+            target_idx = deck_items.FindLastIndex((candidate) => candidate.def.rank < card_def.rank);
             deck_items.Insert((target_idx != -1) ? target_idx + 1 : 0, new_inventory_item);
         }
 

@@ -105,7 +105,7 @@ public class Dialogue : MonoBehaviour {
     };
 
     this.current_message_idx = message_idx;
-    GameObject new_message_go = (GameObject) Instantiate(this.message_fab);
+    GameObject new_message_go = Instantiate(this.message_fab);
 
     new_message_go.GetComponent<DialogueMessageView>().Init(this.messages[message_idx]);
     if (this.message_go != null) {

@@ -26,7 +26,7 @@ public class FabSceneManager : MonoBehaviour {
 		if(scene_fab) {
 			// Spawned far off at x=10000 under this manager so the new scene stays out of view
 			// until the transition places it.
-			GameObject scene = (GameObject) Instantiate(scene_fab, new Vector3(10000, 0, 0), Quaternion.identity, transform);
+			GameObject scene = Instantiate(scene_fab, new Vector3(10000, 0, 0), Quaternion.identity, transform);
 			scene.name = scene.name.Replace("(Clone)", string.Empty);
 			next_scene = scene.GetComponent<FabScene>();
 			next_scene.is_transitioning = true;

@@ -367,7 +367,7 @@ public class HTTPDaddy : MonoBehaviour {
     }
 
     ErrorID TranslateServerError(FailureResponse res) {
-        return res == null? ErrorID.UNKNOWN : (ErrorID)ErrorIDHelpers.Translate((WarServer.ErrorCode)res.error.code);
+        return res == null? ErrorID.UNKNOWN : ErrorIDHelpers.Translate((WarServer.ErrorCode)res.error.code);
     }
 
     /// <summary>

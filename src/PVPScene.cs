@@ -86,7 +86,7 @@ public class PVPScene : MonoBehaviour {
       int num_retreat_attempts = WarUtil.GetProfile().NotePVPRetreat();
       battle_info_module.SetLoading(true);
       daddy.CreateGame(num_retreat_attempts, (BattleData battle_data) => {
-        current_opponent = new WarPlayerData((int)battle_data.skill_rating);
+        current_opponent = new WarPlayerData(battle_data.skill_rating);
         battle_info_module.Init(
             battle_data.name,
             battle_data.personality,
@@ -348,7 +348,7 @@ public class PVPScene : MonoBehaviour {
         // These fields are written from the worker thread and read later on the main thread for
         // rewards.
         current_player = new WarPlayerData((int)vitals_data.skill_rating);
-        current_opponent = new WarPlayerData((int)game_data.skill_rating);
+        current_opponent = new WarPlayerData(game_data.skill_rating);
 
         UnityMainThreadDispatcher.Instance().Enqueue(() => {
           player_stats_module.Init(vitals_data);

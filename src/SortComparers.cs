@@ -13,22 +13,22 @@ public static class SortComparers
     switch (sort_mode)
     {
       case (SortModes.RANK):
-        return (Func<CardDef, CardDef, int, int>)RankSort;
+        return RankSort;
 
       case (SortModes.COLOR):
-        return (Func<CardDef, CardDef, int, int>)ColorSort;
+        return ColorSort;
 
       case (SortModes.RARITY):
-        return (Func<CardDef, CardDef, int, int>)RaritySort;
+        return RaritySort;
 
       case (SortModes.LEVEL):
-        return (Func<CardDef, CardDef, int, int>)LevelSort;
+        return LevelSort;
 
       case (SortModes.NAME):
-        return (Func<CardDef, CardDef, int, int>)NameSort;
+        return NameSort;
 
       default:
-        return (Func<CardDef, CardDef, int, int>)Noop;
+        return Noop;
     }
   }
 
