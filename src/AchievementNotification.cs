@@ -17,7 +17,7 @@ public class AchievementNotification : MonoBehaviour
         title.text = achievement.name;
 
         RectTransform rt = GetComponent<RectTransform>();
-        var tween = rt.DOAnchorPosY(48, 0.25f).From().SetEase(Ease.OutBack);
+        rt.DOAnchorPosY(48, 0.25f).From().SetEase(Ease.OutBack);
 
         StartCoroutine(PostInit());
     }
@@ -25,7 +25,7 @@ public class AchievementNotification : MonoBehaviour
     public void Dismiss()
     {
         RectTransform rt = GetComponent<RectTransform>();
-        var tween = rt.DOAnchorPosY(48, 0.25f).OnComplete(() => {
+        rt.DOAnchorPosY(48, 0.25f).OnComplete(() => {
             Destroy(gameObject);
         } );
     }

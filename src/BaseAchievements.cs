@@ -53,8 +53,7 @@ public class Achievement
 
     public int GetPreviousLevelIdx()
     {
-        var idx = GetCurrentLevelIdx() - 1;
-        return idx;
+        return GetCurrentLevelIdx() - 1;
     }
 
     public AchievementLevelDef GetNextLevel()

@@ -122,8 +122,7 @@ public class CardDefStore {
           // This returns on the first row and gives null when no active card of that rarity is
           // left.
           while (reader.Read()) {
-            var card_def = this.ParseRow(reader);
-            return card_def;
+            return this.ParseRow(reader);
           }
           return null;
         }

@@ -197,8 +197,7 @@ public class CardManagement : MonoBehaviour
         {
             // The id order is passed as the tie-break result for cards the comparer treats as
             // equal, so the sort is deterministic.
-            int result = SortComparers.Get(sort_mode)(a.def, b.def, a.card.id < b.card.id ? -1 : 1);
-            return result;
+            return SortComparers.Get(sort_mode)(a.def, b.def, a.card.id < b.card.id ? -1 : 1);
         });
             SetPage(current_page_idx);
     }

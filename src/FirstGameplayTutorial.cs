@@ -139,7 +139,7 @@ public class FirstGameplayTutorial : Tutorial
 	{
 		// The outer loop stops as soon as a war starts. The code after it pauses the AI and play,
 		// then shows the war dialogue, which resumes them when it is dismissed.
-		while(true && !game.is_war)
+		while(!game.is_war)
 		{
 			// Each pass waits until it is the AI's turn and only then picks the card the AI is
 			// forced to play.

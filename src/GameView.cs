@@ -120,7 +120,7 @@ public class GameView : MonoBehaviour {
 
   // -- Listeners -- //
   void OnModelAddCardListener(CardModel card_data) {
-    CardView card = CreateCardView(card_data);
+    CreateCardView(card_data);
   }
 
   void OnModelRemoveCardListener(CardModel card_data) {

@@ -77,7 +77,6 @@ public class UIHelper
         // Measures str with the label's font settings and rect size, so the width holds for this
         // label even when str is not its current text.
         var settings = text.GetGenerationSettings(text.rectTransform.rect.size);
-        float width = generator.GetPreferredWidth(str, settings);
-        return width;
+        return generator.GetPreferredWidth(str, settings);
     }
 }

@@ -175,11 +175,9 @@ public class WarProfileModel : ProfileModel<WarProfileData> {
             return null;
         }
 
-        var to_card_def_2 = to_card_def;
-
         // Sets the history bit for the level just left, e.g. level 3 sets bit 2 (value 4), so the
         // path of upgrades travels with the new card.
-        var new_instance = CreateCardInstance(to_card_def_2.id, instance.history | (1u << (from_card_def.level - 1)));
+        var new_instance = CreateCardInstance(to_card_def.id, instance.history | (1u << (from_card_def.level - 1)));
         var new_encoded_instance = new_instance.Encode();
 
         // The caller must say where the card lives; the wrong flag leaves the old card in place
