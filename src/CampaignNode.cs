@@ -63,9 +63,9 @@ public class CampaignNode {
     /// <summary>
     /// Gets the next mastery level, capped at the maximum.
     /// </summary>
-    public int GetNextMasteryLevel() => Math.Min(2, mastery_achieved + 1);
+    public int GetNextMasteryLevel() => Math.Min(max_mastery_level, mastery_achieved + 1);
 
-    public void SetRewards(int mastery_level, int gold, int powder, long card_def_id = -1) {
+    public void SetRewards(int mastery_level, int gold, int powder, long card_def_id = DEFAULT_CARD_DEF_ID) {
         // Negative levels are not rejected and would make the list index throw.
         if (mastery_level > max_mastery_level) {
             return;

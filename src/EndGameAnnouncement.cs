@@ -49,7 +49,7 @@ public class EndGameAnnouncement : MonoBehaviour {
   private System.Collections.IEnumerator DelayedDestruction() {
     // Counts ttl down in steps of about 1/15 second, so lifetime rounds up to the next step before
     // the 0.25s fade-out and destroy.
-    var loop_delay = 0.066666667f;
+    var loop_delay = 1f / 15f;
     while (this.ttl > 0) {
       this.ttl -= loop_delay;
       yield return new WaitForSeconds(loop_delay);

@@ -38,7 +38,7 @@ public class PlayedView : CardStack
     float x = spot_left + played_x + played_width/2f;
     const float snap_to_tile = 0.005f;
     // Snaps x down to a multiple of 0.005, so 1.2377 becomes 1.235.
-    x = Mathf.FloorToInt(x/snap_to_tile)*0.005f;
+    x = Mathf.FloorToInt(x/snap_to_tile)*snap_to_tile;
     transform.localPosition = new Vector3(x, transform.localPosition.y);
   }
 

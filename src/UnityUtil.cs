@@ -334,8 +334,8 @@ public static class UnityUtil
         {
             // Steps 1/30 second at a time; WaitForSeconds uses scaled time, so pausing also stalls
             // the timeline.
-            timeline.Step(0.033333335f);
-            yield return new WaitForSeconds(0.033333335f);
+            timeline.Step(1f / 30f);
+            yield return new WaitForSeconds(1f / 30f);
         }
     }
 
