@@ -52,9 +52,9 @@ public class MainMenuScene : MonoBehaviour {
 
          pvp_button.GetComponent<AnimatedImage>().Play();
 
-         Action<Action, Action<ErrorID>> next_scene = UnityUtil.GetRoot().GetComponent<HTTPDaddy>().LoginWithGooglePlay;
+         Action<Action, Action<ErrorID>> login = UnityUtil.GetRoot().GetComponent<HTTPDaddy>().LoginWithGooglePlay;
 
-         next_scene(() => {
+         login(() => {
             fab_scene_mgr.ChangeScene("pvp", new FabSceneTransitions.CurtainsTransition(GameObject.Find("curtains").GetComponent<Curtains>(), Curtains.Openness.NONE), () => {
                root_blocker.SetBlocking(false);
             });

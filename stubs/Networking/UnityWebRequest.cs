@@ -99,8 +99,7 @@ namespace UnityEngine.Networking {
         message = BuildMessage();
       } catch (Exception) {
         // A malformed URL fails like an unreachable host, on the next frame.
-        int gen = ServiceQueue.generation;
-        ServiceQueue.Post(gen, () => Finish(0, null));
+        ServiceQueue.Post(ServiceQueue.generation, () => Finish(0, null));
         return operation;
       }
 
