@@ -34,7 +34,7 @@ class CampaignHero : Achievement
 
         // Fraction within the current tier. Example: metric 7 between 5 and 10 gives (7-5)/5 =
         // 0.4.
-        return (float) (GetMetric() - prev_requirement) / (float) delta_requirement;
+        return (float) (GetMetric() - prev_requirement) / delta_requirement;
     }
 
     public override bool Condition()

@@ -43,7 +43,7 @@ class MapWin : Achievement
         var requirement = GetCurrentLevel().requirement;
         var delta_requirement = requirement - prev_requirement;
 
-        return (float) (GetMetric() - prev_requirement) / (float) delta_requirement;
+        return (float) (GetMetric() - prev_requirement) / delta_requirement;
     }
 
     public override bool Condition()

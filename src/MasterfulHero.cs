@@ -33,7 +33,7 @@ class MasterfulHero : Achievement
         var delta_requirement = requirement - prev_requirement;
 
         // Fraction within the current tier. Example: metric 12 between 10 and 15 gives 2/5 = 0.4.
-        return (float) (GetMetric() - prev_requirement) / (float) delta_requirement;
+        return (float) (GetMetric() - prev_requirement) / delta_requirement;
     }
 
     public override bool Condition()

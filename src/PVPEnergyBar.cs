@@ -32,6 +32,6 @@ public class PVPEnergyBar : MonoBehaviour
   void SetProgress(int value)
   {
     // A max energy of zero would make this a division by zero.
-    progress_bar.SetProgress((float)value/(float)WarUtil.GetProfile().GetMaxPVPEnergy());
+    progress_bar.SetProgress((float)value/WarUtil.GetProfile().GetMaxPVPEnergy());
   }
 }

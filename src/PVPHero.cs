@@ -32,7 +32,7 @@ class PVPHero : Achievement
         var delta_requirement = requirement - prev_requirement;
 
         // Example: 12 wins between 10 and 15 give 0.4.
-        return (float) (GetMetric() - prev_requirement) / (float) delta_requirement;
+        return (float) (GetMetric() - prev_requirement) / delta_requirement;
     }
 
     public override bool Condition()

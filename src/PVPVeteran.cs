@@ -32,7 +32,7 @@ class PVPVeteran : Achievement
         var delta_requirement = requirement - prev_requirement;
 
         // Example: 30 played between 20 and 40 give 0.5.
-        return (float) (GetMetric() - prev_requirement) / (float) delta_requirement;
+        return (float) (GetMetric() - prev_requirement) / delta_requirement;
     }
 
     public override bool Condition()

@@ -39,7 +39,7 @@ class Patriot : Achievement
         var delta_requirement = requirement - prev_requirement;
 
         // Tiers double from 50 upward. Example: 300 plays between 200 and 400 give 0.5.
-        return (float) (GetMetric() - prev_requirement) / (float) delta_requirement;
+        return (float) (GetMetric() - prev_requirement) / delta_requirement;
     }
 
     public override bool Condition()
