@@ -93,7 +93,9 @@ public class CampaignBattleTests {
       game.Run("wait 2");
       if (!profile.GetCampaignProgress().ContainsKey(0)) {
         gold += 35 / 2;
-        Assert.Equal(gold, profile.data.gold);
+        // A tier of an achievement (25 cards of a colour played) pays its own gold besides.
+        int achieved = Analytics.sent_events.Where(e => e.name == "earn_gold" && e.data["why"].ToString() == "ACHIEVEMENT").Sum(e => int.Parse(e.data["amount"].ToString()));
+        Assert.Equal(gold + achieved, profile.data.gold);
       }
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -31,6 +32,17 @@ public class PVPTests {
     Assert.Contains("tapped pvp_button", game.Run("tap pvp_button"));
     WaitForScreen(game, "pvp", 5f);
     game.Run("wait 3");
+    WaitForLobby(game);
+  }
+
+  // The lobby's figures come from worker threads, on the clock and not on the frames': the lobby
+  // is waited for until it lets go of its blocker.
+  static void WaitForLobby(Game game) {
+    DateTime until = DateTime.UtcNow.AddSeconds(10);
+    while (game.Run("look").Contains("scene_blocker (blocking)") && DateTime.UtcNow < until) {
+      Thread.Sleep(10);
+      game.Run("wait 0.1");
+    }
   }
 
   // The opponent the lobby offers, as it shows them; one of the server's players.
@@ -97,6 +109,7 @@ public class PVPTests {
     Assert.Equal(record.opponent_deck.OrderBy(id => id), model.player_1_deck.GetCards().Select(c => c.def.id).OrderBy(id => id));
     PlayOut(game);
     game.Run("wait 4");
+    WaitForLobby(game);
 
     record = game.server.games().Single(g => g.game_id == record.game_id);
     Assert.Equal(record.player_rating_after, Me(game).skill_rating);
